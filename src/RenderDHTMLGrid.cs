@@ -11,12 +11,12 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             siw(@"<tr");
 
-            if ( layout.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
+            if ( lo.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
             {
                 w(@" style='height:1%;'");
             }
 
-            swl(@"><td style='overflow:hidden;width:100%;'><div id='" + this.layout.Name + @"_hdiv' style='overflow:hidden;width:100%'>");
+            swl(@"><td style='overflow:hidden;width:100%;'><div id='" + this.lo.Name + @"_hdiv' style='overflow:hidden;width:100%'>");
             indent();
             
             int tableWidth	= this.TopTableWidth();
@@ -26,7 +26,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             siwl(
                 @"<table border='0' cellpadding='" + this.currentBand.CellPaddingResolved +
                 @"' cellspacing='" + this.currentBand.CellSpacingResolved + @"'" +
-                ( this.layout.Section508Compliant ? " summary=''" : "" ) +
+                ( this.lo.Section508Compliant ? " summary=''" : "" ) +
                 @" style='position:relative;" +
                 ( this.currentBand.CellSpacingResolved > 0 ||
                 this.currentBand.BorderCollapseResolved == Infragistics.WebUI.UltraWebGrid.BorderCollapse.Separate ?
@@ -42,13 +42,13 @@ namespace Infragistics.WebUI.UltraWebGrid
             siwl(@"<colgroup>");
             indent();
 
-            if ( this.layout.Bands.Count > 1 && this.layout.ViewType != ViewType.Flat ) 
+            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat ) 
             {
-                if (layout.Grid.Page.Site == null || !layout.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
+                if (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
                 {
                     siwl(
                         @"<col width='" + 
-                        this.layout.Rows.Band.IndentationResolved +
+                        this.lo.Rows.Band.IndentationResolved +
                         @"px'"           + 
                         // Strict compliant browsers don't factor in cell
                         // borders when rendering col tags
@@ -57,11 +57,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
             }
 
-            if ( this.layout.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
+            if ( this.lo.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
             {
                 siwl(@"<col width='" + (
-                    this.layout.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
-                    "22px" : this.layout.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
+                    this.lo.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
+                    "22px" : this.lo.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
                 @"'>" );
             }
 
@@ -87,33 +87,33 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 
             siw( @"<thead" );
-            if ( this.layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.No )
+            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.NotSet )
             {
-                w(@" onmousedown='igtbl_headerClickDown(event,""" + layout.Name + @""");'" +
-                    @" onmouseup='igtbl_headerClickUp(event,""" + layout.Name +	@""");'"		+
-                    @" onmouseout='igtbl_headerMouseOut(event,""" + layout.Name + @""");'"		+
-                    @" onmousemove='igtbl_headerMouseMove(event,""" + layout.Name + @""");'"	+
-                    @" onmouseover='igtbl_headerMouseOver(event,""" + layout.Name + @""");'");
-                w(@" oncontextmenu='igtbl_headerContextMenu(event,""" + layout.Name + @""");'");
+                w(@" onmousedown='igtbl_headerClickDown(event,""" + lo.Name + @""");'" +
+                    @" onmouseup='igtbl_headerClickUp(event,""" + lo.Name +	@""");'"		+
+                    @" onmouseout='igtbl_headerMouseOut(event,""" + lo.Name + @""");'"		+
+                    @" onmousemove='igtbl_headerMouseMove(event,""" + lo.Name + @""");'"	+
+                    @" onmouseover='igtbl_headerMouseOver(event,""" + lo.Name + @""");'");
+                w(@" oncontextmenu='igtbl_headerContextMenu(event,""" + lo.Name + @""");'");
             }
             else
             {
                 w(@" onmousedown='igtblro_headerClickDown(event);'");
-                w(@" onmouseup='igtblro_headerClickUp(event,""" + layout.Grid.UniqueID + @""");'");
+                w(@" onmouseup='igtblro_headerClickUp(event,""" + lo.Grid.UniqueID + @""");'");
                 w(@" onmousemove='igtblro_headerMouseMove(event);'");
-                wf(@" id='{0}_head'", layout.Name);
+                wf(@" id='{0}_head'", lo.Name);
                 w(@" stationary='true'");
             }
             w(@"><tr" );
 
             {
-                if (this.layout.UseFixedHeaders)
+                if (this.lo.UseFixedHeaders)
                 {
                     System.Web.UI.WebControls.Unit height =
                         !this.currentBand.HeaderStyleMerged.Height.IsEmpty ?
                         this.currentBand.HeaderStyleMerged.Height :				// specific band
-                        !this.layout.HeaderStyleMerged.Height.IsEmpty ?
-                        this.layout.HeaderStyleMerged.Height :			// overrall
+                        !this.lo.HeaderStyleMerged.Height.IsEmpty ?
+                        this.lo.HeaderStyleMerged.Height :			// overrall
                         this.currentBand.RowHeightResolved;						// default
 
                     w(@" height='" + height.ToString() + @"'" );
@@ -126,16 +126,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 
                     bool renderGridCorner = false;	
 
-                    if ( this.layout.Bands.Count > 1 && this.layout.ViewType != ViewType.Flat )
+                    if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
                     {
-                        if ( layout.Grid.Page.Site == null || !layout.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
+                        if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
                         {
                             renderGridCorner = true;	
 
                             siw( @"<th" );
-                            if ( this.layout.Bands[0].HasHeaderStyle )
+                            if ( this.lo.Bands[0].HasHeaderStyle )
                             {
-                                this.RenderColumnNonSelHeaderBandStyleClass( this.layout.Bands[0] );
+                                this.RenderColumnNonSelHeaderBandStyleClass( this.lo.Bands[0] );
                             }
                             else
                             {
@@ -148,19 +148,19 @@ namespace Infragistics.WebUI.UltraWebGrid
                                 this.currentBand.HeaderStyleMerged.Height.ToString() :
                                 this.currentBand.RowHeightResolved.ToString() ) + @"'>" );
 
-                            if ( this.layout.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
+                            if ( this.lo.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
                             {
-                                w( @"<img src='" + this.layout.ImageUrls.GridCornerImageResolved + @"'" +
-                                    ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                                w( @"<img src='" + this.lo.ImageUrls.GridCornerImageResolved + @"'" +
+                                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                                     @" border='0'" +
-                                    ( this.layout.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
-                                    @" onclick='" + this.layout.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.layout.Name + @""");'" )+
+                                    ( this.lo.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
+                                    @" onclick='" + this.lo.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.lo.Name + @""");'" )+
                                     @">" );
                             }
                             else
                             {
-                                w( @"<img src='" + this.layout.ImageUrls.BlankImageResolved + @"'" +
-                                    ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                                w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"'" +
+                                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                                     @" border='0' imgType='blank' style='visibility:hidden;'>" );
                             }
                             swl( string.Empty );
@@ -171,12 +171,12 @@ namespace Infragistics.WebUI.UltraWebGrid
                     // Row-selector cell(s)
                     //
 			
-                    if( this.layout.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
+                    if( this.lo.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
                     {
                         siw( @"<th" );
-                        if ( this.layout.Bands[0].HasHeaderStyle )
+                        if ( this.lo.Bands[0].HasHeaderStyle )
                         {
-                            this.RenderColumnNonSelHeaderBandStyleClass( this.layout.Bands[0] );
+                            this.RenderColumnNonSelHeaderBandStyleClass( this.lo.Bands[0] );
                         }
                         else
                         {
@@ -191,19 +191,19 @@ namespace Infragistics.WebUI.UltraWebGrid
                             this.currentBand.HeaderStyleMerged.Height.ToString() :
                             this.currentBand.RowHeightResolved.ToString() ) + @"'>" );
 
-                        if ( !renderGridCorner && this.layout.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
+                        if ( !renderGridCorner && this.lo.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
                         {
-                            w( @"<img src='" + this.layout.ImageUrls.GridCornerImageResolved + @"'" +
-                                ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                            w( @"<img src='" + this.lo.ImageUrls.GridCornerImageResolved + @"'" +
+                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                                 @" border='0'" +
-                                ( this.layout.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
-                                @" onclick='" + this.layout.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.layout.Name + @""");'" )+                               
+                                ( this.lo.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
+                                @" onclick='" + this.lo.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.lo.Name + @""");'" )+                               
                                 @">" );
                         }
                         else
                         {
-                            w( @"<img src='" + this.layout.ImageUrls.BlankImageResolved + @"'" +
-                                ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                            w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"'" +
+                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                                 @" border='0' imgType='blank' style='visibility:hidden;'>" );
                         }
                         swl( string.Empty );
@@ -212,7 +212,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     
                     // HEADER CELLS ------------------------------------------------
 
-                    foreach (UltraGridColumn column in this.layout.Bands[0].Columns)
+                    foreach (UltraGridColumn column in this.lo.Bands[0].Columns)
                     {
                         RenderColumnHeader(column);
                     }
@@ -237,7 +237,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             }
         
             // With new style Outlook-Groupby, don't render a non-sortable grouped column.
-            if( column.IsGroupByColumn  && this.layout.ViewType == ViewType.OutlookGroupBy )
+            if( column.IsGroupByColumn  && this.lo.ViewType == ViewType.OutlookGroupBy )
             {
                 if ( !( this.currentBand.SortedColumns.IndexOf(column) == this.currentBand.SortedColumns.Count - 1 && 
                     this.currentBand.GrouppedColumnsCount() == this.currentBand.Columns.Count ) )
@@ -254,20 +254,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 			
             if ( this.useFixedHeaders && !column.Header.Fixed )
             {
-                w(@"<div class='" + this.layout.Name + @"-" + this.cellDivScr + @"'>");
-                colStyle = this.ResolveStyleString( column, ElementStyle.Header);
+                w(@"<div class='" + this.lo.Name + @"-" + cellDivScr + @"'>");
+                colStyle = this.ResolveStyleString( column, 0);
                 if ( colStyle.Length > 0 )
                 {
                     colStyle += @" ";
                 }
 				
-                highLightStyle = this.ResolveStyleString( column, ElementStyle.SelectedHeader);
+                highLightStyle = this.ResolveStyleString( column, 1);
                 if ( highLightStyle.Length > 0 )
                 {
                     highLightStyle = @" style='" + highLightStyle + @"'";
                 }
 
-                w(@"<div class='" + colStyle + this.layout.Name + @"-" + GridRendererBase.headDivFix + 
+                w(@"<div class='" + colStyle + this.lo.Name + @"-" + GridRendererBase.headDivFix + 
                     @"-" + column.Band.Index.ToString() + @"-" + column.Index.ToString() + "'" +
                     highLightStyle + @">");				
             }
@@ -277,7 +277,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             if(column is TemplatedColumn && ((TemplatedColumn)column).HeaderItem != null && !this.noTemplateRendering ) 
             {   
                 // Render as a template
-                ((TemplatedColumn)column).HeaderItem.RenderControl(this.rw);
+                ((TemplatedColumn)column).HeaderItem.RenderControl(this.o);
             }
             else
             {				
@@ -327,7 +327,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         
         protected override void RenderColumnHeaderPreArea( UltraGridColumn column )
         {
-            w(@" id='" + this.layout.Name + @"c_" + this.currentBand.Index.ToString() + @"_" + column.Index.ToString() + @"'");
+            w(@" id='" + this.lo.Name + @"c_" + this.currentBand.Index.ToString() + @"_" + column.Index.ToString() + @"'");
 			            
             // Section 508 compliance
             if ( column.Header.Title != null && column.Header.Title.Length > 0 )
@@ -337,8 +337,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 
             w(@" columnNo='" + column.Index.ToString() + @"'");
 
-            if ( this.layout.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Header ||
-                this.layout.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
+            if ( this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Header ||
+                this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
             {
                 if (column.WidthResolved != System.Web.UI.WebControls.Unit.Empty)
                 {
@@ -358,8 +358,8 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
             }
 
-            if ( this.layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
-                this.layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
+            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
+                this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
             {
                 if ( column.AllowResizeResolved == Infragistics.WebUI.UltraWebGrid.AllowSizing.Free )
                 {
@@ -367,8 +367,8 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
             }
 
-            if ( this.layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
-                this.layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
+            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
+                this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
             {
                 if ( column.HeaderClickActionResolved == Infragistics.WebUI.UltraWebGrid.HeaderClickAction.SortMulti ||
                     column.HeaderClickActionResolved == Infragistics.WebUI.UltraWebGrid.HeaderClickAction.SortSingle )
@@ -381,7 +381,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             // outlook bar grouping
             if( column.AllowGroupBy == Infragistics.WebUI.UltraWebGrid.AllowGroupBy.Yes && 
-                this.layout.ViewType == ViewType.OutlookGroupBy &&  this.layout.IsMiddleLevelBrowser() ) 
+                this.lo.ViewType == ViewType.OutlookGroupBy &&  this.lo.IsMiddleLevelBrowser() ) 
             {
                 //If there's only one column that's not grouped in the band we wont render the group by image
                 int colsToSort = 0;
@@ -395,11 +395,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                 if (colsToSort < column.Band.Columns.Count - 1 )
                 {
                     w(@"<a href=""javascript:igtbl_doPostBack('" + 
-                        layout.Grid.UniqueID +
+                        lo.Grid.UniqueID +
                         @"','GroupByDrop:group:" + currentBand.Index.ToString() + ":" + column.Index.ToString() +
                         @":true:band:" + currentBand.Index.ToString() +@"');"">");
-                    w(@"<img src=""" + layout.ImageUrls.GroupByImageResolved + @""" border='0'" + 
-                        ( this.layout.Section508Compliant ? " alt='" + SR.GetString("S508Group") + "'" : "" ) +
+                    w(@"<img src=""" + lo.ImageUrls.GroupByImageResolved + @""" border='0'" + 
+                        ( this.lo.Section508Compliant ? " alt='" + SR.GetString("S508Group") + "'" : "" ) +
                         @" onmouseup=""return igtbl_cancelEvent(event);"" imgType='group'></a>" );
                 }
             }
@@ -407,14 +407,14 @@ namespace Infragistics.WebUI.UltraWebGrid
         
         protected override void RenderColumnNonSelFooterStyleClass()
         {
-            if ( this.layout.FooterStyleMerged.IsEmpty() )
+            if ( this.lo.FooterStyleMerged.IsEmpty() )
             {				
                 return;
             }		
 
-            GridItemStyle mergedStyle = this.layout.FooterStyleMerged;
+            GridItemStyle mergedStyle = this.lo.FooterStyleMerged;
 
-            string styleName = GetStyleName( mergedStyle, this.layout.Name + DASH + GridRendererBase.footerClassStr );
+            string styleName = GetStyleName( mergedStyle, this.lo.Name + DASH + GridRendererBase.footerClassStr );
             if(styleName.Length > 0) 
             {
                 w(@" class='" + styleName + @"'");
@@ -430,7 +430,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
             GridItemStyle mergedStyle = band.FooterStyleMerged;
 
-            string styleName = GetStyleName( mergedStyle, this.layout.Name + GridRendererBase.DASH + 
+            string styleName = GetStyleName( mergedStyle, this.lo.Name + GridRendererBase.DASH + 
                 band.Index.ToString() + GridRendererBase.DASH + GridRendererBase.footerClassStr );
             if(styleName.Length > 0) 
             {
@@ -440,13 +440,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         protected override void RenderColumnsFooters(RowsCollection rows)
         {
-            if ( this.layout.ViewType != ViewType.OutlookGroupBy || !(rows[0] is GroupByRow) )
+            if ( this.lo.ViewType != ViewType.OutlookGroupBy || !(rows[0] is GroupByRow) )
             {
                 if( this.currentBand.ColFootersVisibleResolved == Infragistics.WebUI.UltraWebGrid.ShowMarginInfo.Yes )
                 {
                     if( !this.currentBand.HasStationaryFooter || 
-                        ( this.layout.ReadOnly != ReadOnly.No && 
-                        this.layout.ReadOnly != ReadOnly.LevelTwo ) ) 
+                        ( this.lo.ReadOnly != ReadOnly.NotSet && 
+                        this.lo.ReadOnly != ReadOnly.LevelTwo ) ) 
                     {
                         siw( @"<tfoot" );
                         if ( this.currentBand.FooterStyleMerged.Height != System.Web.UI.WebControls.Unit.Empty )
@@ -457,9 +457,9 @@ namespace Infragistics.WebUI.UltraWebGrid
                         indent();
 
                         
-                        if ( this.layout.Bands.Count > 1 && this.layout.ViewType != ViewType.Flat )
+                        if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
                         {
-                            if ( layout.Grid.Page.Site == null || !layout.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
+                            if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
                             {
                                 siw( @"<th" );
                                 if ( rows.Band.HasHeaderStyle )
@@ -499,14 +499,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 
                             w(@">" );
 
-                            w( @"<img src='" + this.layout.ImageUrls.BlankImageResolved + @"' border='0'" +
-                                ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                            w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
+                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                                 @" imgType='blank' style='visibility:hidden;'>" );
                             swl( string.Empty );
                         }
 
-                        if ( this.layout.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Footer ||
-                            this.layout.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
+                        if ( this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Footer ||
+                            this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
                         {
                             this.noTemplateRendering = true;
                         }
@@ -527,7 +527,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             siw( @"<tr" );
 
-            if ( layout.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
+            if ( lo.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
             {
                 w(@" style='height:1%;'");
             }
@@ -541,7 +541,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             siwl(
                 @"<table border='0' cellpadding='" + this.currentBand.CellPaddingResolved +
                 @"' cellspacing='" + this.currentBand.CellSpacingResolved + @"'" +
-                ( this.layout.Section508Compliant ? " summary=''" : "" ) +
+                ( this.lo.Section508Compliant ? " summary=''" : "" ) +
                 @" style='position:relative;" +
                 ( this.currentBand.CellSpacingResolved > 0 || 
                 this.currentBand.BorderCollapseResolved == Infragistics.WebUI.UltraWebGrid.BorderCollapse.Separate ? 
@@ -556,13 +556,13 @@ namespace Infragistics.WebUI.UltraWebGrid
             siwl(@"<colgroup>");
             indent();
 
-            if ( this.layout.Bands.Count > 1 && this.layout.ViewType != ViewType.Flat ) 
+            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat ) 
             {
-                if (layout.Grid.Page.Site == null || !layout.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
+                if (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
                 {
                     siwl(
                         @"<col width='" + 
-                        this.layout.Rows.Band.IndentationResolved +
+                        this.lo.Rows.Band.IndentationResolved +
                         @"px'"           + 
                         // Strict compliant browsers don't factor in cell
                         // borders when rendering col tags
@@ -571,11 +571,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
             }
 					
-            if ( this.layout.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
+            if ( this.lo.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
             {
                 siwl(@"<col width='" + (
-                    this.layout.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
-                    "22px" : this.layout.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
+                    this.lo.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
+                    "22px" : this.lo.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
                 @"'>" );
             }
 
@@ -602,23 +602,23 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 
             siw( @"<tfoot" );
-            if ( this.layout.ReadOnly == ReadOnly.LevelTwo )
+            if ( this.lo.ReadOnly == ReadOnly.LevelTwo )
             {
-                wf(@" id='{0}_foot'", this.layout.Name );
+                wf(@" id='{0}_foot'", this.lo.Name );
                 w(@" stationary='true'");
             }
             swl( @">" );
             indent();
 
 
-            if ( this.layout.Bands.Count > 1 && this.layout.ViewType != ViewType.Flat )
+            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
             {
-                if ( layout.Grid.Page.Site == null || !layout.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
+                if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
                 {                
                     siw( @"<th" );
-                    if ( this.layout.Bands[0].HasHeaderStyle )
+                    if ( this.lo.Bands[0].HasHeaderStyle )
                     {
-                        this.RenderColumnNonSelFooterBandStyleClass( this.layout.Bands[0] );
+                        this.RenderColumnNonSelFooterBandStyleClass( this.lo.Bands[0] );
                     }
                     else
                     {
@@ -630,17 +630,17 @@ namespace Infragistics.WebUI.UltraWebGrid
                                             this.currentBand.FooterStyleMerged.Height.ToString() :
                                             this.currentBand.RowHeightResolved.ToString() ) + @"'" );
 
-                    swl( @"><img src='" + this.layout.ImageUrls.BlankImageResolved + @"' border='0'" +
-                        ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                    swl( @"><img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
+                        ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                         @" imgType='blank' style='visibility:hidden;'></th>" );
                 }
             }
-            if( this.layout.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
+            if( this.lo.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
             {
                 siw( @"<th" );
-                if ( this.layout.Bands[0].HasHeaderStyle )
+                if ( this.lo.Bands[0].HasHeaderStyle )
                 {
-                    this.RenderColumnNonSelFooterBandStyleClass( this.layout.Bands[0] );
+                    this.RenderColumnNonSelFooterBandStyleClass( this.lo.Bands[0] );
                 }
                 else
                 {
@@ -654,14 +654,14 @@ namespace Infragistics.WebUI.UltraWebGrid
                                         this.currentBand.FooterStyleMerged.Height.ToString() :
                                         this.currentBand.RowHeightResolved.ToString() ) + @"'" );
 
-                swl( @"><img src='" + this.layout.ImageUrls.BlankImageResolved + @"' border='0'" +
-                    ( this.layout.Section508Compliant ? " alt=''" : "" ) +
+                swl( @"><img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
+                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
                     @" imgType='blank' style='visibility:hidden;'></th>" );
             }
 
-            foreach ( UltraGridColumn column in this.layout.Bands[0].Columns)
+            foreach ( UltraGridColumn column in this.lo.Bands[0].Columns)
             {
-                this.RenderColumnFooter(this.layout.Rows, column);
+                this.RenderColumnFooter(this.lo.Rows, column);
             }
 
             outdent();

@@ -1022,7 +1022,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						items.Add( lo.Bands[i] );
 					}
 				}
-				else if ( lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || lo.GroupByBox.ShowBandLabels == ShowBandLabels.NotSet )
+				else if ( lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || lo.GroupByBox.ShowBandLabels == ShowBandLabels.Default )
 				{
 					if ( bandCount > 0 )
 					{
@@ -1035,7 +1035,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 
 
-			if ( lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || lo.GroupByBox.ShowBandLabels == ShowBandLabels.NotSet )
+			if ( lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || lo.GroupByBox.ShowBandLabels == ShowBandLabels.Default )
 			{
 				if ( items.Count > 0 )
 				{
@@ -1232,7 +1232,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			indent();
 
 
-			if ( lo.AddNewBox.View == AddNewBoxView.Stacked )
+			if ( lo.AddNewBox.View == AddNewBoxView.Full )
 			{
 				for ( int i = 0; i < lo.Bands.Count; i++ )
 				{
@@ -1638,7 +1638,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					s.Append( concat ( " vertical-align:" , style.VerticalAlign.ToString().ToLower(CultureInfo.CurrentCulture) , ";" , newLine ) );
 				}
-				if ( style.TextOverflow != TextOverflow.NotSet )
+				if ( style.TextOverflow != TextOverflow.Clip )
 				{
 					s.Append( concat ( " overflow:hidden;" , newLine ) );
 					s.Append( concat ( " text-overflow:" , style.TextOverflow.ToString().ToLower(CultureInfo.CurrentCulture) , ";" , newLine ) );

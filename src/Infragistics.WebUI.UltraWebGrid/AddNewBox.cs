@@ -178,7 +178,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 			set
 			{
-				if ((this.lo == null || this.lo.ReadOnly == UltraGridLayout.ReadOnlySetting.No)
+				if ((this.lo == null || this.lo.ReadOnly == ReadOnly.NotSet)
 					|| this.lo == null
 					|| value == true)
 				{

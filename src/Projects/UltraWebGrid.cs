@@ -11,11 +11,8 @@ namespace Infragistics.WebUI.UltraWebGrid
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.ComponentModel.Design.Serialization;
-    using Infragistics.Shared.Platform;
     using Infragistics.WebUI.Shared;
-    using Infragistics.WebUI.Shared.TrackedSerialization;
     using System.Runtime.InteropServices;
-    using Infragistics.WebUI.UltraWebGrid.ValueList;
 
     /// <summary>
     /// KeyedObjectCollectionBase is a base class for collections 

@@ -13,12 +13,7 @@ namespace Infragistics.WebUI.UltraWebGrid
     using Infragistics.WebUI.Util.Serialization;
     using Infragistics.WebUI.UltraWebGrid.Design;
     using System.Web.UI.Design;
-	using Infragistics.WebUI.Shared.Design;
 	using System.Web.Compilation;
-    using Infragistics.WebUI.UltraWebGrid.DataProviders;
-    using Infragistics.WebUI.UltraWebGrid.Util;
-    using Infragistics.WebUI.UltraWebGrid.SwapSort;
-    using Infragistics.WebUI.Util.Exportable;
     
     public partial class UltraWebGrid
 	{

@@ -95,7 +95,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					tw.WriteAttributeString("AllowUpdateDefault", lo.AllowUpdateDefault.ToString() );
 				if( lo.AutoGenerateColumns != true )
 					tw.WriteAttributeString("AutoGenerateColumns", lo.AutoGenerateColumns.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
-				if( lo.BorderCollapseDefault != BorderCollapse.Default )
+				if( lo.BorderCollapseDefault != BorderCollapse.Collapse )
 					tw.WriteAttributeString("BorderCollapseDefault", lo.BorderCollapseDefault.ToString() );
 				if( lo.CellClickActionDefault != CellClickAction.CellSelect )
 					tw.WriteAttributeString("CellClickActionDefault", lo.CellClickActionDefault.ToString() );
@@ -115,19 +115,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 					tw.WriteAttributeString("JavaScriptFileName", lo.JavaScriptFileName );
 				if( lo.JavaScriptFileNameCommon != "/ig_common/20043/Scripts/ig_csom.js" )
 					tw.WriteAttributeString("JavaScriptFileNameCommon", lo.JavaScriptFileNameCommon );
-				if( lo.LoadOnDemand != LoadOnDemand.None )
+				if( lo.LoadOnDemand != LoadOnDemand.NotSet )
 					tw.WriteAttributeString("LoadOnDemand", lo.LoadOnDemand.ToString() );
 				if( lo.MergeStyles != true )
 					tw.WriteAttributeString("MergeStyles", lo.MergeStyles.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
-				if( lo.ReadOnly != Infragistics.WebUI.UltraWebGrid.ReadOnly.Unspecified )
+				if( lo.ReadOnly != Infragistics.WebUI.UltraWebGrid.ReadOnly.NotSet )
 					tw.WriteAttributeString("ReadOnly", lo.ReadOnly.ToString() );
 				if( lo.RowSelectorsDefault != RowSelectors.Yes )
 					tw.WriteAttributeString("RowSelectorsDefault", lo.RowSelectorsDefault.ToString() );
 				if( lo.RowSizingDefault != AllowSizing.Fixed )
 					tw.WriteAttributeString("RowSizingDefault", lo.RowSizingDefault.ToString() );
-				if( lo.ScrollBar != ScrollBar.Yes )
+				if( lo.ScrollBar != ScrollBar.Auto )
 					tw.WriteAttributeString("ScrollBar", lo.ScrollBar.ToString() );
-				if( lo.StationaryMargins != StationaryMargins.None )
+				if( lo.StationaryMargins != StationaryMargins.No )
 					tw.WriteAttributeString("StationaryMargins", lo.StationaryMargins.ToString() );
 				if( lo.Version != null )
 					tw.WriteAttributeString("Version", lo.Version.ToString() );
@@ -342,7 +342,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("Hidden", addNewBox.Hidden.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
 			if( addNewBox.ButtonConnectorColor != Color.Empty )
 				tw.WriteAttributeString("ButtonConnectorColor", addNewBox.ButtonConnectorColor.ToArgb().ToString() );
-			if( addNewBox.ButtonConnectorStyle != ConnectorStyle.Dash )
+			if( addNewBox.ButtonConnectorStyle != BorderStyle.NotSet )
 				tw.WriteAttributeString("ButtonConnectorStyle", addNewBox.ButtonConnectorStyle.ToString() );
 			if( addNewBox.Location != BoxLocation.Bottom )
 				tw.WriteAttributeString("Location", addNewBox.Location.ToString() );
@@ -360,7 +360,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if( groupByBox.ButtonConnectorColor != Color.Empty )
 				tw.WriteAttributeString("ButtonConnectorColor", groupByBox.ButtonConnectorColor.ToArgb().ToString() );
-			if( groupByBox.ButtonConnectorStyle != ConnectorStyle.Dash )
+			if( groupByBox.ButtonConnectorStyle != BorderStyle.NotSet )
 				tw.WriteAttributeString("ButtonConnectorStyle", groupByBox.ButtonConnectorStyle.ToString() );
 			if( groupByBox.Location != BoxLocation.Bottom )
 				tw.WriteAttributeString("Location", groupByBox.Location.ToString() );
@@ -381,7 +381,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("AllowActivation", ao.AllowActivation.ToString() );
 			if( ao.BorderColor != Color.Empty )
 				tw.WriteAttributeString("BorderColor", ao.BorderColor.ToArgb().ToString() );
-			if( ao.BorderStyle != ActivationBorderStyle.Top )
+			if( ao.BorderStyle != BorderStyle.Solid )
 				tw.WriteAttributeString("BorderStyle", ao.BorderStyle.ToString() );
 			if( ao.BorderWidth != 0 )
 				tw.WriteAttributeString("BorderWidth", ao.BorderWidth.ToString() );
@@ -400,11 +400,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("PageCount", pager.PageCount.ToString() );
 			if( pager.AllowCustomPaging )
 				tw.WriteAttributeString("AllowCustomPaging", pager.AllowCustomPaging.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
-			if( pager.StyleMode != PagerStyleMode.OptionsSample )
+			if( pager.StyleMode != PagerStyleMode.Numeric )
 				tw.WriteAttributeString("StyleMode", pager.StyleMode.ToString() );
 			if( pager.PagerAppearance != PagerAppearance.Bottom )
 				tw.WriteAttributeString("PagerAppearance", pager.PagerAppearance.ToString() );
-			if( pager.Alignment != HorizontalAlign.NotSet ) 
+			if( pager.Alignment != PagerAlignment.Right ) 
 				tw.WriteAttributeString("Alignment", pager.Alignment.ToString() );
 			if( pager.PrevText != "Prev" )
 				tw.WriteAttributeString("PrevText", pager.PrevText );
@@ -442,7 +442,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("VerticalAlign", style.VerticalAlign.ToString() );
 			if( style.Cursor != Cursors.NotSet )
 				tw.WriteAttributeString("Cursor", style.Cursor.ToString() );
-			if( style.TextOverflow != TextOverflow.NotSet )
+			if( style.TextOverflow != TextOverflow.Clip )
 				tw.WriteAttributeString("TextOverflow", style.TextOverflow.ToString() );
 			if( style.Font != null && ((style.Font.Name != null && style.Font.Name.Length > 0)||(! style.Font.Size.IsEmpty || style.Font.Bold == true || style.Font.Italic == true || style.Font.Overline == true || style.Font.Underline == true)))
 				WriteFont(style.Font,tw);
@@ -568,23 +568,23 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("AddButtonCaption", band.AddButtonCaption.ToString() );
 			if( band.AddButtonToolTipText != null && band.AddButtonToolTipText.Length > 0 )
 				tw.WriteAttributeString("AddButtonToolTipText", band.AddButtonToolTipText.ToString() );
-			if( band.AllowAdd != AllowAdd.DefaultForBand )
+			if( band.AllowAdd != AllowAddNew.NotSet )
 				tw.WriteAttributeString("AllowAdd", band.AllowAdd.ToString() );
-			if( band.AllowColSizing != AllowSizing.DefaultForBand  )
+			if( band.AllowColSizing != AllowSizing.NotSet  )
 				tw.WriteAttributeString("AllowColSizing", band.AllowColSizing.ToString() );
-			if( band.AllowColumnMoving != AllowColumnMoving.DefaultForBand )
+			if( band.AllowColumnMoving != AllowColumnMoving.NotSet )
 				tw.WriteAttributeString("AllowColumnMoving", band.AllowColumnMoving.ToString() );
-			if( band.AllowDelete != AllowDelete.DefaultForBand )
+			if( band.AllowDelete != AllowDelete.NotSet )
 				tw.WriteAttributeString("AllowDelete", band.AllowDelete.ToString() );
-			if( band.AllowSorting != AllowSorting.DefaultForBand )
+			if( band.AllowSorting != AllowSorting.NotSet )
 				tw.WriteAttributeString("AllowSorting", band.AllowSorting.ToString() );
-			if( band.AllowUpdate != AllowUpdate.DefaultForBand )
+			if( band.AllowUpdate != AllowUpdate.NotSet )
 				tw.WriteAttributeString("AllowUpdate", band.AllowUpdate.ToString() );
 			if( band.BaseTableName != null && band.BaseTableName.Length > 0 )
 				tw.WriteAttributeString("BaseTableName", band.BaseTableName.ToString() );
-			if( band.BorderCollapse != BorderCollapse.Default )
+			if( band.BorderCollapse != BorderCollapse.NotSet )
 				tw.WriteAttributeString("BorderCollapse", band.BorderCollapse.ToString() );
-			if( band.CellClickAction != CellClickAction.Default )
+			if( band.CellClickAction != CellClickAction.NotSet )
 				tw.WriteAttributeString("CellClickAction", band.CellClickAction.ToString() );
 			if( band.CellPadding != 0 )
 				tw.WriteAttributeString("CellPadding", band.CellPadding.ToString() );
@@ -592,9 +592,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("CellSpacing", band.CellSpacing.ToString() );
 			if( band.ChildBandColumn != null && band.ChildBandColumn.Length > 0 )
 				tw.WriteAttributeString("ChildBandColumn", band.ChildBandColumn.ToString() );
-			if( band.ColFootersVisible != ShowMarginInfo.Default )
+			if( band.ColFootersVisible != ShowMarginInfo.NotSet )
 				tw.WriteAttributeString("ColFootersVisible", band.ColFootersVisible.ToString() );
-			if( band.ColHeadersVisible != ShowMarginInfo.Default )
+			if( band.ColHeadersVisible != ShowMarginInfo.NotSet )
 				tw.WriteAttributeString("ColHeadersVisible", band.ColHeadersVisible.ToString() );
 			if( band.CollapseImage != null && band.CollapseImage.Length > 0 )
 				tw.WriteAttributeString("CollapseImage", band.CollapseImage.ToString() );
@@ -608,13 +608,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("DefaultColWidth", band.DefaultColWidth.ToString() );
 			if( band.DefaultRowHeight != Unit.Empty )
 				tw.WriteAttributeString("DefaultRowHeight", band.DefaultRowHeight.ToString() );
-			if( band.Expandable != Expandable.Default )
+			if( band.Expandable != Expandable.NotSet )
 				tw.WriteAttributeString("Expandable", band.Expandable.ToString() );
 			if( band.ExpandImage != null )
 				tw.WriteAttributeString("ExpandImage", band.ExpandImage.ToString() );
-			if( band.GridLines != UltraGridLines.Default )
+			if( band.GridLines != UltraGridLines.NotSet )
 				tw.WriteAttributeString("GridLines", band.GridLines.ToString() );
-			if( band.HeaderClickAction != HeaderClickAction.Default )
+			if( band.HeaderClickAction != HeaderClickAction.NotSet )
 				tw.WriteAttributeString("HeaderClickAction", band.HeaderClickAction.ToString() );
 			if( band.Hidden != false )
 				tw.WriteAttributeString("Hidden", band.Hidden.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
@@ -624,15 +624,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("Key", band.Key.ToString() );
 			if( band.NullText != null && band.NullText.Length > 0 )
 				tw.WriteAttributeString("NullText", band.NullText.ToString() );
-			if( band.RowSelectors != RowSelectors.Unspecified )
+			if( band.RowSelectors != RowSelectors.NotSet )
 				tw.WriteAttributeString("RowSelectors", band.RowSelectors.ToString() );
-			if( band.RowSizing != AllowSizing.DefaultForBand )
+			if( band.RowSizing != AllowSizing.NotSet )
 				tw.WriteAttributeString("RowSizing", band.RowSizing.ToString() );
-			if( band.SelectTypeCell != SelectType.Default )
+			if( band.SelectTypeCell != SelectType.NotSet )
 				tw.WriteAttributeString("SelectTypeCell", band.SelectTypeCell.ToString() );
-			if( band.SelectTypeCol != SelectType.Default )
+			if( band.SelectTypeCol != SelectType.NotSet )
 				tw.WriteAttributeString("SelectTypeCol", band.SelectTypeCol.ToString() );
-			if( band.SelectTypeRow != SelectType.Default )
+			if( band.SelectTypeRow != SelectType.NotSet )
 				tw.WriteAttributeString("SelectTypeRow", band.SelectTypeRow.ToString() );
 
 			if( band.HasEditCellStyle && ! band.EditCellStyle.IsEmpty() )
@@ -734,15 +734,15 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("AllowGroupBy", column.AllowGroupBy.ToString() );
 			if( column.AllowNull != true )
 				tw.WriteAttributeString("AllowNull", column.AllowNull.ToString() );
-			if( column.AllowResize != AllowSizing.DefaultForBand )
+			if( column.AllowResize != AllowSizing.NotSet )
 				tw.WriteAttributeString("AllowResize", column.AllowResize.ToString() );
-			if( column.AllowUpdate != AllowUpdate.DefaultForBand )
+			if( column.AllowUpdate != AllowUpdate.NotSet )
 				tw.WriteAttributeString("AllowUpdate", column.AllowUpdate.ToString() );
 			if( column.BaseColumnName != null && column.BaseColumnName.Length > 0 )
 				tw.WriteAttributeString("BaseColumnName", column.BaseColumnName.ToString() );
-			if( column.Case != ValueCase.Unset )
+			if( column.Case != Case.Unchanged )
 				tw.WriteAttributeString("Case", column.Case.ToString() );
-			if( column.CellButtonDisplay != CellButtonDisplay.Default )
+			if( column.CellButtonDisplay != CellButtonDisplay.OnMouseEnter )
 				tw.WriteAttributeString("CellButtonDisplay", column.CellButtonDisplay.ToString() );
 			if( column.DataType != null && column.DataType != "System.String" )
 				tw.WriteAttributeString("DataType", column.DataType.ToString() );
@@ -752,11 +752,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("FieldLen", column.FieldLen.ToString() );
 			if( column.FooterText != null )
 				tw.WriteAttributeString("FooterText", column.FooterText.ToString() );
-			if( column.FooterTotal != FooterTotal.Unspecified )
+			if( column.FooterTotal != SummaryInfo.Text )
 				tw.WriteAttributeString("FooterTotal", column.FooterTotal.ToString() );
 			if( column.Format != null )
 				tw.WriteAttributeString("Format", column.Format.ToString() );
-			if( column.HeaderClickAction != HeaderClickAction.Default )
+			if( column.HeaderClickAction != HeaderClickAction.NotSet )
 				tw.WriteAttributeString("HeaderClickAction", column.HeaderClickAction.ToString() );
 			if( column.HeaderText != null )
 				tw.WriteAttributeString("HeaderText", column.HeaderText.ToString() );
@@ -774,7 +774,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				tw.WriteAttributeString("Selected", column.Selected.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
 			if( column.ServerOnly != false )
 				tw.WriteAttributeString("ServerOnly", column.ServerOnly.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ) );
-			if( column.Type != ColumnType.Generic )
+			if( column.Type != ColumnType.NotSet )
 				tw.WriteAttributeString("Type", column.Type.ToString() );
 			if( column.Width != Unit.Empty )
 				tw.WriteAttributeString("Width", column.Width.ToString() );
@@ -854,7 +854,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					tw.WriteAttributeString("Selected",row.Selected.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ));
 				if( row.ShowExpand != false )
 					tw.WriteAttributeString("ShowExpand",row.ShowExpand.ToString().ToLower( System.Globalization.CultureInfo.CurrentCulture ));
-				if( row.Sizing != AllowSizing.DefaultForBand )
+				if( row.Sizing != AllowSizing.NotSet )
 					tw.WriteAttributeString("Sizing",row.Sizing.ToString());
 				if( row.Tag != null )
 					tw.WriteAttributeString( "Tag", row.Tag.ToString());
@@ -909,7 +909,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			tw.WriteStartElement("Cell");
 			if( xmlRender )
 				tw.WriteAttributeString( "i", cell.Column.Index.ToString());
-			if( cell.AllowEditing != Infragistics.WebUI.UltraWebGrid.AllowEditing.Unspecified )
+			if( cell.AllowEditing != Infragistics.WebUI.UltraWebGrid.AllowEditing.NotSet )
 				tw.WriteAttributeString("AllowEditing",cell.AllowEditing.ToString());
 			if( cell.ColSpan != 1 )
 				tw.WriteAttributeString("ColSpan",cell.ColSpan.ToString());
@@ -978,8 +978,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			for( int i = 0; i < validators.Count; i++ )
 			{
 				tw.WriteStartElement("ValidatorItem");
-				if( validators[i].Value != null && validators[i].Value.Length > 0 )
-					tw.WriteAttributeString("Value", validators[i].Value );
+				if( ((ValidatorItem)validators[i]).Value != null && ((ValidatorItem)validators[i]).Value.Length > 0 )
+					tw.WriteAttributeString("Value", ((ValidatorItem)validators[i]).Value );
 				tw.WriteEndElement();
 			}
 			tw.WriteEndElement();

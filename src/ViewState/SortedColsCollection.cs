@@ -42,7 +42,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             
 			if (!webGridColumn.IsGroupByColumn && Band != null && base.Count > 0)
 			{
-				if (Band.HeaderClickAction == HeaderClickAction.SortSingle || (Band.HeaderClickAction == HeaderClickAction.Default 
+				if (Band.HeaderClickAction == HeaderClickAction.SortSingle || (Band.HeaderClickAction == HeaderClickAction.NotSet 
 					&& Band.Layout.HeaderClickActionDefault == HeaderClickAction.SortSingle))
 				{					
 					while (base.Count > 0 && !this[base.Count - 1].IsGroupByColumn)
@@ -86,7 +86,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (!webGridColumn.IsGroupByColumn && base.Count > 0)
 				{
-					if (Band.HeaderClickAction == HeaderClickAction.SortSingle || (Band.HeaderClickAction == HeaderClickAction.Default 
+					if (Band.HeaderClickAction == HeaderClickAction.SortSingle || (Band.HeaderClickAction == HeaderClickAction.NotSet 
 						&& Band.Layout.HeaderClickActionDefault == HeaderClickAction.SortSingle))
 					{					
 						while (base.Count > 0 && !this[base.Count - 1].IsGroupByColumn)

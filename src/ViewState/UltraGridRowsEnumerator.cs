@@ -45,7 +45,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if ( mode == RowsEnumMode.ChangedRows )
 					{
-						if ( r.DataChanged == DataChanged.None )
+						if ( r.DataChanged == DataChanged.Unchanged )
 							continue;
 						else
 							return r;
@@ -74,7 +74,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if ( this.mode == RowsEnumMode.ChangedRows )
 					{
-						if ( r.DataChanged != DataChanged.None )
+						if ( r.DataChanged != DataChanged.Unchanged )
 							return r;
 						else 
 							continue;

@@ -899,7 +899,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc {
 				return obj.Equals(this);
 
 			FooterValueReference other = obj as FooterValueReference;
-			return null != other && this.footerValue == other.footerValue;
+			return null != other && this.footerValue == other.footerValue && this.columnIndex == other.columnIndex;
 		}
 
 		#endregion //Equals

@@ -10,7 +10,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// Class RendererDHTMLGrid.
 	/// </summary>
-	internal class RenderDHTMLGrid : GridRendererBase
+	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
 		private const string gridReadOnlyInitCode = "function igtblro_initGrid(gridId){\n" +
 			"var mainGrid=document.getElementById(gridId+\"_main\");\n" +
@@ -139,7 +139,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			
 			siw("<table border='0' cellpadding='0' cellspacing='0' id='" + lo.Name + "_main'" + (lo.Section508Compliant ? " summary=''":""));
 			RenderTableFrameStyle();
-			if( lo.ReadOnly == ReadOnly.False ) 
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
 			{
 				w(" onfocus=\"igtbl_activate('" + lo.Name + "');\"");
 				w(" onresize=\"igtbl_onResize('" + lo.Name + "');\" onmousemove=\"igtbl_tableMouseMove(event,'" + lo.Name + "');\" onmouseup=\"igtbl_tableMouseUp(event,'" + lo.Name + "');\"");			
@@ -275,11 +275,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 			w("width:100%;");
 			if( lo.FrameStyle.Height != Unit.Empty ) w("height:100%;");
 			w("\"");
-			if( lo.ReadOnly == ReadOnly.False ) 
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
 			{
 				w(" onscroll='igtbl_onScroll(event,\"" + lo.Name + "\");'");
 			}
-			else if (lo.ReadOnly == ReadOnly.LevelTwo && lo.StationaryMargins != StationaryMargins.None)
+			else if (lo.ReadOnly == ReadOnly.LevelTwo && lo.StationaryMargins != StationaryMargins.No)
 			{
 				w(" onscroll='igtblro_onScrollResize(\"" + lo.Name + "\");' onresize=\"igtblro_onScrollResize('" + lo.Name + "');\"");			
 			}
@@ -294,7 +294,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w(" onscroll=\"this.scrollLeft=0;this.scrollTop=0;return igtbl_cancelEvent(event);\"");
 			}
 			w(" tabIndex='" + lo.Grid.TabIndex + "' hideFocus='true'");
-			if( lo.ReadOnly == ReadOnly.False )
+			if( lo.ReadOnly == ReadOnly.NotSet )
 			{
 				if(lo.ActivationObject.AllowActivation) 
 				{
@@ -310,7 +310,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			swl(">");
 			RenderTable(lo.Grid.Rows);
 
-			if( lo.ReadOnly == ReadOnly.False ) 
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
 			{
 				bool vl = false, et = false, ml = false, bt = false;
 				for( int i = 0 ; i < (lo.ViewType == ViewType.Flat ? 1:lo.Bands.Count) && (!vl || !et || !ml || !bt) ; i++ ) 
@@ -418,7 +418,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		protected override void RenderRowEditTemplates()
 		{
-			if (lo.ReadOnly != ReadOnly.False)
+			if (lo.ReadOnly != ReadOnly.NotSet)
 			{
 				return;
 			}
@@ -438,19 +438,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		protected override void RenderHeadingArea() 
 		{
-			if( lo.ViewType == ViewType.OutlookGroupBy && lo.GroupByBox.Location == GroupByBoxLocation.Top && !lo.GroupByBox.Hidden) 
+			if( lo.ViewType == ViewType.OutlookGroupBy && lo.GroupByBox.Location == BoxLocation.Top && !lo.GroupByBox.Hidden) 
 			{
 				this.RenderGroupByBox();
 			}
 			
-			if( this.addNewIncl && lo.AddNewBox.Location == AddNewBoxLocation.Top ) 
+			if( this.addNewIncl && lo.AddNewBox.Location == BoxLocation.Top ) 
 			{
 				this.RenderAddNewBox();
 			}
 
 			if(currentBand.HasStationaryHeader)
 			{
-				if(lo.ReadOnly == ReadOnly.False || lo.ReadOnly == ReadOnly.LevelTwo)
+				if(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo)
 				{
 					this.RenderHeaderStationary();
 				}

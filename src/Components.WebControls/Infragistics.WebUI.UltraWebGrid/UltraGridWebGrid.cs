@@ -15,7 +15,6 @@ using Infragistics.WebUI.UltraWebGrid.Design;
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Util;
 using Infragistics.WebUI.CalcEngine;
-using Infragistics.Shared.Localization;
 using TypeConverterAttribute = System.ComponentModel.TypeConverterAttribute;
 
 namespace Infragistics.WebUI.UltraWebGrid
@@ -107,9 +106,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ActiveCellChangeEventHandler ActiveCellChange
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.h += value;  }
+			add    {  this.activeCellChangeHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.h -= value;  }
+			remove {  this.activeCellChangeHandler -= value;  }
 		}
 
 		/// <summary>
@@ -119,10 +118,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnActiveCellChange( UltraGridCell cell )
 		{
-			if ( null != this.h )
+			if ( null != this.activeCellChangeHandler )
 			{
 				CellEventArgs e = new CellEventArgs (cell);
-				h( this, e );
+				activeCellChangeHandler( this, e );
 				return e.Cancel;
 			}
                 
@@ -137,10 +136,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnActiveCellChange( UltraGridCell cell, object data )
 		{
-			if ( null != this.h )
+			if ( null != this.activeCellChangeHandler )
 			{
 				CellEventArgs e = new CellEventArgs (cell, data);
-				h( this, e );
+				activeCellChangeHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -149,7 +148,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ActiveCellChangeHandled()
 		{
-			return this.h != null;
+			return this.activeCellChangeHandler != null;
 		}
 
 		/// <summary>
@@ -161,9 +160,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ActiveRowChangeEventHandler ActiveRowChange 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.j += value;  }
+			add    {  this.activeRowChangeHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.j -= value;  }
+			remove {  this.activeRowChangeHandler -= value;  }
 		}
 
 		/// <summary>
@@ -173,10 +172,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnActiveRowChange(UltraGridRow row)
 		{
-			if ( null != this.j )
+			if ( null != this.activeRowChangeHandler )
 			{
 				RowEventArgs e = new RowEventArgs ( row );
-				j( this, e ); 
+				activeRowChangeHandler( this, e ); 
 				return e.Cancel;
 			}
 			return false;
@@ -190,10 +189,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnActiveRowChange( UltraGridRow row, object data )
 		{
-			if ( null != this.j  )
+			if ( null != this.activeRowChangeHandler  )
 			{
 				RowEventArgs e = new RowEventArgs ( row, data );
-				j( this, e ); 
+				activeRowChangeHandler( this, e ); 
 				return e.Cancel;
 			}
 
@@ -202,7 +201,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ActiveRowChangeHandled()
 		{
-			return this.j != null;
+			return this.activeRowChangeHandler != null;
 		}
 
 		/// <summary>
@@ -214,9 +213,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event AddRowEventHandler AddRow
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.k += value;  }
+			add    {  this.addRowHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.k -= value;  }
+			remove {  this.addRowHandler -= value;  }
 		}
 
 		/// <summary>
@@ -226,10 +225,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnAddRow(UltraGridRow row)
 		{
-			if ( null != this.k )
+			if ( null != this.addRowHandler )
 			{
 				RowEventArgs e = new RowEventArgs ( row );
-				k( this, e );
+				addRowHandler( this, e );
                 return e.Cancel;
 			}
 			return false;
@@ -237,7 +236,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool AddRowHandled()
 		{
-			return this.k != null;
+			return this.addRowHandler != null;
 		}
 
 		/// <summary>
@@ -249,9 +248,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event AddRowBatchEventHandler AddRowBatch
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.l += value;  }
+			add    {  this.addRowBatchHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.l -= value;  }
+			remove {  this.addRowBatchHandler -= value;  }
 		}
 
 		/// <summary>
@@ -261,10 +260,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnAddRowBatch(UltraGridRow row)
 		{
-			if ( null != this.l )
+			if ( null != this.addRowBatchHandler )
 			{
 				RowEventArgs e = new RowEventArgs ( row );
-				l( this, e );
+				addRowBatchHandler( this, e );
                 return e.Cancel;
 			}
                 
@@ -273,7 +272,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool AddRowBatchHandled()
 		{
-			return this.l != null;
+			return this.addRowBatchHandler != null;
 		}
 
 		/// <summary>
@@ -285,9 +284,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ClickCellButtonEventHandler ClickCellButton 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.n += value;  }
+			add    {  this.clickCellButtonHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.n -= value;  }
+			remove {  this.clickCellButtonHandler -= value;  }
 		}
 
 		/// <summary>
@@ -296,13 +295,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell">The cell whose button was clicked.</param>
 		public virtual void OnClickCellButton(UltraGridCell cell)
 		{
-			if ( null != this.n )
-				n( this, new CellEventArgs ( cell ) ); 
+			if ( null != this.clickCellButtonHandler )
+				clickCellButtonHandler( this, new CellEventArgs ( cell ) ); 
 		}
 
 		internal bool ClickCellButtonHandled()
 		{
-			return this.n != null;
+			return this.clickCellButtonHandler != null;
 		}
 
 		/// <summary>
@@ -314,9 +313,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ClickEventHandler Click 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.q += value;  }
+			add    {  this.clickHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.q -= value;  }
+			remove {  this.clickHandler -= value;  }
 		}
 
 		/// <summary>
@@ -327,13 +326,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell">The cell that was clicked</param>
 		public virtual void OnClick(UltraGridRow row, UltraGridColumn column, UltraGridCell cell)
 		{
-			if ( null != this.q )
-				q( this, new ClickEventArgs ( row, column, cell ) );  
+			if ( null != this.clickHandler )
+				clickHandler( this, new ClickEventArgs ( row, column, cell ) );  
 		}
 		
 		internal bool ClickHandled()
 		{
-			return this.q != null;
+			return this.clickHandler != null;
 		}
 
 		/// <summary>
@@ -345,9 +344,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event CollapseRowEventHandler CollapseRow 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.u += value;  }
+			add    {  this.collapseRowHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.u -= value;  }
+			remove {  this.collapseRowHandler -= value;  }
 		}
 
 		/// <summary>
@@ -357,10 +356,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnCollapseRow(UltraGridRow row)
 		{
-			if ( null != this.u )
+			if ( null != this.collapseRowHandler )
 			{
 				RowEventArgs e = new RowEventArgs ( row );
-				u( this, e );
+				collapseRowHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -369,7 +368,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool CollapseRowHandled()
 		{
-			return this.u != null;
+			return this.collapseRowHandler != null;
 		}
 
 		/// <summary>
@@ -381,9 +380,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ColumnMoveEventHandler ColumnMove 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.z += value;  }
+			add    {  this.columnMoveHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.z -= value;  }
+			remove {  this.columnMoveHandler -= value;  }
 		}
 
 		/// <summary>
@@ -397,7 +396,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if ( ColumnMoveHandled() )
 			{
 				ColumnEventArgs e = new ColumnEventArgs ( column, index );
-				z( this, e );
+				columnMoveHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -406,7 +405,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ColumnMoveHandled()
 		{
-			return this.z != null;
+			return this.columnMoveHandler != null;
 		}
 
 		/// <summary>
@@ -418,9 +417,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ColumnSizeChangeEventHandler ColumnSizeChange 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.aa += value;  }
+			add    {  this.columnSizeChangeHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.aa -= value;  }
+			remove {  this.columnSizeChangeHandler -= value;  }
 		}
 
 		/// <summary>
@@ -431,10 +430,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnColumnSizeChange(UltraGridColumn column, object newSize)
 		{
-			if ( null != this.aa )
+			if ( null != this.columnSizeChangeHandler )
 			{
 				ColumnEventArgs e = new ColumnEventArgs ( column, newSize );
-				aa( this, e );
+				columnSizeChangeHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -443,7 +442,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ColumnSizeChangeHandled()
 		{
-            return this.aa != null;
+            return this.columnSizeChangeHandler != null;
 		}
 		
 		/// <summary>
@@ -455,9 +454,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ClickEventHandler DblClick 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ab += value;  }
+			add    {  this.secondClickHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ab -= value;  }
+			remove {  this.secondClickHandler -= value;  }
 		}
 
 		/// <summary>
@@ -468,13 +467,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="cell">The cell that was clicked.</param>
 		public virtual void OnDblClick(UltraGridRow row, UltraGridColumn column, UltraGridCell cell )
 		{
-			if ( null != this.ab )
-				ab( this, new ClickEventArgs ( row, column, cell ) );  
+			if ( null != this.secondClickHandler )
+				secondClickHandler( this, new ClickEventArgs ( row, column, cell ) );  
 		}
 
 		internal bool DblClickHandled()
 		{
-			return this.ab != null;
+			return this.secondClickHandler != null;
 		}
 
 		/// <summary>
@@ -486,9 +485,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event DeleteRowEventHandler DeleteRow 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ac += value;  }
+			add    {  this.deleteRowHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ac -= value;  }
+			remove {  this.deleteRowHandler -= value;  }
 		}
 
 		/// <summary>
@@ -499,11 +498,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnDeleteRow(UltraGridRow row, int index)
 		{
-			if ( null != this.ac )
+			if ( null != this.deleteRowHandler )
 			{
 				// An index of -1 is passed on as no index.
 				RowEventArgs e = new RowEventArgs ( row, index == -1 ? null : (object)index );
-				ac( this, e );
+				deleteRowHandler( this, e );
 				return e.Cancel;	
 			}
 
@@ -512,7 +511,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowHandled()
 		{
-			return this.ac != null;
+			return this.deleteRowHandler != null;
 		}
 
 		/// <summary>
@@ -524,9 +523,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event DeleteRowBatchEventHandler DeleteRowBatch 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ad += value;  }
+			add    {  this.deleteRowBatchHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ad -= value;  }
+			remove {  this.deleteRowBatchHandler -= value;  }
 		}
 
 		/// <summary>
@@ -537,11 +536,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnDeleteRowBatch(UltraGridRow row, int index)
 		{
-			if ( null != this.ad )
+			if ( null != this.deleteRowBatchHandler )
 			{
                 // An index of -1 is passed on as no index.
 				RowEventArgs e = new RowEventArgs ( row, index == -1 ? null : (object)index );
-				ad( this, e );
+				deleteRowBatchHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -550,7 +549,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool DeleteRowBatchHandled()
 		{
-			return this.ad != null;
+			return this.deleteRowBatchHandler != null;
 		}
 
 		
@@ -563,9 +562,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event ExpandRowEventHandler ExpandRow 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ae += value;  }
+			add    {  this.expandRowHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ae -= value;  }
+			remove {  this.expandRowHandler -= value;  }
 		}
 
 		/// <summary>
@@ -575,10 +574,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnExpandRow(UltraGridRow row)
 		{
-			if ( null != this.ae )
+			if ( null != this.expandRowHandler )
 			{
 				RowEventArgs e = new RowEventArgs ( row );
-				ae( this, e );
+				expandRowHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -587,7 +586,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool ExpandRowHandled()
 		{
-			return this.ae != null;
+			return this.expandRowHandler != null;
 		}
 		
 		/// <summary>
@@ -599,9 +598,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event GroupColumnEventHandler GroupColumn 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.af += value;  }
+			add    {  this.groupColumnHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.af -= value;  }
+			remove {  this.groupColumnHandler -= value;  }
 		}
 
 		/// <summary>
@@ -611,10 +610,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <returns>Returns True to cancel the operation, False otherwise.</returns>
 		public virtual bool OnGroupColumn(UltraGridColumn column)
 		{
-			if ( null != this.af )
+			if ( null != this.groupColumnHandler )
 			{
 				ColumnEventArgs e = new ColumnEventArgs ( column );
-				af( this, e );
+				groupColumnHandler( this, e );
 				return e.Cancel;
 			}
 
@@ -623,7 +622,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool GroupColumnHandled()
 		{
-			return this.af != null;
+			return this.groupColumnHandler != null;
 		}
 
 		/// <summary>
@@ -635,9 +634,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event InitializeBandEventHandler InitializeBand 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ag += value;  }
+			add    {  this.initializeBandHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ag -= value;  }
+			remove {  this.initializeBandHandler -= value;  }
 		}
 
 		/// <summary>
@@ -646,13 +645,13 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="band">The band being initialized</param>
 		public virtual void OnInitializeBand(UltraGridBand band)
 		{
-			if ( null != this.ag )
-				ag( this, new BandEventArgs ( band ) );  
+			if ( null != this.initializeBandHandler )
+				initializeBandHandler( this, new BandEventArgs ( band ) );  
 		}
 
 		internal bool InitializeBandHandled()
 		{
-			return this.ag != null;
+			return this.initializeBandHandler != null;
 		}
 
 		/// <summary>
@@ -667,9 +666,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public event InitializeDataSourceEventHandler InitializeDataSource 
 		{ 
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			add    {  this.ah += value;  }
+			add    {  this.initializeDataSourceHandler += value;  }
 			[ MethodImpl( MethodImplOptions.Synchronized ) ]
-			remove {  this.ah -= value;  }
+			remove {  this.initializeDataSourceHandler -= value;  }
 		}
 
 		/// <summary>
@@ -689,10 +688,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 		    
 			firstTimeInit = false;
 
-			if ( null != this.ah )
+			if ( null != this.initializeDataSourceHandler )
 			{
 				UltraGridEventArgs e = new UltraGridEventArgs();
-				ah( this, e );
+				initializeDataSourceHandler( this, e );
 
 				return e.Cancel;
 			}
@@ -702,7 +701,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal bool InitializeDataSourceHandled()
 		{
-			return this.ah != null;
+			return this.initializeDataSourceHandler != null;
 		}
 		#endregion Events                         
 
@@ -920,7 +919,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 object currentColumnValue = rows[i].GetCellValue( column );
 
 				if (rows.IsTrackingViewState && idx < rows.Count )
-					outerRowCollection.RecordChange(this.CreateCollectionChangeTriplet(3, /* insert row */ 
+					outerRowCollection.RecordChange(CreateCollectionChangeTriplet(3, /* insert row */ 
                                                                                    0, 0));
 
 				while ( idx < rows.Count )

@@ -384,7 +384,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 									cellDataChanged = cell.DataChanged;
 									rowDataChanged = cell.Row.DataChanged;
 									cell.DataChanged = true;
-									if (cell.Row.DataChanged == DataChanged.None)
+									if (cell.Row.DataChanged == DataChanged.Unchanged)
 									{
 										cell.Row.DataChanged = DataChanged.Modified;
 									}
@@ -417,7 +417,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 										{
 											// DataBind so the server controls in
 											// the template are bound.
-											tc.CellItems[cell.CellItemIndex].DataBind();
+											((CellItem)tc.CellItems[cell.CellItemIndex]).DataBind();
 										}
 									}
 

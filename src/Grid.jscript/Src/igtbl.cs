@@ -13,21 +13,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 	using System.Web.UI.Design;
 	using Infragistics.WebUI.Shared;
 	using Infragistics.WebUI.Design;
-	using Infragistics.WebUI.Shared.Resources;	
 	using Infragistics.WebUI.UltraWebGrid.Design;
 	using Infragistics.WebUI.Util;
 	using Infragistics.WebUI.Util.Serialization;
-	using Infragistics.WebUI.UltraWebGrid.ExportExcel;
-	using Infragistics.WebUI.Util.Utilities;
 	using Infragistics.WebUI.CalcEngine;
-	using Infragistics.WebUI.UltraWebGrid.Design.Converter;
-	using Infragistics.WebUI.Util.Collections;
 	using System.ComponentModel.Design.Serialization;
-	using Infragistics.WebUI.Util.Zip;
 	using System.Collections.Specialized;
-	using Infragistics.WebUI.WebDataInput;
-	using Infragistics.WebUI.WebGroupBy;
-	using Infragistics.WebUI.Shared.Schemas;
 	using WebEditOption = Infragistics.WebUI.Shared.WebEditOption;
 
 	/// <summary>

@@ -40,7 +40,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		protected const string headDivFix = "hdf";
 		protected const string footDivFix = "fdf";
 		
-		protected BrowserTarget browser = null;
+		protected BrowserTarget browser;
 		protected UltraGridBand currentBand = null;
 		protected string preID= null;
 
@@ -287,7 +287,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				sb.Append(newLine);
 			}
 
-			if(style.TextOverflow != TextOverflow.NotSet)
+			if(style.TextOverflow != TextOverflow.Clip)
 			{
 				sb.Append(" overflow:hidden;");
 				sb.Append(newLine);
@@ -590,7 +590,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						return this.concat("vertical-align:", style.VerticalAlign.ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture), ";");
 					break;
 				case "text-overflow":
-					if (style.TextOverflow != TextOverflow.NotSet)
+					if (style.TextOverflow != TextOverflow.Clip)
 						return this.concat("overflow:hidden;text-overflow:", style.TextOverflow.ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture), ";");
 					break;
 				default:

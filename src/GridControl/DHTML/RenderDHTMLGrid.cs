@@ -40,7 +40,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					if (count > 0) itemsArray.Add (this.lo.Bands[i]);
 				}
-				else if (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.Auto)
+				else if (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.Default)
 				{
 					if (count > 0 && i < this.lo.Bands.Count -1)
 					{
@@ -49,7 +49,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 			}
 
-			if (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.Auto)
+			if (this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || this.lo.GroupByBox.ShowBandLabels == ShowBandLabels.Default)
 			{
 				if (itemsArray.Count > 0 && itemsArray [itemsArray.Count - 1] is UltraGridBand)
 				{
@@ -144,7 +144,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						else if (i-1 == k)
 						{
 							w (">");
-							if (this.lo.GroupByBox.ButtonConnectorStyle != BoxButtonConnectorStyle.None)
+							if (this.lo.GroupByBox.ButtonConnectorStyle != BorderStyle.None)
 							{
 								w ("<table width='100%' height='100%' border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "") + " style='font-size:XX-Small;'><tr height=50%><td width=50%></td><td style='border-style:" + this.lo.GroupByBox.ButtonConnectorStyle + ";" + ((this.lo.GroupByBox.ButtonConnectorColor != Color.Empty && this.lo.GroupByBox.ButtonConnectorColor != Color.Transparent)?("border-color:" + writeColor(this.lo.GroupByBox.ButtonConnectorColor) + ";"):"") + "border-left-width:1;border-top-width:0;border-right-width:0;border-bottom-width:1;'>&nbsp;</td></tr><tr><td></td><td></td></tr></table>");
 							}
@@ -314,7 +314,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (this.currentBand.HasStationaryFooter) 
 			{
-				if (this.lo.ReadOnly == ReadOnly.False || this.lo.ReadOnly == ReadOnly.LevelTwo) 
+				if (this.lo.ReadOnly == ReadOnly.NotSet || this.lo.ReadOnly == ReadOnly.LevelTwo) 
 				{
 					this.RenderFooterStationary ();
 				}
@@ -435,7 +435,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		#region RenderTableEvent
 		protected override void RenderTableEvent ()
 		{
-			if (this.lo.ReadOnly != ReadOnly.False)
+			if (this.lo.ReadOnly != ReadOnly.NotSet)
 				return;
 			w (" onSelectStart='igtbl_selectStart(event,\"" + this.lo.Name + "\");'");
 			w (" onmousedown='igtbl_cellClickDown(event,\"" + this.lo.Name + "\");'");
@@ -493,7 +493,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				w (" level='" + row.GetPageRowLevel (this.lo).Substring (1) + "'");
 			}
-			if (row.Sizing != RowSizing.Fixed && row.Sizing != row.Band.RowSizingResolved) 
+			if (row.Sizing != AllowSizing.Fixed && row.Sizing != row.Band.RowSizingResolved) 
 			{
 				w (" sizing='" + ((int)row.Sizing) + "'");
 			}
@@ -563,7 +563,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					}
 					w (">");
 
-					if (this.lo.LoadOnDemand != LoadOnDemand.None && row.ShowExpand
+					if (this.lo.LoadOnDemand != LoadOnDemand.NotSet && row.ShowExpand
 						|| row.Rows.Count > 0	&& (this.lo.Bands[this.currentBand.Index].Expandable == Expandable.Yes
 						|| (this.lo.Bands[this.currentBand.Index].Expandable == Expandable.NotSet && this.lo.ExpandableDefault == Expandable.Yes)) && !this.lo.Bands[this.currentBand.Index + 1].Hidden) 
 					{
@@ -605,7 +605,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						}
 						
 						
-						w ("<img src=\"" + curCollapse + "\" border='0'"  + (this.lo.ReadOnly != ReadOnly.LevelZero ? (" onclick=\""+(this.lo.ReadOnly == ReadOnly.False ? "igtbl_toggleRow" : "igtblro_toggleRow")+"('"+this.lo.Name+"','"+this.lo.Name+"r"+rLevel+"'" +(this.lo.ReadOnly == ReadOnly.False ? "" : ",'"+expandImg+"','"+collapseImg+"'")+");\"") : "")
+						w ("<img src=\"" + curCollapse + "\" border='0'"  + (this.lo.ReadOnly != ReadOnly.LevelZero ? (" onclick=\""+(this.lo.ReadOnly == ReadOnly.NotSet ? "igtbl_toggleRow" : "igtblro_toggleRow")+"('"+this.lo.Name+"','"+this.lo.Name+"r"+rLevel+"'" +(this.lo.ReadOnly == ReadOnly.NotSet ? "" : ",'"+expandImg+"','"+collapseImg+"'")+");\"") : "")
 							+ (this.lo.Section508Compliant ? " alt='" + expButton + "'" : "")
 							+ ">");
 					} 

@@ -6,17 +6,10 @@ using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using Infragistics.WebUI.Shared.Util;
-using Infragistics.WebUI.UltraWebActivation;
 namespace Infragistics.WebUI.UltraWebGrid
 {
     internal partial class RenderDHTMLGrid : GridRendererBase
     {
-        private bool enableClientSideSorting
-        {
-            get { return enableClientSideSortingVar; }
-        }
-
-
         public static string RenderGeneralJavaScript(UltraWebGrid grid)
         {
             UltraGridLayout displayLayout = grid.DisplayLayout;
@@ -208,7 +201,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         public override void RenderSpecificJavaScript()
         {
             //Nothing to do here if no columns were defined either as generated or user defined
-            if ((lo.Grid.Bands.Count == 0) || (lo.Grid.Bands[0].Columns == null) || (lo.Grid.Bands[0].Columns.Count == 0) || lo.ReadOnly != ReadOnly.LevelZero)
+            if ((lo.Grid.Bands.Count == 0) || (lo.Grid.Bands[0].Columns == null) || (lo.Grid.Bands[0].Columns.Count == 0) || lo.ReadOnly != ReadOnly.NotSet)
             {
                 return;
             }

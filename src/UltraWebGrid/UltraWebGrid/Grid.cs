@@ -14,7 +14,6 @@ namespace Infragistics.WebUI.UltraWebGrid {
     using Infragistics.WebUI.UltraWebGrid;
     using Infragistics.WebUI.UltraWebGrid.UltraCalc;
 
-    using Infragistics.WebUI.UltraWebGrid.Interfaces;
     using Infragistics.WebUI.UltraWebGrid.Design;
     
     using Infragistics.WebUI.Design;

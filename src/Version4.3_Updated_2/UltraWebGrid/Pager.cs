@@ -542,7 +542,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						{
 							// open 'a' tag w/ format
 							pagerLinks.Append("<a href=\"");
-							if (lo.ReadOnly == ReadOnly.Yes)
+							if (lo.ReadOnly == ReadOnly.LevelOne)
 								pagerLinks.Append("javascript:igtbl_pageGrid('"+lo.Name +"',"+ i.ToString()+")");
 							else
 								pagerLinks.Append(lo.Grid.Page.GetPostBackClientHyperlink(lo.Grid, render.concat("Page:", i.ToString())));

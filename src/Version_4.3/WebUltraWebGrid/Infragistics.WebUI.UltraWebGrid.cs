@@ -74,7 +74,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		IE6 = 2,
 		Net4 = 3,
 		Net6 = 4,
-		Net7 = 5
+		Net7 = 5,
+		Unknown = 6
 	}
 	public enum BrowserLevel
 	{
@@ -115,18 +116,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 		Button = 7,
 		HyperLink = 9,
 		Custom = 10
-	}
-	public enum Cursors
-	{
-		NotSet = 0,
-		Default = 1,
-		Auto = 2,
-		Hand = 3,
-		Move = 4,
-		Crosshair = 5,
-		Text = 6,
-		Wait = 7,
-		Help = 8
 	}
 	public enum DataChanged
 	{
@@ -344,13 +333,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 		Header = 1,
 		Footer = 2,
 		HeaderAndFooter = 3
-	}
-	public enum StyleContext
-	{
-		Default = 0,
-		Cell = 1,
-		Header = 2,
-		Footer = 3
 	}
 	public enum SummaryInfo
 	{

@@ -12,9 +12,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 	/// <summary>
 	/// Represents a column in the grid.
 	/// </summary>
-	public class UltraGridColumn : Infragistics.WebUI.Shared.KeyedObjectBase, Infragistics.WebUI.CalcEngine.IFormulaProvider, IStateManager
+	public class UltraGridColumn : KeyedObjectBase, Infragistics.WebUI.CalcEngine.IFormulaProvider, IStateManager
 	{
         private static string	BR	=	"<BR/>";
+        internal const int COLUMN_NOT_FOUND = -1;
 
         private System.Web.UI.StateBag backupCopy	= null;
 
@@ -833,7 +834,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					this.Band.SortedColumns.Insert(j, this);
 					this.setPrimaryCollection(this.Band.Columns);
                     
-					if ( this.SortIndicator == SortIndicator.NotSet || this.SortIndicator == SortIndicator.Disabled)
+					if ( this.SortIndicator == SortIndicator.None || this.SortIndicator == SortIndicator.Disabled)
 						this.SortIndicator = SortIndicator.Ascending;
 					this.HeaderClickAction = HeaderClickAction.SortMulti;
                 }
@@ -855,7 +856,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// Determines the format of the column's data.
 		/// </summary>
-		[DefaultValue(null), NotifyParentProperty(true), Editor(typeof(Infragistics.WebUI.UltraWebGrid.Design.MaskEditor), typeof(UITypeEditor)), LocalizedCategory("LC_Behavior"), LocalizedDescription("LD_UltraGridColumn_P_Format")]
+		[DefaultValue(null), NotifyParentProperty(true), Editor(typeof(Infragistics.WebUI.UltraWebGrid.MaskEditor), typeof(UITypeEditor)), LocalizedCategory("LC_Behavior"), LocalizedDescription("LD_UltraGridColumn_P_Format")]
 		public string Format
 		{
 			get
@@ -1176,7 +1177,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if ( this.Band != null && this.Band.Layout != null  )
 				{
-					if ((this.Band.Layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.No) ||
+					if ((this.Band.Layout.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.NotSet) ||
 						(value != Infragistics.WebUI.UltraWebGrid.AllowUpdate.Yes))
 						this.ViewState["AllowUpdate"] = value;
 				}
@@ -1266,7 +1267,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <summary>
 		/// Sets the validators to be applied to the cells of thiss column at the begin of a cell change.
 		/// </summary>
-		[PersistenceMode(PersistenceMode.InnerProperty), DefaultValue(""), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Editor(typeof(Infragistics.WebUI.UltraWebGrid.Design.ValidatorsEditor), typeof(UITypeEditor)), NotifyParentProperty(true), LocalizedCategory("LC_Behavior"), LocalizedDescription("LD_UltraGridColumn_P_Validators")]
+		[PersistenceMode(PersistenceMode.InnerProperty), DefaultValue(""), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Editor(typeof(Infragistics.WebUI.UltraWebGrid.ValidatorsEditor), typeof(UITypeEditor)), NotifyParentProperty(true), LocalizedCategory("LC_Behavior"), LocalizedDescription("LD_UltraGridColumn_P_Validators")]
 		public ValidatorItemsCollection Validators
 		{
 			get

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 
-using Infragistics.Shared;
 using Infragistics.WebUI.UltraWebGrid;
 
 using Infragistics.WebUI.CalcEngine;
@@ -24,7 +23,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 		#region ContextReference Overrides
 		public override bool IsDisposedReference
 		{
-			get { return rows == null || ( rows.Band != null && rows.Band.Layout != null && rows.Band.Layout.Grid != null ); }
+			get { return rows == null || ( rows.Band == null || rows.Band.Layout == null || rows.Band.Layout.Grid == null ); }
 		}
 		#endregion
 	

@@ -46,11 +46,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ai += value;
+                xmlHttpRequestHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ai -= value;
+                xmlHttpRequestHandler -= value;
             }
         }
 
@@ -65,10 +65,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="data">Data used by callback.</param>
         public virtual bool OnXmlHTTPRequest(XmlHTTPRequestType type, UltraGridBand band, UltraGridColumn column, int rowNo, string rowDataKey, object data) 
         {
-            if (this.ai != null) 
+            if (this.xmlHttpRequestHandler != null) 
             {
                 XmlHTTPRequestEventArgs e = new XmlHTTPRequestEventArgs(type, band, column, rowNo, rowDataKey, data);
-                ai(this, e);
+                xmlHttpRequestHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -85,9 +85,9 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="data">Data used by callback.</param>
         public virtual bool OnXmlHTTPRequest(XmlHTTPRequestType type, UltraGridBand band, UltraGridColumn column, int rowNo, object[] rowDataKey, object data) 
         {
-            if (this.ai != null) {
+            if (this.xmlHttpRequestHandler != null) {
                 XmlHTTPRequestEventArgs e = new XmlHTTPRequestEventArgs(type, band, column, rowNo, rowDataKey, data);
-                ai(this, e);
+                xmlHttpRequestHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -95,7 +95,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool XmlHTTPRequestHandled() 
         {
-            return (null != ai);
+            return (null != xmlHttpRequestHandler);
         }
 
         #endregion // XmlHTTPRequest
@@ -111,11 +111,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                aj += value;
+                initializeFooterHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                aj -= value;
+                initializeFooterHandler -= value;
             }
         }
 
@@ -125,15 +125,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="rows">The Rows.</param>
         public virtual void OnInitializeFooter(RowsCollection rows) 
         {
-            if (this.aj != null)
+            if (this.initializeFooterHandler != null)
             {
-                aj(this, new FooterEventArgs(rows));
+                initializeFooterHandler(this, new FooterEventArgs(rows));
             }
         }
 
         internal bool InitializeFooterHandled() 
         {
-            return (null != aj);
+            return (null != initializeFooterHandler);
         }
 
         #endregion // InitializeFooter
@@ -149,11 +149,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ak += value;
+                initializeLayoutHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ak -= value;
+                initializeLayoutHandler -= value;
             }
         }
 
@@ -163,15 +163,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="layout">A <see cref="UltraGridLayout"/> object.</param>
         public virtual void OnInitializeLayout(UltraGridLayout layout) 
         {
-            if (ak != null) 
+            if (initializeLayoutHandler != null) 
             {
-                ak(this, new LayoutEventArgs(layout));
+                initializeLayoutHandler(this, new LayoutEventArgs(layout));
             }
         }
 
         internal bool InitializeLayoutHandled() 
         {
-            return (null != ak);
+            return (null != initializeLayoutHandler);
         }
 
         #endregion // InitializeLayout
@@ -187,11 +187,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                al += value;
+                initializeRowHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                al -= value;
+                initializeRowHandler -= value;
             }
         }
 
@@ -201,12 +201,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="row">A <see cref="UltraGridRow"/> object.</param>
         public virtual void OnInitializeRow(UltraGridRow row) 
         {
-            if (al != null)
+            if (initializeRowHandler != null)
             {
 				if (row != null)
 					row.InInitializeRowEvent = true;
 
-                al(this, new RowEventArgs(row));
+                initializeRowHandler(this, new RowEventArgs(row));
 
 				if (row != null)
 					row.InInitializeRowEvent = false;
@@ -220,12 +220,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// <param name="data">Row data (row can be null)</param>
 		public virtual void OnInitializeRow(UltraGridRow row, object data) 
 		{
-			if (al != null)
+			if (initializeRowHandler != null)
 			{
 				if (row != null)
 					row.InInitializeRowEvent = true;
 
-				al(this, new RowEventArgs(row, data));
+				initializeRowHandler(this, new RowEventArgs(row, data));
 
 				if (row != null)
 					row.InInitializeRowEvent = false;
@@ -234,7 +234,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool InitializeRowHandled() 
         {
-            return (null != al);
+            return (null != initializeRowHandler);
         }
 
         #endregion // InitializeRow
@@ -250,11 +250,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                am += value;
+                initializeGroupByRowHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                am -= value;
+                initializeGroupByRowHandler -= value;
             }
         }
 
@@ -264,15 +264,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="row">A <see cref="GroupByRow"/> object.</param>
         public virtual void OnInitializeGroupByRow(GroupByRow row) 
         {
-            if (am != null) 
+            if (initializeGroupByRowHandler != null) 
             {
-                am(this, new RowEventArgs(row));
+                initializeGroupByRowHandler(this, new RowEventArgs(row));
             }
         }
 
         internal bool InitializeGroupByRowHandled() 
         {
-            return (null != am);
+            return (null != initializeGroupByRowHandler);
         }
 
         #endregion // IntializeGroupByRow
@@ -288,11 +288,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                an += value;
+                pageIndexChangedHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                an -= value;
+                pageIndexChangedHandler -= value;
             }
         }
 
@@ -303,9 +303,9 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="oldPageIndex"></param>
         public virtual bool OnPageIndexChanged(int newPageIndex, int oldPageIndex) 
         {
-            if (null != an) {
+            if (null != pageIndexChangedHandler) {
                 PageEventArgs e = new PageEventArgs(newPageIndex, oldPageIndex);
-                an(this, e);
+                pageIndexChangedHandler(this, e);
                 return e.Cancel;
             }
 			return false;
@@ -313,7 +313,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool PageIndexChangedHandled() 
         {
-            return (null != an);
+            return (null != pageIndexChangedHandler);
         }
 
         #endregion // PageIndexChanged
@@ -329,11 +329,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ap += value;
+                rowSizeChangeHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ap -= value;
+                rowSizeChangeHandler -= value;
             }
         }
 
@@ -343,10 +343,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="row"></param>
         public virtual bool OnRowSizeChange(UltraGridRow row) 
         {
-            if (null != ap)
+            if (null != rowSizeChangeHandler)
             {
                 RowEventArgs e = new RowEventArgs(row);
-                ap(this, e);
+                rowSizeChangeHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -354,7 +354,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool RowSizeChangeHandled() 
         {
-            return (null != ap);
+            return (null != rowSizeChangeHandler);
         }
 
         #endregion // RowSizeChange
@@ -370,11 +370,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                aq += value;
+                selectedCellsChangeHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                aq -= value;
+                selectedCellsChangeHandler -= value;
             }
         }
 
@@ -383,10 +383,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual bool OnSelectedCellsChange(SelectedCellsCollection selectedCells) 
         {
-            if (null != aq) 
+            if (null != selectedCellsChangeHandler) 
             {
                 SelectedCellsEventArgs e = new SelectedCellsEventArgs(selectedCells);
-                aq(this, e);
+                selectedCellsChangeHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -394,7 +394,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool SelectedCellsChangeHandled() 
         {
-            return (null != aq);
+            return (null != selectedCellsChangeHandler);
         }
 
         #endregion // SelectedCellsChange
@@ -410,11 +410,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ar += value;
+                selectedColumnsChangeHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ar -= value;
+                selectedColumnsChangeHandler -= value;
             }
         }
 
@@ -423,10 +423,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual bool OnSelectedColumnsChange(SelectedColsCollection selectedCols) 
         {
-            if (null != ar) 
+            if (null != selectedColumnsChangeHandler) 
             {
                 SelectedColumnsEventArgs e = new SelectedColumnsEventArgs(selectedCols);
-                ar(this, e);
+                selectedColumnsChangeHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -434,7 +434,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool SelectedColumnsChangeHandled() 
         {
-            return (null != ar);
+            return (null != selectedColumnsChangeHandler);
         }
 
         #endregion // SelectedColumnsChange
@@ -450,11 +450,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                at += value;
+                selectedRowsChangeHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                at -= value;
+                selectedRowsChangeHandler -= value;
             }
         }
 
@@ -463,10 +463,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual bool OnSelectedRowsChange(SelectedRowsCollection selectedRows) 
         {
-            if (null != at) 
+            if (null != selectedRowsChangeHandler) 
             {
                 SelectedRowsEventArgs e = new SelectedRowsEventArgs(selectedRows);
-                at(this, e);
+                selectedRowsChangeHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -474,7 +474,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool SelectedRowsChangeHandled() 
         {
-            return (null != at);
+            return (null != selectedRowsChangeHandler);
         }
 
         #endregion // SelectedRowsChange
@@ -490,11 +490,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                au += value;
+                sortColumnHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                au -= value;
+                sortColumnHandler -= value;
             }
         }
 
@@ -506,7 +506,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             if (SortColumnHandled()) 
             {
                 SortColumnEventArgs e = new SortColumnEventArgs(bandNo, columnNo);
-                au(this, e);
+                sortColumnHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -520,7 +520,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             if (SortColumnHandled()) 
             {
                 SortColumnEventArgs e = new SortColumnEventArgs(bandNo, columnNo, shiftKey);
-                au(this, e);
+                sortColumnHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -528,7 +528,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool SortColumnHandled() 
         {
-            return (null != au);
+            return (null != sortColumnHandler);
         }
 
         #endregion // SortColumn
@@ -544,11 +544,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                av += value;
+                unGroupColumnHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                av -= value;
+                unGroupColumnHandler -= value;
             }
         }
 
@@ -558,10 +558,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="column">The column being ungrouped.</param>
         public virtual bool OnUnGroupColumn(UltraGridColumn column) 
         {
-            if (null != av) 
+            if (null != unGroupColumnHandler) 
             {
                 ColumnEventArgs e = new ColumnEventArgs(column);
-                av(this, e);
+                unGroupColumnHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -569,7 +569,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool UnGroupColumnHandled() 
         {
-            return (null != av);
+            return (null != unGroupColumnHandler);
         }
 
         #endregion // UnGroupColumn
@@ -585,11 +585,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                aw += value;
+                updateGridHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                aw -= value;
+                updateGridHandler -= value;
             }
         }
 
@@ -599,15 +599,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="grid">The grid.</param>
         public virtual void OnUpdateGrid(UltraWebGrid grid) 
         {
-            if (null != aw) 
+            if (null != updateGridHandler) 
             {
-                aw(this, new UpdateEventArgs(grid));
+                updateGridHandler(this, new UpdateEventArgs(grid));
             }
         }
 
         internal bool UpdateGridHandled() 
         {
-            return (null != aw);
+            return (null != updateGridHandler);
         }
 
         #endregion // UpdateGrid
@@ -623,11 +623,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ax += value;
+                updateCellHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ax -= value;
+                updateCellHandler -= value;
             }
         }
 
@@ -638,15 +638,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="oldValue">The previous value of the cell.</param>
         public virtual void OnUpdateCell(UltraGridCell cell, object oldValue) 
         {
-            if (null != ax) 
+            if (null != updateCellHandler) 
             {
-                ax(this, new CellEventArgs(cell, oldValue));
+                updateCellHandler(this, new CellEventArgs(cell, oldValue));
             }
         }
 
         internal bool UpdateCellHandled() 
         {
-            return (null != ax);
+            return (null != updateCellHandler);
         }
 
         #endregion // UpdateCell
@@ -662,11 +662,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ay += value;
+                updateCellBatchHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ay -= value;
+                updateCellBatchHandler -= value;
             }
         }
 
@@ -677,15 +677,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// <param name="oldValue">The prior value of the cell.</param>
         public virtual void OnUpdateCellBatch(UltraGridCell cell, object oldValue) 
         {
-            if (null != ay) 
+            if (null != updateCellBatchHandler) 
             {
-                ay(this, new CellEventArgs(cell, oldValue));
+                updateCellBatchHandler(this, new CellEventArgs(cell, oldValue));
             }
         }
 
         internal bool UpdateCellBatchHandled() 
         {
-            return (null != ay);
+            return (null != updateCellBatchHandler);
         }
 
         #endregion // UpdateCellBatch
@@ -701,11 +701,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                az += value;
+                updateRowHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                az -= value;
+                updateRowHandler -= value;
             }
         }
 
@@ -714,10 +714,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual bool OnUpdateRow(UltraGridRow row, object oldRow) 
         {
-            if (null != az) 
+            if (null != updateRowHandler) 
             {
                 RowEventArgs e = new RowEventArgs(row, oldRow);
-                az(this, e);
+                updateRowHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -725,7 +725,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool UpdateRowHandled() 
         {
-            return (null != az);
+            return (null != updateRowHandler);
         }
 
         #endregion // UpdateRow
@@ -741,11 +741,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                ba += value;
+                updateRowBatchHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                ba -= value;
+                updateRowBatchHandler -= value;
             }
         }
 
@@ -754,10 +754,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual bool OnUpdateRowBatch(UltraGridRow row, object oldRow) 
         {
-            if (null != ba) 
+            if (null != updateRowBatchHandler) 
             {
                 RowEventArgs e = new RowEventArgs(row, oldRow);
-                ba(this, e);
+                updateRowBatchHandler(this, e);
                 return e.Cancel;
             }
             return false;
@@ -765,7 +765,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         internal bool UpdateRowBatchHandled() 
         {
-            return (null != ba);
+            return (null != updateRowBatchHandler);
         }
 
         #endregion // UpdateRowBatch
@@ -781,11 +781,11 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
             add {
-                bb += value;
+                demandLoadHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove {
-                bb -= value;
+                demandLoadHandler -= value;
             }
         }
 
@@ -794,15 +794,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual void OnDemandLoad(UltraGridRow row) 
         {
-            if (null != bb) 
+            if (null != demandLoadHandler) 
             {
-                bb(this, new RowEventArgs(row));
+                demandLoadHandler(this, new RowEventArgs(row));
             }
         }
 
         internal bool DemandLoadHandled() 
         {
-            return (null != bb);
+            return (null != demandLoadHandler);
         }
 
         #endregion // DemandLoad
@@ -819,12 +819,12 @@ namespace Infragistics.WebUI.UltraWebGrid
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                bc += value;
+                simpleEventHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove 
             {
-                bc -= value;
+                simpleEventHandler -= value;
             }
         }
 
@@ -841,12 +841,12 @@ namespace Infragistics.WebUI.UltraWebGrid
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                bd += value;
+                templatedColumnRestoredHandler += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                bd -= value;
+                templatedColumnRestoredHandler -= value;
             }
         }
 
@@ -855,15 +855,15 @@ namespace Infragistics.WebUI.UltraWebGrid
         /// </summary>
         public virtual void OnTemplatedColumnRestored(UltraGridColumn column) 
         {
-            if (null != bd) 
+            if (null != templatedColumnRestoredHandler) 
             {
-                bd(this, new ColumnEventArgs(column));
+                templatedColumnRestoredHandler(this, new ColumnEventArgs(column));
             }
         }
 
         internal bool TemplatedColumnRestoredHandled() 
         {
-            return (null != bd);
+            return (null != templatedColumnRestoredHandler);
         }
 
         #endregion // TemplatedColumnRestored

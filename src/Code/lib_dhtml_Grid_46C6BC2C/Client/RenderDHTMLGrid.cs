@@ -21,7 +21,6 @@ using Infragistics.WebUI.Shared;
 using System.ComponentModel.Design.Serialization;
 using System.Runtime.Serialization.Formatters;
 
-using Infragistics.WebUI.UltraWebGrid.ClientRenderers;
 
 namespace Infragistics.WebUI.UltraWebGrid
 #endregion
@@ -166,7 +165,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				"\")' onmouseout='igtbl_addNewMouseOut(event,\"", lo.Name, "\")'>")); 
 			indent();
 
-			if ( lo.AddNewBox.View == AddNewBoxView.PerBand ) 
+			if ( lo.AddNewBox.View == AddNewBoxView.Full ) 
 			{
 				for( int row = 0; row < (( lo.ViewType == ViewType.Flat) ? 1 : lo.Bands.Count); row++ ) 
 				{
@@ -190,7 +189,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							w(">");
 
 							// if ButtonConnectorStyle is none, do nothing
-							if (AddNewBoxButtonConnectorStyle.None != lo.AddNewBox.ButtonConnectorStyle)
+							if (BorderStyle.None != lo.AddNewBox.ButtonConnectorStyle)
 							{
 								w("<table width='100%' height='100%' border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "" ) + " style='font-size:XX-Small;'><tr height=50%><td width=50%></td><td style='border-style:"+ lo.AddNewBox.ButtonConnectorStyle.ToString() + ";"+
 									((lo.AddNewBox.ButtonConnectorColor != System.Drawing.Color.Empty && 
@@ -226,7 +225,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						w("<td>");
 
 						// if ButtonConnectorStyle is none, do nothing
-						if (AddNewBoxButtonConnectorStyle.None != lo.AddNewBox.ButtonConnectorStyle)
+						if (BorderStyle.None != lo.AddNewBox.ButtonConnectorStyle)
 						{
 							w("<table width='100%' height='100%' border='0' cellpadding='0' cellspacing='0'" + (lo.Section508Compliant ? " summary=''" : "" ) + " style='font-size:XX-Small;'><tr height=50%><td width=100% style='border-style:"+ lo.AddNewBox.ButtonConnectorStyle.ToString() + ";"+
 								((lo.AddNewBox.ButtonConnectorColor != System.Drawing.Color.Empty && 

@@ -15,7 +15,6 @@ namespace Infragistics.WebUI.UltraWebGrid {
   using Infragistics.WebUI;
   using Infragistics.WebUI.Shared;
   using Infragistics.WebUI.Shared.Util;
-  using Infragistics.Shared;
   using System.Collections;
   using Infragistics.WebUI.UltraWebGrid.UltraCalc;
   using Infragistics.WebUI.CalcEngine;
@@ -1324,7 +1323,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
       }
       set
       {
-			if(lo!=null && lo.ReadOnly != ReadOnly.No &&
+			if(lo!=null && lo.ReadOnly != ReadOnly.NotSet &&
 				(value == AllowUpdate.Yes || value == AllowUpdate.RowTemplateOnly))
 				return;
 			this.ViewState["AllowUpdate"] = value;

@@ -7,6 +7,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 {
 	internal partial class RenderDHTMLGrid : GridRendererBase
 	{
+		private const string newLine = "\n";
+
 		protected override void RenderCSSClasses()
 		{
 			if(lo.Grid.Bands.Count == 0 || lo.Grid.Bands[0].Columns == null || lo.Grid.Bands[0].Columns.Count == 0)

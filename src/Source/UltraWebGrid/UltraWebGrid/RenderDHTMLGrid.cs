@@ -90,7 +90,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 
 			this.w( " groupRow='" + row.Column.Id + "'>" );
-			w( "<td id='" + lo.Name + this.groupByRowClassStr + rowLevel + "_0' groupRow='" + row.Column.Id + "'" );
+			w( "<td id='" + lo.Name + groupByRowClassStr + rowLevel + "_0' groupRow='" + row.Column.Id + "'" );
 			this.RenderGroupByRowStyleClass( row );
 			
 			string temp = "";
@@ -135,12 +135,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.selectedRowsInfo.Append(QUOTE);
 			}
 
-			if( ( this.lo.LoadOnDemand != LoadOnDemand.None && row.ShowExpand ) || 
+			if( ( this.lo.LoadOnDemand != LoadOnDemand.NotSet && row.ShowExpand ) || 
 					( 
 						row.Rows.Count > 0 && 
 						( 
 							lo.Bands[currentBand.Index].Expandable == Expandable.Yes 
-							|| (lo.Bands[currentBand.Index].Expandable == Expandable.Default && lo.ExpandableDefault == Expandable.Yes)
+							|| (lo.Bands[currentBand.Index].Expandable == Expandable.NotSet && lo.ExpandableDefault == Expandable.Yes)
 						) 
 					)
 			)
@@ -326,7 +326,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if(currentBand.ColHeadersVisibleResolved == ShowMarginInfo.No ||
 				(
 				(currentBand.HasStationaryHeader &&
-				(lo.ReadOnly == ReadOnly.No || lo.ReadOnly == ReadOnly.LevelTwo))
+				(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo))
 				// Allow the header height to be render if explicitly set
 				||
 				((Style)lo.HeaderStyleDefault).Height != Unit.Empty))
@@ -335,7 +335,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w(" style='");
 				if(currentBand.ColHeadersVisibleResolved == ShowMarginInfo.No ||
 					(currentBand.HasStationaryHeader &&
-					(lo.ReadOnly == ReadOnly.No || lo.ReadOnly == ReadOnly.LevelTwo)))
+					(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo)))
 					w("display:none;");
 
 				// Allow the header height to be render if explicitly set
@@ -346,7 +346,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			}
 
-			if( currentBand.HasStationaryHeader == false && lo.ReadOnly == ReadOnly.No )
+			if( currentBand.HasStationaryHeader == false && lo.ReadOnly == ReadOnly.NotSet )
 			{
 				w(" onmousedown='igtbl_headerClickDown(event,\"" + lo.Name + "\");'");
 				w(" onmouseup='igtbl_headerClickUp(event,\"" + lo.Name + "\");'");

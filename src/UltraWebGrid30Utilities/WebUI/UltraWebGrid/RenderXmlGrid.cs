@@ -200,7 +200,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			lo.allowStyleCreation = false;
 
 			StringWriter sw = new StringWriter();
-			Infragistics.WebUI.Util.Serialization.Serializer.SavePreset( (Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization)lo, sw, "", "", PresetType.All );
+			Infragistics.WebUI.Util.Serialization.Serializer.SavePreset( (Infragistics.WebUI.Util.Serialization.ISupportPresetSerialization)lo, sw, "", "", Infragistics.WebUI.Util.Serialization.PresetType.All );
 
 			System.Text.StringBuilder sex = new System.Text.StringBuilder(sw.ToString());
 			sex.Remove(0, sex.ToString().IndexOf("<igtbl:UltraGridLayout"));
@@ -224,7 +224,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		protected virtual void WriteTableEvents(HtmlTextWriter writer, UltraGridLayout layout)
 		{
 			indent();
-			if (layout.ReadOnly == ReadOnly.False)
+			if (layout.ReadOnly == ReadOnly.NotSet)
 			{
 				siw("<TableEvents");
 				w(" lit:onSelectStart='igtbl_selectStart(event);'");
@@ -279,7 +279,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// see if we're hiding it
 			if (!layout.GroupByBox.Hidden)
 			{
-				if (layout.GroupByBox.Location == GroupByBoxLocation.Top)
+				if (layout.GroupByBox.Location == BoxLocation.Top)
 					writer.Write("where='top' ");
 				else
 					writer.Write("where='bottom' ");
@@ -325,7 +325,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			writer.Write("lit:groupInfo='top' ");
 		
 			// check the btnconnector color and style
-			if (layout.GroupByBox.ButtonConnectorStyle != ButtonConnectorStyle.NotSet)
+			if (layout.GroupByBox.ButtonConnectorStyle != BorderStyle.NotSet)
 			{
 				writer.Write("btnConStyle='");
 				writer.Write(layout.GroupByBox.ButtonConnectorStyle.ToString());
@@ -368,7 +368,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					al.Add(layout.Bands[i]);
 				}
-				else if (layout.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || layout.GroupByBox.ShowBandLabels == ShowBandLabels.NotSet)
+				else if (layout.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly || layout.GroupByBox.ShowBandLabels == ShowBandLabels.Default)
 				{
 					if (groupedCount > 0 && i < count - 1)
 						al.Add(layout.Bands[i]);
@@ -377,7 +377,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			// remove the last band if it is the one that should be there
 			if (layout.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly ||
-				layout.GroupByBox.ShowBandLabels == ShowBandLabels.NotSet)
+				layout.GroupByBox.ShowBandLabels == ShowBandLabels.Default)
 			{
 				if (al.Count > 0 && al[al.Count - 1] is UltraGridBand)
 					al.RemoveAt(al.Count - 1);
@@ -545,7 +545,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			writer.Write((int)layout.Grid.TabIndex);
 			writer.Write("' lit:hideFocus='true' ");
 
-			if (layout.ReadOnly == ReadOnly.False)
+			if (layout.ReadOnly == ReadOnly.NotSet)
 			{
 				if (layout.ActivationObject.AllowActivation)
 				{
@@ -564,7 +564,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				writer.Write("');\" ");
 
 			}
-			else if (layout.ReadOnly == ReadOnly.LevelTwo && layout.StationaryMargins != StationaryMargins.None)
+			else if (layout.ReadOnly == ReadOnly.LevelTwo && layout.StationaryMargins != StationaryMargins.No)
 			{
 				writer.Write("lit:onscroll=\"igtblro_onScrollResize('");
 				writer.Write(layout.Name);
@@ -733,7 +733,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w(band.DataKeyField.ToString());
 				w("' ");
 			}
-			if (!band.HasStationaryHeader && lo.ReadOnly == ReadOnly.False)
+			if (!band.HasStationaryHeader && lo.ReadOnly == ReadOnly.NotSet)
 			{
 				w("lit:onmousedown=\"igtbl_headerClickDown(event,'");
 				w(lo.Name);
@@ -921,7 +921,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					w(column.WidthResolved.ToString());
 				w("'");
 			}
-			if (column.Type != ColumnType.Default)
+			if (column.Type != ColumnType.NotSet)
 			{
 				w(" rule='");
 				switch (column.Type)
@@ -947,7 +947,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				w("'");
 			}
-			if (column.Case != Case.NotSet)
+			if (column.Case != Case.Unchanged)
 			{
 				w(" casing='");
 				switch (column.Case)
@@ -964,7 +964,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				w("'");
 			}
-			if (column.AllowGroupBy != AllowGroupBy.Default)
+			if (column.AllowGroupBy != AllowGroupBy.NotSet)
 			{
 				w(" allowGroupBy='");
 				switch (column.AllowGroupBy)
@@ -981,7 +981,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				w("'");
 			}
-			if (column.CellMultiline != CellMultiline.Default)
+			if (column.CellMultiline != CellMultiline.NotSet)
 			{
 				w(" cellMultiline='");
 				switch (column.CellMultiline)
@@ -1116,7 +1116,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					bool saveHeight = false;
 					if (column.Band.RowSelectorsResolved != RowSelectors.No ||
 						column.Band.HasStationaryHeader &&
-						(lo.ReadOnly == ReadOnly.False || lo.ReadOnly == ReadOnly.LevelTwo) &&
+						(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo) &&
 						lo.Bands.Count > 1 && (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode))
 					{
 						w(" lit:width='");
@@ -1297,7 +1297,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					bool saveHeight = false;
 					if (column.Band.RowSelectorsResolved != RowSelectors.No ||
 						column.Band.HasStationaryFooter &&
-						(lo.ReadOnly == ReadOnly.False || lo.ReadOnly == ReadOnly.LevelTwo) &&
+						(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo) &&
 						lo.Bands.Count > 1 && (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode))
 					{
 						w(" lit:width='");
@@ -1319,7 +1319,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 
 
-			if (column.FooterTotal != SummaryInfo.NotSet)
+			if (column.FooterTotal != SummaryInfo.Text)
 			{
 				w("footerTotal='");
 				switch (column.FooterTotal)
@@ -2031,7 +2031,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				// begin row
 				indent();
 				
-				int level = row.GetRowLevel();
+				string level = row.GetRowLevel();
 
 				siw("<Row lit:level=\"");
 				w(row.GetPageRowLevel(lo).Substring(1));
@@ -2115,7 +2115,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					selectedRowsInfo.Append(QUOTE);
 				}
 
-				if (row.Sizing != RowSizing.NotSet && row.Sizing != row.Band.RowSizingResolved)
+				if (row.Sizing != AllowSizing.NotSet && row.Sizing != row.Band.RowSizingResolved)
 				{
 					// put the sizing into the row collection
 					w(" lit:sizing=\"");
@@ -2220,7 +2220,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				selectedRowsInfo.Append(row.GetRowId());
 				selectedRowsInfo.Append(QUOTE);
 			}
-			if (row.Sizing != RowSizing.NotSet && row.Sizing != row.Band.RowSizingResolved)
+			if (row.Sizing != AllowSizing.NotSet && row.Sizing != row.Band.RowSizingResolved)
 			{
 				// put the sizing into the row collection
 				w("\" lit:sizing=\"");
@@ -2416,7 +2416,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// check if the column permits editing the cell contents
 			// and if so put the allowEdit attribute on the cell to
 			// indicate that this particular cell permits editing
-			if (cell.AllowEditing != AllowCellEditing.No)
+			if (cell.AllowEditing != AllowEditing.No)
                 wf(" lit:allowedit='{0}'", cell.AllowEditing.ToString().ToLower(CultureInfo.CurrentCulture));
 
 			// check to see if we have to use the value attribute

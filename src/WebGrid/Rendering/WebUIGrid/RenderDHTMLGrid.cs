@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Infragistics.WebUI.Shared;
-using Infragistics.WebUI.Shared.Design;
 using Infragistics.WebUI.UltraWebGrid.Design;
 namespace Infragistics.WebUI.UltraWebGrid
 {
@@ -145,7 +144,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     break;
 				}
                 case ColumnType.Button:
-                    if (cell.Column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.No)
+                    if (cell.Column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.NotSet)
                         ret = RenderCellButton(cell);
                     else
                         ret = ReplaceLeadTrialSpaces(cell.Column.ConvertToBrowserFriendly(cellText), cell.Column.CellMultiline == CellMultiline.Yes);
@@ -154,7 +153,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     {
                         string polColor = "";
                         if (cell.Column.ChangeLinksColor)
-                            polColor = " style='color:#" + this.tohex(((Style)ResolveStyle(cell)).ForeColor.ToArgb()) + ";'";
+                            polColor = " style='color:#" + this.tohex(((Infragistics.WebUI.Shared.Style)ResolveStyle(cell)).ForeColor.ToArgb()) + ";'";
 
                         if (null != cellText)
                         {
@@ -348,9 +347,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w(ResolveStyleString(cell));
 			else if (cell.Column.Hidden && useFixedHeaders && !cell.Column.Header.Fixed)
 				w(" style='display:none;'");
-			if (column.Type == ColumnType.Button && column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.No)
+			if (column.Type == ColumnType.Button && column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.NotSet)
 				w(" onmousedown='return igtbl_cancelEvent(event);'");
-			if (cell.AllowEditing != AllowEditing.Default)
+			if (cell.AllowEditing != AllowEditing.NotSet)
 				wf(" allowedit='{0}'", Enum.Format(typeof(AllowEditing), cell.AllowEditing, "G").ToLower(CultureInfo.CurrentCulture));
 			if (lo.ViewType == ViewType.OutlookGroupBy || (lo.Pager.AllowPaging && lo.Pager.CurrentPageIndex > 0)) 
 				wf(" level='{0}_{1}'", row.GetPageRowLevel(lo).Substring(1), column.Index);

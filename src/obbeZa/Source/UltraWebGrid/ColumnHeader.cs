@@ -82,7 +82,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     }
                     int fixedCount = 0;
                     while (fixedCount < this.Column.PrimaryCollection.Count &&
-                        this.Column.PrimaryCollection[fixedCount].Header.Fixed)
+                        ((ColumnsCollection)this.Column.PrimaryCollection)[fixedCount].Header.Fixed)
                     {
                         fixedCount++;
                     }

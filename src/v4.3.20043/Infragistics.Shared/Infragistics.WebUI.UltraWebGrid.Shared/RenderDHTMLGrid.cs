@@ -57,7 +57,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			wf(cse, this.lo.ClientSideEvents.BeforeRowDeletedHandler, 0);
 			wf(cse, this.lo.ClientSideEvents.BeforeRowTemplateCloseHandler, 0);
 			wf(cse, this.lo.ClientSideEvents.BeforeRowTemplateOpenHandler, 0);
-			wf(cse, this.lo.ClientSideEvents.BeforeRowExpandedHandler, (lo.LoadOnDemand != LoadOnDemand.None) ? 1:0);
+			wf(cse, this.lo.ClientSideEvents.BeforeRowExpandedHandler, (lo.LoadOnDemand != LoadOnDemand.NotSet) ? 1:0);
 			wf(cse, this.lo.ClientSideEvents.BeforeRowInsertHandler, 0);
 			wf(cse, this.lo.ClientSideEvents.BeforeRowSizeChangeHandler, 0);
 			wf(cse, this.lo.ClientSideEvents.BeforeSelectChangeHandler, 0);
@@ -95,7 +95,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		protected override void RenderPostJavaScript()
 		{
 			StringBuilder sb = new StringBuilder();			
-			if(lo.ReadOnly != ReadOnly.None)
+			if(lo.ReadOnly != ReadOnly.NotSet)
 			{
 				iwl(sb,"<script language=\"javascript\"> <!--");
 				iwl(sb, gridReadOnlyInitCode);
@@ -104,7 +104,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				lo.Grid.Page.RegisterStartupScript(lo.Name +"_startup", sb.ToString());
 			}
 
-			if (lo.Grid.Bands.Count == 0 || lo.Grid.Bands[0].Columns == null ||  lo.Grid.Bands[0].Columns.Count == 0 || lo.ReadOnly != ReadOnly.None)
+			if (lo.Grid.Bands.Count == 0 || lo.Grid.Bands[0].Columns == null ||  lo.Grid.Bands[0].Columns.Count == 0 || lo.ReadOnly != ReadOnly.NotSet)
 				return;
 			
 			if(lo.Grid.IsXmlHttpRequest)

@@ -408,10 +408,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 					if ( value )
 					{
 						SelectType selectType = this.Band.SelectTypeRow;
-						if ( selectType == SelectType.Default )
+						if ( selectType == SelectType.NotSet )
 							selectType			= this.Band.Layout.SelectTypeRowDefault;
 
-						if ( selectType == SelectType.Default || selectType == SelectType.None )
+						if ( selectType == SelectType.NotSet || selectType == SelectType.None )
 							return;
 						else if ( selectType == SelectType.Single )
 							this.Band.Layout.SelectedRows.Clear();
@@ -1405,7 +1405,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 || ( ( null != column.ValueList
 					&& ( column.ValueList.ValueListItems.Count > 0 || null != column.ValueList.WebCombo) ) &&
 					( column.Type == ColumnType.DropDownList ) && 
-					( ( column.ValueList.DisplayStyle == ValueListDisplayStyle.Default ) ||
+					( ( column.ValueList.DisplayStyle == ValueListDisplayStyle.NotSet ) ||
 					( column.ValueList.DisplayStyle == ValueListDisplayStyle.DisplayText ) ) ) )
             {  
                 string strThis = cellThis.Text;
@@ -2038,7 +2038,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		/// </summary>
 		public bool IsSelectable( )
 		{
-			if (  this.Band.SelectTypeRow == SelectType.Default )
+			if (  this.Band.SelectTypeRow == SelectType.NotSet )
 				return ( this.Band.Layout.SelectTypeRowDefault == SelectType.Single || this.Band.Layout.SelectTypeRowDefault == SelectType.Extended );
 			else 
 				return ( this.Band.SelectTypeRow == SelectType.Single || this.Band.SelectTypeRow == SelectType.Extended );

@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.SessionState;
-using Infragistics.WebUI.Misc;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Globalization;
@@ -9,7 +8,6 @@ using System.Security.Permissions;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
 using Infragistics.WebUI.Shared;
-using Infragistics.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid
 {
@@ -39,7 +37,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							iHasMergeTotals++;
 					}
 					else if (lo.GroupByBox.ShowBandLabels == ShowBandLabels.IntermediateBandsOnly ||
-						lo.GroupByBox.ShowBandLabels == ShowBandLabels.Auto )
+						lo.GroupByBox.ShowBandLabels == ShowBandLabels.Default )
 					{
 						if (iHasMergeTotals != hasMergeTotalsPrev && 
 							i < lo.Bands.Count - 1 )

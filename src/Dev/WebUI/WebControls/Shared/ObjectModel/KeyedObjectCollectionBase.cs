@@ -3,9 +3,8 @@ using System.Drawing.Design;
 using System.Resources;
 using System.ComponentModel;
 
-using Infragistics.Shared;
 
-namespace Infragistics.WebUI.Shared
+namespace Infragistics.WebUI.UltraWebGrid
 {
 	/// <summary>
 	/// Extends the functionality of the KeyedCollection 

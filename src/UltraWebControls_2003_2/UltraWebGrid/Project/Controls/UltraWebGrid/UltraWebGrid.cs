@@ -20,9 +20,7 @@ using Infragistics.WebUI.UltraWebGrid;
 using Infragistics.WebUI.UltraWebGrid.Design;
 using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.Design;
-using Infragistics.WebUI.Util.IOUtility;
 using Infragistics.WebUI.Util.Serialization;
-using Infragistics.WebUI.Util.Cache;
 using Infragistics.WebUI.CalcEngine;
 
 namespace Infragistics.WebUI.UltraWebGrid
@@ -307,6 +305,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             
 			}
 			lo.Grid = this;
+			lo.trial = license.IsTrial;
 
 			
 			int iRowsCount = lo.Rows.Count;

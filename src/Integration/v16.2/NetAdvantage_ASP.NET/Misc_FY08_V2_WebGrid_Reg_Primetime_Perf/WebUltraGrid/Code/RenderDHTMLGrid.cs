@@ -9,7 +9,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	{ 
 		protected override void RenderBandsArray()
 		{
-			iwl("igtbl_" + g.Name + "_Bands = [");
+			iwl("igtbl_" + lo.Name + "_Bands = [");
 			iwl("// Key, AllowAdd, AllowColSizing, AllowDelete, AllowSort, BandItemClass, BandAltItemClass, AllowUpdate, " +
 				"CellClickAction, ColHeadersVisible, ColFootersVisible, CollapseImage, CurrentRowImage, " +
 
@@ -22,21 +22,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			int i = 0;
 			// iterate through the bands
-			while (i < (g.ViewType == ViewType.Flat ? 1 : g.Bands.Count))
+			while (i < (lo.ViewType == ViewType.Flat ? 1 : lo.Bands.Count))
 			{
 				//get to the current band
 				UltraGridBand band;
-				if (g.ViewType == ViewType.Flat)
+				if (lo.ViewType == ViewType.Flat)
 				{
-					band = g.Bands[0];
+					band = lo.Bands[0];
 				}
 				else
 				{
-					band = g.Bands[i];
+					band = lo.Bands[i];
 				}
 
 				int groupByCount = 0;
-				if (g.ViewType == ViewType.OutlookGroupBy)
+				if (lo.ViewType == ViewType.OutlookGroupBy)
 				{
 					// calculate number of grouped cols
 					for (int k = 0; k < band.Columns.Count; k++)
@@ -55,7 +55,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							((band.RowStyleMerged.CssClass.Length == 0) 
 								? "" 
 								: band.RowStyleMerged.CssClass + " ") 
-							+ g.Name + GridRendererBase.DASH
+							+ lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ itemClassStr
 							: "") +
@@ -65,7 +65,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.RowAlternateStyleMerged.CssClass != null && band.RowAlternateStyleMerged.CssClass.Length != 0
 								? band.RowAlternateStyleMerged.CssClass + " " 
 								: "")
-							+ g.Name + GridRendererBase.DASH
+							+ lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ altItemClassStr
 							: "")+
@@ -77,12 +77,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ GridRendererBase.QUOTE + band.CollapseImageResolved + GridRendererBase.QUOTE + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + band.CurrentRowImageResolved + GridRendererBase.QUOTE + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + band.CurrentEditRowImageResolved + GridRendererBase.QUOTE + GridRendererBase.COMMA
-					+ GridRendererBase.QUOTE + (band.DefaultRowHeight == System.Web.UI.WebControls.Unit.Empty ? g.RowHeightDefault : band.DefaultRowHeight).ToString() + GridRendererBase.QUOTE + GridRendererBase.COMMA
+					+ GridRendererBase.QUOTE + (band.DefaultRowHeight == System.Web.UI.WebControls.Unit.Empty ? lo.RowHeightDefault : band.DefaultRowHeight).ToString() + GridRendererBase.QUOTE + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + this.RemoveStyleImportantFromJavaScriptString(band.HasEditCellStyle ? 
 							(band.EditCellStyle.CssClass != null && band.EditCellStyle.CssClass.Length != 0 
 								? band.EditCellStyle.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ editCellClassStr
 							:"") +
@@ -93,7 +93,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.FooterStyleMerged.CssClass != null && band.FooterStyleMerged.CssClass.Length != 0
 								? band.FooterStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ footerClassStr
 							:"") +
@@ -102,7 +102,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.GroupByRowStyleMerged.CssClass != null && band.GroupByRowStyleMerged.CssClass.Length != 0
 								? band.GroupByRowStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ groupByRowClassStr
 							:"") +
@@ -112,7 +112,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.HeaderStyleMerged.CssClass != null && band.HeaderStyleMerged.CssClass.Length != 0
 								? band.HeaderStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ headerClassStr
 							:"") +
@@ -124,21 +124,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.RowExpAreaStyleMerged.CssClass != null && band.RowExpAreaStyleMerged.CssClass.Length != 0
 								? band.RowExpAreaStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ expAreaClassStr
 							:"") +
 					GridRendererBase.QUOTE + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + this.RemoveStyleImportantFromJavaScriptString(!band.HasHeaderStyle 
-							? ((g.HeaderStyleMerged.CssClass.Length != 0
-								? g.HeaderStyleMerged.CssClass + " " 
+							? ((lo.HeaderStyleMerged.CssClass.Length != 0
+								? lo.HeaderStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ headerClassStr)
 							: ((band.HeaderStyleMerged.CssClass != null && band.HeaderStyleMerged.CssClass.Length != 0
 								? band.HeaderStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ headerClassStr))+
 					GridRendererBase.QUOTE + GridRendererBase.COMMA
@@ -146,7 +146,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.RowSelectorStyleMerged.CssClass != null && band.RowSelectorStyleMerged.CssClass.Length != 0
 								? band.RowSelectorStyleMerged.CssClass + " " 
 								: "") +
-							g.Name + GridRendererBase.DASH
+							lo.Name + GridRendererBase.DASH
 							+ band.Index + GridRendererBase.DASH
 							+ rowLabelClassStr
 							:"") +
@@ -155,7 +155,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.SelectedGroupByRowStyleMerged.CssClass != null && band.SelectedGroupByRowStyleMerged.CssClass.Length != 0
 								? band.SelectedGroupByRowStyleMerged.CssClass + " " 
 								: "") +
-								g.Name + GridRendererBase.DASH
+								lo.Name + GridRendererBase.DASH
 								+ band.Index + GridRendererBase.DASH
 								+ selectedGroupByRowClassStr
 								:"") +
@@ -164,7 +164,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.SelectedHeaderStyleMerged.CssClass != null && band.SelectedHeaderStyleMerged.CssClass.Length != 0
 								? band.SelectedHeaderStyleMerged.CssClass + " " 
 								: "") +
-								g.Name + GridRendererBase.DASH
+								lo.Name + GridRendererBase.DASH
 								+ band.Index + GridRendererBase.DASH
 								+ selectedHeaderClassStr
 								:"") +
@@ -173,7 +173,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							(band.SelectedRowStyleMerged.CssClass != null && band.SelectedRowStyleMerged.CssClass.Length != 0
 								? band.SelectedRowStyleMerged.CssClass + " " 
 								: "") +
-								g.Name + GridRendererBase.DASH
+								lo.Name + GridRendererBase.DASH
 								+ band.Index + GridRendererBase.DASH
 								+ selectedItemClassStr
 								:"") +
@@ -185,7 +185,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					+ (int)band.RowSelectors + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + band.NullText + GridRendererBase.QUOTE + GridRendererBase.COMMA
 					+ GridRendererBase.QUOTE + (band.RowEditTemplate == null ? "" : 
-							g.Name + "_rowtempl_" + i ) + 
+							lo.Name + "_rowtempl_" + i ) + 
 					GridRendererBase.QUOTE + GridRendererBase.COMMA
 					// start row effects
 					+"[" + (band.RowEditTemplate == null || !band.HasRowExpandEffects ? "" : 
@@ -205,7 +205,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					(int)band.FixedHeaderIndicator
 					+ "]");
         
-					if (i < (g.ViewType == ViewType.Flat ? 1 : g.Bands.Count) - 1)
+					if (i < (lo.ViewType == ViewType.Flat ? 1 : lo.Bands.Count) - 1)
 						w(GridRendererBase.COMMA);
 					wl();
 					i++;
@@ -218,11 +218,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			int i = 0;
 			// iterate through the bands
-			while (i < (g.ViewType == ViewType.Flat ? 1 : g.Bands.Count))
+			while (i < (lo.ViewType == ViewType.Flat ? 1 : lo.Bands.Count))
 			{
 				RenderColumnArray(i);
 				i++;
 			}
+		}
+
+		/// <summary>
+		/// Removes the CSS "!important" markers from a string that goes into a client-side JavaScript string.
+		/// </summary>
+		private string RemoveStyleImportantFromJavaScriptString(string s)
+		{
+			if (s == null || s.IndexOf('!') < 0)
+				return s;
+			return System.Text.RegularExpressions.Regex.Replace(s, @"\s*!\s*important", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		}
 	}
 }

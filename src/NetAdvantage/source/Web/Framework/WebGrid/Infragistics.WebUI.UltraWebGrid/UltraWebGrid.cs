@@ -7,15 +7,12 @@ using System.Web.UI.WebControls;
 using System.Collections;
 using System.Drawing.Design;
 using Infragistics.WebUI.Shared;
-using Infragistics.WebUI.Shared.ResourceManager;
 using System.Xml;
 using System.Security.Cryptography;
 using System.Globalization;
 using Infragistics.WebUI.Design;
 using Infragistics.WebUI.Util.Serialization;
 using Infragistics.WebUI.CalcEngine;
-using Infragistics.Shared;
-using Infragistics.WebUI.UltraWebGrid.ValuesCollection;
 
 #endregion // Using directives
 

@@ -2,7 +2,6 @@ using System.Web.UI;
 using System.ComponentModel;
 using System.Resources;
 
-using Infragistics.Shared;
 using Infragistics.WebUI.Shared;
 
 namespace Infragistics.WebUI.UltraWebGrid

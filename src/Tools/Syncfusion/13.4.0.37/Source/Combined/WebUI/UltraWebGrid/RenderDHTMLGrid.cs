@@ -14,7 +14,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			StringBuilder sb = new StringBuilder();
 			if (row != null)
 			{
-				int level = row.GetRowLevel();
+				string level = row.GetRowLevel();
 
 				// If we have our own style,
 				if (row.HasRowSelectorStyle)
@@ -68,7 +68,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			// of the class name string.
 			if (row != null)
 			{
-				int level = row.GetRowLevel();
+				string level = row.GetRowLevel();
 
 				if (row.HasRowSelectorStyle)
 				{

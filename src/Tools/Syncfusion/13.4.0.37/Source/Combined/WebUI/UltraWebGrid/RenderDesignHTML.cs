@@ -474,7 +474,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			GridItemStyle style = new GridItemStyle();
 			if (row != null)
 			{
-				int level = row.GetRowLevel();
+				string level = row.GetRowLevel();
 
 				if (row.HasRowSelectorStyle)
 				{

@@ -391,11 +391,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                     if (value)
                     {
                         SelectType selectTypeCell = this.Band.SelectTypeCell;
-                        if (selectTypeCell == SelectType.Default)
+                        if (selectTypeCell == SelectType.NotSet)
                         {
                             selectTypeCell = this.Band.Layout.SelectTypeCellDefault;
                         }
-                        if ((selectTypeCell != SelectType.Default) && (selectTypeCell != SelectType.None))
+                        if ((selectTypeCell != SelectType.NotSet) && (selectTypeCell != SelectType.None))
                         {
                             if (selectTypeCell == SelectType.Single)
                             {
