@@ -247,31 +247,6 @@ namespace Infragistics.WebUI.CalcEngine
 		/// <summary>True if there is neither a value nor an error.</summary>
 		public bool IsNull { get { return ! this.IsError && null == this.value; } }
 
-		/// <summary>True if the value is a number (or a text that reads as one).</summary>
-		public bool IsNumber
-		{
-			get
-			{
-				double d;
-				return ! this.IsError && ( this.value is IConvertible && ! ( this.value is string ) && ! ( this.value is DateTime ) && ! ( this.value is bool ) && ! ( this.value is char )
-					|| this.value is string && double.TryParse( (string)this.value, NumberStyles.Float, CultureInfo.InvariantCulture, out d ) );
-			}
-		}
-
-		/// <summary>The value as a number: null counts 0, true 1; a text must read as a number.</summary>
-		public double ToDouble( )
-		{
-			if ( this.IsError )
-				throw new InvalidCastException( this.errorMessage );
-			if ( null == this.value )
-				return 0;
-			if ( this.value is string )
-				return double.Parse( (string)this.value, NumberStyles.Float, CultureInfo.InvariantCulture );
-			if ( this.value is DateTime )
-				return ( (DateTime)this.value ).ToOADate( );
-			return Convert.ToDouble( this.value, CultureInfo.InvariantCulture );
-		}
-
 		/// <summary>The error message, or the value as text.</summary>
 		public override string ToString( )
 		{

@@ -106,8 +106,11 @@ namespace Infragistics.WebUI.Shared
 
 		internal bool IsEmpty()
 		{
+			Color[] colors = Colors;
+			Unit[] widths = Widths;
+			BorderStyle[] styles = Styles;
 			for (int i = 0; i < 4; i++)
-				if (!Colors[i].IsEmpty || !Widths[i].IsEmpty || Styles[i] != BorderStyle.NotSet)
+				if (!colors[i].IsEmpty || !widths[i].IsEmpty || styles[i] != BorderStyle.NotSet)
 					return false;
 			return true;
 		}

@@ -69,6 +69,9 @@ namespace UltraWebGrid.Tests
 			StringWriter writer = new StringWriter();
 			Request request = new Request(page, body, cookie, writer);
 			HttpRuntime.ProcessRequest(request);
+			string dump = Environment.GetEnvironmentVariable("UG_DUMP");
+			if (dump != null)
+				File.WriteAllText(Path.Combine(dump, page + "." + DateTime.Now.Ticks + ".html"), writer.ToString());
 			return new Response(page, writer.ToString(), request.SetCookie ?? cookie);
 		}
 

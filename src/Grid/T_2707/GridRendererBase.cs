@@ -574,7 +574,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				case "padding":
 					return writePadding(style.Padding);
 				case "cursor":
-					if (style.Cursor != Shared.Cursors.Default)
+					if (style.Cursor != Shared.Cursors.NotSet)
 						return this.concat("cursor:", style.Cursor.ToString(), ";");
 					break;
 				case "background-image":
