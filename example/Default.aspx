@@ -56,7 +56,7 @@
 	}
 
 	protected void Grid_InitializeLayout(object sender, LayoutEventArgs e) { Log("InitializeLayout: " + e.Layout.Bands.Count + " bands"); }
-	protected void Grid_PageIndexChanged(object sender, PageEventArgs e) { Log("PageIndexChanged: page " + e.OldPageIndex + " -> " + e.NewPageIndex); }
+	protected void Grid_PageIndexChanged(object sender, Infragistics.WebUI.UltraWebGrid.PageEventArgs e) { Log("PageIndexChanged: page " + e.OldPageIndex + " -> " + e.NewPageIndex); }
 	protected void Grid_SortColumn(object sender, SortColumnEventArgs e) { Log("SortColumn: band " + e.BandNo + ", column " + e.ColumnNo + (e.ShiftKey ? " (added)" : "")); }
 	protected void Grid_ExpandRow(object sender, RowEventArgs e) { Log("ExpandRow: " + e.Row.DataKey); }
 	protected void Grid_CollapseRow(object sender, RowEventArgs e) { Log("CollapseRow: " + e.Row.DataKey); }
@@ -114,7 +114,7 @@
 		<DisplayLayout ViewType="OutlookGroupBy" AllowSortingDefault="Yes" HeaderClickActionDefault="SortMulti"
 			AllowUpdateDefault="Yes" AllowAddNewDefault="Yes" AllowDeleteDefault="Yes" SelectTypeRowDefault="Single"
 			RowSelectorsDefault="Yes" CellClickActionDefault="Edit" ColFootersVisibleDefault="Yes"
-			EnableInternalRowsManagement="True">
+			EnableInternalRowsManagement="True" AutoGenerateColumns="False">
 			<Pager AllowPaging="True" PageSize="5" />
 			<AddNewBox Hidden="False" />
 		</DisplayLayout>

@@ -26,7 +26,7 @@ if [ ! -f "$OUT/Infragistics.WebUI.UltraWebGrid.v4.3.dll" ] || [ -n "$(find "$RO
 	(cd "$ROOT" && dotnet build src/Infragistics.WebUI.UltraWebGrid.csproj -nologo -v q)
 fi
 mkdir -p "$EX/bin"
-for d in $DLLS; do cp "$OUT/$d" "$EX/bin/"; done
+for d in $DLLS; do cp "$OUT/$d" "$EX/bin/"; cp "$OUT/${d%.dll}.pdb" "$EX/bin/" 2>/dev/null || true; done
 
 TMP=$(mktemp -d /tmp/ultrawebgrid-example.XXXXXX)
 chmod 755 "$TMP"
@@ -46,10 +46,13 @@ stop()
 }
 trap stop EXIT INT TERM
 
-fastcgi-mono-server4 /applications=/:"$EX" /socket=tcp:127.0.0.1:$FCGI_PORT > "$TMP/fastcgi.log" 2>&1 &
+# --debug: file and line numbers in the stack traces of the error pages
+MONO_OPTIONS=--debug fastcgi-mono-server4 /applications=/:"$EX" /socket=tcp:127.0.0.1:$FCGI_PORT > "$TMP/fastcgi.log" 2>&1 &
 pids="$!"
 nginx -p "$TMP" -c "$TMP/nginx.conf" -e "$TMP/error.log" &
 pids="$pids $!"
+# Mono takes a few seconds to listen
+for i in $(seq 30); do (exec 3<>/dev/tcp/127.0.0.1/$FCGI_PORT) 2>/dev/null && break; sleep 1; done
 echo "UltraWebGrid example: http://127.0.0.1:$PORT/Default.aspx  (logs in $TMP; Ctrl-C stops)"
 set +e
 wait -n

@@ -453,7 +453,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         {
                             w(@" style='height:" + this.currentBand.FooterStyleMerged.Height.ToString()+";'" );
                         }
-                        swl( @">" );
+                        swl( @"><tr>" );
                         indent();
 
                         
@@ -607,7 +607,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 wf(@" id='{0}_foot'", this.lo.Name );
                 w(@" stationary='true'");
             }
-            swl( @">" );
+            swl( @"><tr>" );
             indent();
 
 

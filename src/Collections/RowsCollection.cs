@@ -544,23 +544,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 		// Tells the calc manager that the value of a cell of these rows changed.
 		internal void NotifyCalcManager_ValueChanged(UltraGridCell cell)
 		{
-			// Values the calc manager computes itself (formula columns) need no notice.
-			if (cell.Column == null || cell.Column.HasActiveFormula)
+			// No notice without an active calc manager, nor for values it computes itself (formula columns).
+			UltraGridLayout layout = this.band == null ? null : this.band.Layout;
+			if (layout == null || layout.CalcManager == null || layout.CalcManagerNotificationsSuspended
+				|| cell.Column == null || cell.Column.HasActiveFormula || cell.CalcReference == null)
 				return;
-			this.ResyncCalcManager();
+			layout.CalcManager.NotifyValueChanged(cell.CalcReference);
 		}
 
-		// The rows were added, removed or moved: references into them are to be resolved again.
+		// The rows were added, removed or moved: references into them are resolved again and the grid is
+		// registered with its calc manager again, so that the formulas are recalculated.
 		private void NotifyCalcManager_RowsChanged()
 		{
 			if (this.calcReference != null)
 				this.calcReference.BumpParserInstanceVersion();
-			this.ResyncCalcManager();
-		}
 
-		// Registers the grid with its calc manager again, so that the formulas are recalculated.
-		private void ResyncCalcManager()
-		{
 			UltraGridLayout layout = this.band == null ? null : this.band.Layout;
 			if (layout == null || !layout.HasCalcReference || layout.CalcManager == null || layout.CalcManagerNotificationsSuspended)
 				return;

@@ -128,9 +128,11 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 			return new NestedColumnReference( rows, column, false, false );
 		}
 
+		// The column within rows as seen from a context (the tuple's current or relative scope): the rows are kept as
+		// they are, not widened to the top of the band.
 		internal static IUltraCalcReference GetNestedColumnReference( RowsCollection rows, UltraGridColumn column, RefTuple tuple )
 		{
-			return new NestedColumnReference( rows, column, false, null != tuple && RefTuple.RefScope.Relative == tuple.Scope );
+			return new NestedColumnReference( rows, column, false, null != tuple );
 		}
 
 		// The column (or child band) called name, within the rows collection.

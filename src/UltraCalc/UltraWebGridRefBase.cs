@@ -123,9 +123,8 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 
 		#region RefLoop
 		// Walks the remaining tuples from start: ".." goes to the parent, "name()" to a summary, "name(a:b)" makes a range
-		// and the other scopes pick the matching FindItem / FindAll. Names are compared in their normalized (lower case)
-		// form. With forceDataRef a reference that ends on a column or footer of a rows collection is kept enumerable
-		// but one that ends on a row is taken down to nothing else: rows are not values.
+		// and the other scopes pick the matching FindItem / FindAll. Names are passed in their normalized (lower case)
+		// form. With forceDataRef the result must hold values: a reference that ends on a row is an error.
 		internal IUltraCalcReference RefLoop( UltraWebGridRefBase start, IEnumerator tuples, bool forceDataRef )
 		{
 			IUltraCalcReference current = start;
@@ -223,11 +222,6 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 		{
 			if ( null != this.containingRef )
 				this.verifiedValueDirtyCounter = this.containingRef.valueDirtyCounter;
-		}
-
-		internal bool IsValueDirty
-		{
-			get { return null != this.containingRef && this.verifiedValueDirtyCounter != this.containingRef.valueDirtyCounter; }
 		}
 	}
 

@@ -393,7 +393,7 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 			internal override UltraCalcValue Evaluate( Formula formula, IUltraCalcReference target )
 			{
 				UltraCalcValue value = this.operand.Evaluate( formula, target );
-				return value.IsError ? value : new UltraCalcValue( -ToNumber( value ) );
+				return value.IsError ? value : Number( -ToNumber( value ) );
 			}
 		}
 
@@ -430,15 +430,15 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 				decimal x = ToNumber( a ), y = ToNumber( b );
 				switch ( this.op )
 				{
-					case "+": return new UltraCalcValue( x + y );
-					case "-": return new UltraCalcValue( x - y );
-					case "*": return new UltraCalcValue( x * y );
+					case "+": return Number( x + y );
+					case "-": return Number( x - y );
+					case "*": return Number( x * y );
 					case "/":
 						if ( 0 == y )
 							return UltraCalcValue.CreateError( "#DIV/0!" );
-						return new UltraCalcValue( x / y );
+						return Number( x / y );
 					default:
-						return new UltraCalcValue( (decimal)Math.Pow( (double)x, (double)y ) );
+						return Number( (decimal)Math.Pow( (double)x, (double)y ) );
 				}
 			}
 
@@ -494,12 +494,12 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 
 				switch ( this.name )
 				{
-					case "sum": return new UltraCalcValue( sum );
+					case "sum": return Number( sum );
 					case "count": return new UltraCalcValue( count );
 					case "avg":
 						if ( 0 == count )
 							return UltraCalcValue.CreateError( "#DIV/0!" );
-						return new UltraCalcValue( sum / count );
+						return Number( sum / count );
 					case "min": return new UltraCalcValue( 0 == count ? (object)null : min );
 					default: return new UltraCalcValue( 0 == count ? (object)null : max );
 				}
@@ -529,6 +529,12 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 				}
 			}
 			return false;
+		}
+
+		// A number without the trailing zeros decimal arithmetic keeps (2.5 * 4 is 10, not 10.0).
+		private static UltraCalcValue Number( decimal number )
+		{
+			return new UltraCalcValue( number / 1.000000000000000000000000000000000m );
 		}
 
 		// The value as a number: empty counts 0; anything else that is not a number is an error.

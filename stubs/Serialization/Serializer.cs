@@ -108,8 +108,8 @@ namespace Infragistics.WebUI.Util.Serialization
 					owner = step == null ? null : step.GetValue(owner);
 				}
 				PropertyDescriptor property = owner == null ? null : Find(owner, path[path.Length - 1]);
-				if (property != null && !property.IsReadOnly)
-					property.SetValue(owner, property.Converter.ConvertFromString(null, CultureInfo.InvariantCulture, attribute.Value));
+				if (property != null && Setter(property) != null)
+					Setter(property).SetValue(owner, property.Converter.ConvertFromString(null, CultureInfo.InvariantCulture, attribute.Value), null);
 			}
 			foreach (XmlNode node in element.ChildNodes)
 			{
@@ -357,9 +357,22 @@ namespace Infragistics.WebUI.Util.Serialization
 			bool inner = mode != null && mode.Mode != PersistenceMode.Attribute;
 			if (inner || property.SerializationVisibility == DesignerSerializationVisibility.Content || property.Converter is ExpandableObjectConverter)
 				return inner ? PropertyKind.Element : PropertyKind.Attributes;
-			if (!property.IsReadOnly && property.Converter.CanConvertFrom(typeof(string)))
+			if (Setter(property) != null && property.Converter.CanConvertFrom(typeof(string)))
 				return PropertyKind.Simple;
 			return PropertyKind.None;
+		}
+
+		// The public setter: [ReadOnly(true)] only keeps the designer from editing a property (a band's BaseTableName, which
+		// data binding compares with its table), it is persisted all the same.
+		private static PropertyInfo Setter(PropertyDescriptor property)
+		{
+			for (Type type = property.ComponentType; type != null; type = type.BaseType)
+			{
+				PropertyInfo info = type.GetProperty(property.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+				if (info != null)
+					return info.GetSetMethod() != null ? info : null;
+			}
+			return null;
 		}
 
 		// The properties that are persisted (not hidden from serialization) and that the mask lets through.

@@ -490,6 +490,17 @@ namespace Infragistics.WebUI.UltraWebGrid
 							if (value != null && value.Length > 0)
 								value = RenderDHTMLGrid.UrlDecode(value.Replace("+", "%2b-"));
 
+							// Keep the posted text of the cell for the validators (GetChangedPostBackValue).
+							if (_valueXml == null)
+							{
+								_valueXml = new System.Xml.XmlDocument();
+								_valueXml.LoadXml("<StateChanges><ChangedCells /></StateChanges>");
+							}
+							System.Xml.XmlElement postedCell = _valueXml.CreateElement("StateChange");
+							postedCell.SetAttribute("level", change.Level);
+							postedCell.SetAttribute("value", value);
+							_valueXml.DocumentElement.FirstChild.AppendChild(postedCell);
+
 							while (bUpdateCell && !setCancel)
 							{
 								bUpdateCell = false;
@@ -738,7 +749,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 												lo.Bands[bi].SortedColumns[c].SortIndicator = SortIndicator.None;
 										}
 
-										lo.Bands[bi].SortedColumns.Clear();
+										lo.Bands[bi].SortedColumns.Clear(true);
 									}
 
 									System.Collections.ArrayList oldArray = (System.Collections.ArrayList)change.OldValue;
@@ -824,6 +835,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 								{
 									col = ResolveColumnLevel(stateChanges[i + 1].Level);
 									i++;
+									stateChanges[i].OldValue = change.OldValue;
+									change = stateChanges[i];
 								}
 							}
 

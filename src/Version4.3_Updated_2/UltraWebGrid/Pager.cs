@@ -675,7 +675,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			else
 				render.w("");
 			
-			render.siw("");
+			render.siw("</td></tr>");
 			render.swl("");
 		}
 

@@ -966,7 +966,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{ 
 				if (arrVersions.Length > 0)
 					majorVersion = Convert.ToInt32 (arrVersions[0]);
-				minorVersion = Convert.ToInt32 (arrVersions[1]);
+				if (arrVersions.Length > 1)
+					minorVersion = Convert.ToInt32 (arrVersions[1]);
 			} 
 			catch (ArgumentException) { } 
 			catch (FormatException) { } 

@@ -363,7 +363,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w(" onmousemove='igtblro_headerMouseMove(event);'");
 			}
 
-			this.swl("");
+			this.swl("><tr>");
 
 			indent();
 

@@ -247,6 +247,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public UltraWebGrid()
 		{
 			dataBinding = new DBBinding(this);
+			lo = new UltraGridLayout();
+			resolver = new StyleResolver(lo);
 			this.PreRender += new EventHandler(PreRenderGrid);
 			this.Init += new EventHandler(Control_Init);
 			this.Load += new EventHandler(Control_Load);
@@ -886,7 +888,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			get 
 			{
-				return lo == null ? (tempRows == null ? tempRows = new RowsCollection() : tempRows) : lo.Rows;
+				return !bInitialized ? (tempRows == null ? tempRows = new RowsCollection() : tempRows) : lo.Rows;
 			}
 		}
 
@@ -943,7 +945,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			get 
 			{ 
-				return  lo == null ? (tempBands == null ? tempBands = new BandsCollection() : tempBands) : lo.Bands;			
+				return  !bInitialized ? (tempBands == null ? tempBands = new BandsCollection() : tempBands) : lo.Bands;			
 			}
 		}
 
