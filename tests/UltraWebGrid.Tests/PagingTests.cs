@@ -71,7 +71,7 @@ namespace UltraWebGrid.Tests
 			Assert.Equal(1, ungrouped.Count("[UnGroup City]"));
 			Assert.Equal(0, ungrouped.Count("City=Berlin"));
 		}
-	
+
 		[Fact]
 		public void StateChangesPageSortAndGroup()
 		{

@@ -71,7 +71,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						else
 							type = XmlHTTPRequestType.Sort;
 
-						String[] dataParts = xmlHTTPData[1].Split((char)2);
+						String[] dataParts = xmlHTTPData[1].Split(new char[]{(char)2}, 5);
 						if (dataParts[0].Length > 0)
 						{
 							String[] parentRows = dataParts[0].Split('_');
@@ -318,6 +318,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 									if (b.Index == 0)
 									{
 										newRow = b.AddNew();
+										if (newRow == null)
+										{
+											Page.Controls.Clear();
+											return false;
+										}
 									}
 									else
 									{
@@ -457,7 +462,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						{
 							Rows.Clear();
 							ClientResponse.Row = null;
-							return false;
+							break;
 						}
 						if (clientActiveRow != null)
 						{

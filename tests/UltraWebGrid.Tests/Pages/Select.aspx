@@ -72,6 +72,7 @@
 	protected void Grid_ActiveCellChange(object sender, CellEventArgs e) { e.Cancel = Log("ActiveCellChange", Id(e.Cell)); }
 	protected void Grid_Click(object sender, ClickEventArgs e) { Log("Click", Id(e.Row) + Id(e.Column) + Id(e.Cell)); }
 	protected void Grid_DblClick(object sender, ClickEventArgs e) { Log("DblClick", Id(e.Row) + Id(e.Column) + Id(e.Cell)); }
+	protected void Grid_InitializeRow(object sender, RowEventArgs e) { e.Row.Cells.FromKey("Go").Value = "Open " + e.Row.Index; }
 	protected void Grid_ClickCellButton(object sender, CellEventArgs e) { Log("ClickCellButton", Id(e.Cell)); }
 	protected void Grid_ColumnMove(object sender, ColumnEventArgs e) { e.Cancel = Log("ColumnMove", Id(e.Column) + ">" + e.Data); }
 	protected void Grid_ColumnSizeChange(object sender, ColumnEventArgs e) { e.Cancel = Log("ColumnSizeChange", Id(e.Column) + ">" + e.Data); }
@@ -81,18 +82,19 @@
 <igtbl:UltraWebGrid ID="Grid" runat="server" OnSelectedRowsChange="Grid_SelectedRowsChange" OnSelectedCellsChange="Grid_SelectedCellsChange"
 	OnSelectedColumnsChange="Grid_SelectedColumnsChange" OnActiveRowChange="Grid_ActiveRowChange" OnActiveCellChange="Grid_ActiveCellChange"
 	OnClick="Grid_Click" OnDblClick="Grid_DblClick" OnClickCellButton="Grid_ClickCellButton" OnColumnMove="Grid_ColumnMove"
-	OnColumnSizeChange="Grid_ColumnSizeChange" OnRowSizeChange="Grid_RowSizeChange">
+	OnColumnSizeChange="Grid_ColumnSizeChange" OnRowSizeChange="Grid_RowSizeChange" OnInitializeRow="Grid_InitializeRow">
 	<DisplayLayout SelectTypeRowDefault="Extended" SelectTypeCellDefault="Extended" SelectTypeColDefault="Extended"
-		AllowColSizingDefault="Free" RowSizingDefault="Free" AllowColumnMovingDefault="OnServer" UseFixedHeaders="True">
+		AllowColSizingDefault="Free" RowSizingDefault="Free" AllowColumnMovingDefault="OnServer" UseFixedHeaders="True" FixedHeaderIndicatorDefault="Button">
+		<ActivationObject BorderColor="Red" BorderStyle="Dashed" />
 		<SelectedRowStyleDefault BackColor="Navy" />
 	</DisplayLayout>
 	<Bands>
 		<igtbl:UltraGridBand Key="Customers" BaseTableName="Customers">
 			<Columns>
-				<igtbl:UltraGridColumn Key="CustomerID" BaseColumnName="CustomerID" IsBound="True" DataType="System.Int32" />
-				<igtbl:UltraGridColumn Key="CompanyName" BaseColumnName="CompanyName" IsBound="True" />
-				<igtbl:UltraGridColumn Key="City" BaseColumnName="City" IsBound="True" />
-				<igtbl:UltraGridColumn Key="Go" Type="Button" CellButtonDisplay="Always" />
+				<igtbl:UltraGridColumn Key="CustomerID" HeaderText="ID" BaseColumnName="CustomerID" IsBound="True" DataType="System.Int32" />
+				<igtbl:UltraGridColumn Key="CompanyName" HeaderText="Company" BaseColumnName="CompanyName" IsBound="True" />
+				<igtbl:UltraGridColumn Key="City" HeaderText="Town" BaseColumnName="City" IsBound="True" />
+				<igtbl:UltraGridColumn Key="Go" HeaderText="Act" Type="Button" CellButtonDisplay="Always" />
 			</Columns>
 		</igtbl:UltraGridBand>
 	</Bands>

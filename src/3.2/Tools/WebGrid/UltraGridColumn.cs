@@ -2188,8 +2188,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 						tempRow = rowsEnum.Current;
 					}
 				}
-				if  ( tempRow != null )			
-					grid.lastSearchedCell = tempRow.Cells[this.Index];
+				grid.lastSearchedCell = tempRow != null ? tempRow.Cells[this.Index] : null;
 			}
 			else
 			{
@@ -2261,7 +2260,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (this.Band.Layout.Grid.findExact)
 				{
-					if (tempRow != null && tempRow.GetCellValue(this) != null && tempRow.GetCellValue(this).ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture).Equals(Band.Layout.Grid.lookingString))
+					if (tempRow != null && !tempRow.Hidden && tempRow.GetCellValue(this) != null && tempRow.GetCellValue(this).ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture).Equals(Band.Layout.Grid.lookingString))
 					{
 						this.Band.Layout.Grid.lastSearchedCell = tempRow.Cells[this.Index];
 						return true;
@@ -2269,7 +2268,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 				else
 				{
-					if (tempRow != null && tempRow.GetCellValue(this) != null && tempRow.GetCellValue(this).ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture).StartsWith(Band.Layout.Grid.lookingString))
+					if (tempRow != null && !tempRow.Hidden && tempRow.GetCellValue(this) != null && tempRow.GetCellValue(this).ToString().ToLower(System.Globalization.CultureInfo.CurrentCulture).StartsWith(Band.Layout.Grid.lookingString))
 					{
 						this.Band.Layout.Grid.lastSearchedCell = tempRow.Cells[this.Index];
 						return true;

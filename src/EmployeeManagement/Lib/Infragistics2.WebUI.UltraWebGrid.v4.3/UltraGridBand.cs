@@ -3039,7 +3039,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
             if ( row == null )
                 return false;
 
-            return row.FindNext() != null;
+            return !row.Hidden && row.FindNext() != null;
         }
         #endregion //FindNext
 

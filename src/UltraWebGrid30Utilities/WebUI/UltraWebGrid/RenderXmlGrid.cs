@@ -66,7 +66,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             wl();
             swl("<xml id='{0}_xml'><?xml version='1.0' encoding='utf-8'?>", lo.Name);
             WriteUltraWebGrid(output, lo.Grid, shouldWriteAll);
-            swl("");
+            swl("</xml>");
             if (!lo.Grid.IsXmlHttpRequest)
             {
                 RenderTableFrame();
@@ -2041,7 +2041,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if (lo.Pager.AllowPaging && lo.Pager.CurrentPageIndex > 1 && lo.EnableInternalRowsManagement)
 					index -= (lo.Pager.CurrentPageIndex - 1) * lo.Pager.PageSize;
 
-				w("");
+				w("_");
 				w((index + (row.Band.Index == 0 ? lo.Grid.indexToStart : 0)).ToString());						
 				w("\"");
 				if (row.DataKey != null)
@@ -2167,7 +2167,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			string level = row.GetRowLevel(true);
 			siw("<Group lit:level=\"");
 			w(level);
-			w("");
+			w("_");
 			int iIndex = row.Index;
 			iIndex = iIndex + (row.Band.Index == 0 ? lo.Grid.indexToStart : 0);
 			w(iIndex.ToString());
@@ -2318,7 +2318,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					WriteIndividualCell(writer, cells[column.Index], rowsToGo, writeKeys);
 				}
 			}
-
+			else
 			for (int idx = 0, count = cells.Count; idx < count; idx++)
 			{
 				UltraGridColumn column = cells[idx].Column;

@@ -1,0 +1,18 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace UltraWebGrid.Tests
+{
+	public class DownLevelTests
+	{
+		[Fact]
+		public void Probe()
+		{
+			Response first = PageHost.Get("DownLevel.aspx");
+			PageHost.Post(first, "Grid", "Sort:0_1");
+			PageHost.Post(first, "Grid", "Page:2");
+		}
+	}
+}
