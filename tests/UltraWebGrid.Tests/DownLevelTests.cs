@@ -13,6 +13,8 @@ namespace UltraWebGrid.Tests
 			Response first = PageHost.Get("DownLevel.aspx");
 			PageHost.Post(first, "Grid", "Sort:0_1");
 			PageHost.Post(first, "Grid", "Page:2");
+			PageHost.Post(first, "Grid", "Toggle:_0");
+			PageHost.Post(first, "Grid", "GroupByDrop:group:0:2:true:band:0");
 		}
 	}
 }

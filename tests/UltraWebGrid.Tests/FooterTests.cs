@@ -13,7 +13,7 @@ namespace UltraWebGrid.Tests
 			MatchCollection feet = Regex.Matches(page.Html, "<tfoot.*?</tfoot>", RegexOptions.Singleline);
 			string[] result = new string[feet.Count];
 			for (int i = 0; i < feet.Count; i++)
-				foreach (Match cell in Regex.Matches(feet[i].Value, "<th id='Gridf_0_\\d+'[^>]*>(.*?)</th>", RegexOptions.Singleline))
+				foreach (Match cell in Regex.Matches(feet[i].Value, "<th id='Gridf_0_\\d+'[^>]*>(.*?)(?=<th|</tr>)", RegexOptions.Singleline))
 					result[i] += (result[i] == null ? "" : ",") + Regex.Replace(cell.Groups[1].Value, "<[^>]*>|\\s", "");
 			return result;
 		}
@@ -24,7 +24,30 @@ namespace UltraWebGrid.Tests
 		public void FooterShowsTheSummaryOfItsColumn()
 		{
 			Response page = PageHost.Get("FooterSum.aspx");
-			Assert.Equal(new[] { "Total,,150,3.75,2.5,2004-01-01,3,6" }, Footers(page));
+			Assert.Equal(new[] { "Total,,150,3.13,2.5,2004-01-01,3,6" }, Footers(page));
+		}
+
+		[Theory]
+		[InlineData("Sum", "150,18.75,7.5,,3,22.5")]
+		[InlineData("Avg", "25,3.13,1.25,2004-01-03,,3.75")]
+		[InlineData("Min", "10,1.25,0.5,2004-01-01,,1.5")]
+		[InlineData("Max", "50,6.25,2.5,2004-01-05,,7.5")]
+		[InlineData("Count", "6,6,6,6,6,6")]
+		public void SummaryFollowsTheDataTypeAndSkipsEmptyCells(string total, string footer)
+		{
+			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "total", total);
+			Assert.Equal(new[] { "Total,," + footer }, Footers(page));
+		}
+
+		[Fact]
+		public void GroupedRowsHaveAFooterPerGroupAndTheGroupRowSumsItsNestedGroups()
+		{
+			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "group", "1");
+			Assert.Equal(new[] { "Total,60,3.75,2,2004-01-02,0,2", "Total,90,2.81,2.5,2004-01-01,3,4" }, Footers(page));
+
+			page = PageHost.Post(page, "", "", "group", "2");
+			Assert.Equal(5, Footers(page).Length);
+			Assert.Equal(1, page.Count("Paris: 90<"));
 		}
 
 		#endregion

@@ -9,15 +9,25 @@
 	{
 		if (IsPostBack)
 			return;
-		DataTable t = new DataTable("Customers");
-		t.Columns.Add("CustomerID", typeof(int));
-		t.Columns.Add("CompanyName");
-		t.Columns.Add("City");
-		t.Columns.Add("Balance", typeof(decimal));
+		DataSet ds = new DataSet();
+		DataTable c = ds.Tables.Add("Customers"), o = ds.Tables.Add("Orders");
+		c.Columns.Add("CustomerID", typeof(int));
+		c.Columns.Add("CompanyName");
+		c.Columns.Add("City");
+		c.Columns.Add("Balance", typeof(decimal));
+		o.Columns.Add("OrderID", typeof(int));
+		o.Columns.Add("CustomerID", typeof(int));
+		o.Columns.Add("Amount", typeof(decimal));
 		string[] cities = { "Berlin", "London", "Madrid", "Paris", "Rome" };
 		for (int i = 1; i <= 20; i++)
-			t.Rows.Add(i, "Company " + i, cities[i % 5], i * 125.5m);
-		Grid.DataSource = t;
+		{
+			c.Rows.Add(i, "Company " + i, cities[i % 5], i * 125.5m);
+			for (int j = 1; j <= i % 3 + 1; j++)
+				o.Rows.Add(i * 10 + j, i, i * j * 10m);
+		}
+		ds.Relations.Add("CustomerOrders", c.Columns["CustomerID"], o.Columns["CustomerID"]);
+		Grid.DataSource = ds;
+		Grid.DataMember = "Customers";
 		Grid.DataBind();
 	}
 
@@ -30,8 +40,9 @@
 <html><body><form runat="server">
 <igtbl:UltraWebGrid ID="Grid" runat="server" Browser="DownLevel" OnPageIndexChanged="Grid_PageIndexChanged"
 	OnSortColumn="Grid_SortColumn" OnGroupColumn="Grid_GroupColumn" OnSelectedRowsChange="Grid_SelectedRowsChange">
-	<DisplayLayout ViewType="OutlookGroupBy" AllowSortingDefault="Yes" AllowUpdateDefault="Yes" SelectTypeRowDefault="Single"
-		RowSelectorsDefault="Yes" EnableInternalRowsManagement="True">
+	<DisplayLayout ViewType="OutlookGroupBy" AllowSortingDefault="Yes" HeaderClickActionDefault="SortMulti" AllowUpdateDefault="Yes"
+		SelectTypeRowDefault="Single" RowSelectorsDefault="Yes" ColFootersVisibleDefault="Yes" EnableInternalRowsManagement="True"
+		AutoGenerateColumns="False">
 		<Pager AllowPaging="True" PageSize="5" />
 	</DisplayLayout>
 	<Bands>
@@ -50,7 +61,15 @@
 						</ValueListItems>
 					</ValueList>
 				</igtbl:UltraGridColumn>
-				<igtbl:UltraGridColumn Key="Balance" BaseColumnName="Balance" HeaderText="Balance" DataType="System.Decimal" />
+				<igtbl:UltraGridColumn Key="Balance" BaseColumnName="Balance" HeaderText="Balance" DataType="System.Decimal">
+					<Footer Total="Sum" />
+				</igtbl:UltraGridColumn>
+			</Columns>
+		</igtbl:UltraGridBand>
+		<igtbl:UltraGridBand>
+			<Columns>
+				<igtbl:UltraGridColumn Key="OrderID" BaseColumnName="OrderID" HeaderText="Order" />
+				<igtbl:UltraGridColumn Key="Amount" BaseColumnName="Amount" HeaderText="Amount" DataType="System.Decimal" />
 			</Columns>
 		</igtbl:UltraGridBand>
 	</Bands>

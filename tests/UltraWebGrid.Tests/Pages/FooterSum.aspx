@@ -1,9 +1,11 @@
 <%@ Page Language="C#" %>
 <%@ Register TagPrefix="igtbl" Namespace="Infragistics.WebUI.UltraWebGrid" Assembly="Infragistics.WebUI.UltraWebGrid.v4.3" %>
 <%@ Import Namespace="System.Data" %>
+<%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <script runat="server">
-	// Footers of each summary kind over six rows (one of them with empty cells); a posted "group" groups the rows by City.
-	protected void Grid_InitializeDataSource(object sender, Infragistics.WebUI.UltraWebGrid.UltraGridEventArgs e)
+	// Footers of each summary kind over six rows (one of them with empty cells). A posted "total" sets the summary of
+	// every column from Qty on; a posted "group" groups the rows by City (and, when it is "2", then by Paid).
+	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
 	{
 		DataTable t = new DataTable("Items");
 		t.Columns.Add("ID", typeof(int));
@@ -15,22 +17,27 @@
 		t.Columns.Add("Paid", typeof(bool));
 		t.Columns.Add("Note");
 		for (int i = 1; i <= 5; i++)
-			t.Rows.Add(i, i % 2 == 0 ? "Berlin" : "Paris", i * 10, i * 1.25m, 0.5 * i, new DateTime(2004, 1, i), i % 2 == 1, "n" + i);
+			t.Rows.Add(i, i % 2 == 0 ? "Berlin" : "Paris", i * 10, i * 1.25m, 0.5 * i, new DateTime(2004, 1, i), i % 2 == 1, (i * 1.5).ToString(System.Globalization.CultureInfo.InvariantCulture));
 		t.Rows.Add(6, "Paris", DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value);
 		Grid.DataSource = t;
 	}
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
+		if (Request.Form["total"] != null)
+			for (int i = 2; i < Grid.Columns.Count; i++)
+				Grid.Columns[i].FooterTotal = (SummaryInfo)Enum.Parse(typeof(SummaryInfo), Request.Form["total"]);
 		if (Request.Form["group"] != null)
-			Grid.Bands[0].Columns.FromKey("City").IsGroupByColumn = true;
+			Grid.Columns.FromKey("City").IsGroupByColumn = true;
+		if (Request.Form["group"] == "2")
+			Grid.Columns.FromKey("Paid").IsGroupByColumn = true;
 	}
 </script>
 <html><body><form runat="server">
 <igtbl:UltraWebGrid ID="Grid" runat="server" OnInitializeDataSource="Grid_InitializeDataSource">
 	<DisplayLayout ViewType="OutlookGroupBy" ColFootersVisibleDefault="Yes" AutoGenerateColumns="False" />
 	<Bands>
-		<igtbl:UltraGridBand>
+		<igtbl:UltraGridBand GroupByRowDescriptionMask="[value]: [sum:Qty]">
 			<Columns>
 				<igtbl:UltraGridColumn Key="ID" BaseColumnName="ID" DataType="System.Int32" FooterText="Total" />
 				<igtbl:UltraGridColumn Key="City" BaseColumnName="City" AllowGroupBy="Yes" />
@@ -38,7 +45,7 @@
 				<igtbl:UltraGridColumn Key="Price" BaseColumnName="Price" DataType="System.Decimal" Format="0.00"><Footer Total="Avg" /></igtbl:UltraGridColumn>
 				<igtbl:UltraGridColumn Key="Rate" BaseColumnName="Rate" DataType="System.Double"><Footer Total="Max" /></igtbl:UltraGridColumn>
 				<igtbl:UltraGridColumn Key="Shipped" BaseColumnName="Shipped" DataType="System.DateTime" Format="yyyy-MM-dd"><Footer Total="Min" /></igtbl:UltraGridColumn>
-				<igtbl:UltraGridColumn Key="Paid" BaseColumnName="Paid" DataType="System.Boolean"><Footer Total="Sum" /></igtbl:UltraGridColumn>
+				<igtbl:UltraGridColumn Key="Paid" BaseColumnName="Paid" DataType="System.Boolean" AllowGroupBy="Yes"><Footer Total="Sum" /></igtbl:UltraGridColumn>
 				<igtbl:UltraGridColumn Key="Note" BaseColumnName="Note"><Footer Total="Count" /></igtbl:UltraGridColumn>
 			</Columns>
 		</igtbl:UltraGridBand>

@@ -5,7 +5,7 @@
 <script runat="server">
 	// A grid loading on demand through XmlHTTP: Customers -> Orders (a DataSet with a relation) given in InitializeDataSource.
 	// An XmlHTTP answer holds only the grid, so each event is logged into grid.ClientResponse.Tag (written in the response's
-	// <Tag>); the event named by the posted field "cancel" is cancelled.
+	// <Tag>); the event named by the posted field "cancel" is cancelled; a posted "add" allows adding rows.
 	void Write(string name, UltraGridEventArgs e, string text)
 	{
 		Grid.ClientResponse.Tag += name + ": " + text + "|";
@@ -18,6 +18,12 @@
 		foreach (UltraGridCell cell in row.Cells)
 			s += "," + cell.Value;
 		return s.Length == 0 ? s : s.Substring(1);
+	}
+
+	protected void Page_Init(object sender, EventArgs e)
+	{
+		if (Request.Form["add"] != null)
+			Grid.DisplayLayout.AllowAddNewDefault = AllowAddNew.Yes;
 	}
 
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
