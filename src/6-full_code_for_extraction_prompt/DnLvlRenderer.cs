@@ -255,14 +255,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 					{
 						iw( "<td " );
 						RenderRowExpAreaStyleClass();
-						wl( "" );
+						wl( "></td>" );
 					}
 				
 					if ( rows.Band.RowSelectorsResolved != RowSelectors.No )
 					{
 						iw( "<td " );
 						RenderRowLabelStyleClass( null );
-						wl( "" );
+						wl( "></td>" );
 					}
 
 					if ( currentBand.AllowUpdateResolved == AllowUpdate.Yes )
@@ -647,6 +647,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			switch ( cType )
 			{
 				case ColumnType.NotSet:
+				default:
 					if ( cell.Row.DataChanged == DataChanged.Modified && cell.Row.Band.AllowUpdateResolved == AllowUpdate.Yes  )
 					{
 						text = concat("<input name='" , lo.Name , "Cell" , cell.Row.GetRowLevel( true ) , "_" , cell.Row.Cells.IndexOf( cell ).ToString() , "' type=text size=12 value='" , cell.Row.GetCellText( cell.Column ) , "' />" );
@@ -748,11 +749,11 @@ namespace Infragistics.WebUI.UltraWebGrid
 				if ( ! ( row is GroupByRow ) )
 				{
 					RenderRowExpAreaStyleClass();
-					wl( "" );
+					wl( "></td>" );
 
 					iw( "<td " );
 					RenderRowLabelStyleClass( row );
-					wl( "" );
+					wl( "></td>" );
 
 					iwl( concat("<td colspan='" , (row.Band.Columns.Count + (row.Band.AllowUpdateResolved == AllowUpdate.Yes ? 1 : 0) + (row.Band.AllowDeleteResolved == AllowDelete.Yes ? 1 : 0)).ToString() , "' style=\"border:0;\">" ) );
 				}
@@ -908,7 +909,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				w( "expanded='true' " );
 			}
 			w( "groupRow='true' " );
-			wl( "" );
+			wl( "><td>" );
 			indent();
 
 			iw( concat("<table width='" , width == 0 ? "100%" : width.ToString()+"px" , "' height='100%' border='0' cellpadding='0' cellspacing='0'" , lo.GroupByRowStyleDefault.BackColor != Color.Empty && lo.GroupByRowStyleDefault.BackColor != Color.Transparent ? concat(" bgcolor='#" , tohex( lo.GroupByRowStyleDefault.BackColor.ToArgb() ) , "'" , lo.Section508Compliant?" summary=''":"" ) : "" ) );
@@ -1188,7 +1189,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			w( concat( "'><div style='" , writeStyles( style, "" ) , "'> " ) );
 
 			w( concat("<a href=\"javascript:igtbl_doPostBack('" , ((System.Web.UI.Control)lo.Grid).UniqueID , "','GroupByDrop:ungroup:" , band.Index.ToString() , ":" , band.Columns.IndexOf( column ).ToString() , "');\"><img src=\"" , lo.ImageUrls.UnGroupByImageResolved , "\" border='0'" , lo.Section508Compliant ? " alt=''" : "" , "></a>" ) );
-			w( concat("&nbsp;<a href=\"javascript:igtbl_doPostBack('" , ( (System.Web.UI.Control)lo.Grid ).UniqueID , "','Sort:" , band.Index.ToString() , "_" , (column.Index + ( band.AllowUpdateResolved == AllowUpdate.Yes ? 1 : 0 ) ).ToString() , "');\">" ) );
+			w( concat("&nbsp;<a href=\"javascript:igtbl_doPostBack('" , ( (System.Web.UI.Control)lo.Grid ).UniqueID , "','Sort:" , band.Index.ToString() , "_" , column.Index.ToString() , "');\">" ) );
 			w( column.HeaderText );
 			w( concat( "</a>" ) );
 			w( concat("<img src='" , column.SortIndicator == SortIndicator.Ascending ? lo.ImageUrls.SortAscendingResolved : lo.ImageUrls.SortDescendingResolved , "' border='0'" , lo.Section508Compliant ? " alt=''" : "" , " width='12' height='12' imgType='sort'>&nbsp;" ) );

@@ -15,6 +15,10 @@ namespace UltraWebGrid.Tests
 			PageHost.Post(first, "Grid", "Page:2");
 			PageHost.Post(first, "Grid", "Toggle:_0");
 			PageHost.Post(first, "Grid", "GroupByDrop:group:0:2:true:band:0");
+			Response ro = PageHost.Get("ReadOnly.aspx");
+			PageHost.Post(ro, "", "", "level", "LevelTwo");
+			PageHost.Post(ro, "Grid", "Sort:0_1", "level", "LevelOne");
+			PageHost.Get("XmlFirst.aspx");
 		}
 	}
 }

@@ -18,6 +18,28 @@ namespace UltraWebGrid.Tests
 			return result;
 		}
 
+		// the grid's state field: the escaped StateChange fragment; each Value escaped once more (PROTOCOL 2.2)
+		static string State(params string[] changes)
+		{
+			string s = "";
+			for (int i = 0; i + 2 < changes.Length; i += 3)
+				s += "<StateChange Type=\"" + changes[i] + "\" Level=\"" + changes[i + 1] + "\" Value=\"" + Uri.EscapeDataString(changes[i + 2]) + "\"></StateChange>";
+			return Uri.EscapeDataString("<DisplayLayout><StateChanges>" + s + "</StateChanges></DisplayLayout>");
+		}
+
+		// what the page logged
+		static string Log(Response page)
+		{
+			return Regex.Match(page.Html, "<span id=\"Log\">(.*?)</span>").Groups[1].Value;
+		}
+
+		// the cell of row r, column c of band 0: its attributes and text
+		static string Cell(Response page, int r, int c)
+		{
+			Match m = Regex.Match(page.Html, "<td id='Gridrc_" + r + "_" + c + "'([^>]*)>(.*?)(?=<td|</tr>)");
+			return m.Groups[1].Value.Trim() + ":" + Regex.Replace(m.Groups[2].Value, "<[^>]*>", "");
+		}
+
 		#region Footers
 
 		[Fact]
@@ -43,11 +65,28 @@ namespace UltraWebGrid.Tests
 		public void GroupedRowsHaveAFooterPerGroupAndTheGroupRowSumsItsNestedGroups()
 		{
 			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "group", "1");
-			Assert.Equal(new[] { "Total,60,3.75,2,2004-01-02,0,2", "Total,90,2.81,2.5,2004-01-01,3,4" }, Footers(page));
+			Assert.Equal(new[] { "n=2,60,3.75,2,2004-01-02,0,2", "n=4,90,2.81,2.5,2004-01-01,3,4" }, Footers(page));
 
 			page = PageHost.Post(page, "", "", "group", "2");
-			Assert.Equal(5, Footers(page).Length);
+			Assert.Equal(new[] { "n=2", "n=1", "n=3" }, Array.ConvertAll(Footers(page), f => f.Split(',')[0]));
 			Assert.Equal(1, page.Count("Paris: 90<"));
+		}
+
+		#endregion
+
+		#region Value lists
+
+		[Fact]
+		public void ValueListCellShowsItsDisplayTextAndAPostedValueStoresTheItemsDataValue()
+		{
+			Response page = PageHost.Get("ValueList.aspx");
+			Assert.Equal("igDataValue='B':Berlin", Cell(page, 0, 1));
+			Assert.Equal("igDataValue='3':High", Cell(page, 1, 2));
+
+			Response after = PageHost.Post(page, "Grid", "", "Grid", State("ChangedCells", "0_1", "R", "ChangedCells", "0_2", "2"));
+			Assert.Equal("", Log(after));
+			Assert.Equal("igDataValue='R':Rome", Cell(after, 0, 1));
+			Assert.Equal("igDataValue='2':Mid", Cell(after, 0, 2));
 		}
 
 		#endregion

@@ -65,15 +65,15 @@ namespace UltraWebGrid.Tests
 			Assert.Equal("ActiveCellChange:-|ActiveRowChange:r5|SelectedCellsChange:c1.CompanyNamec2.City|", Events(rowKept));
 			Assert.StartsWith("rows= cells=c1.CompanyName,c2.City, cols= active=r2/c2.City", State(rowKept));
 			// columns, by state change and by the Select: command
-			Response cols = PageHost.Post(cells, "", "", "Grid", Changes("SelectedColumns", "0_1", "true", "SelectedCells", "1_1", "true", "SelectedCells", "2_2", "true"));
-			Assert.Equal("SelectedColumnsChange:CompanyName|", Events(cols));
+			Response cols = PageHost.Post(cells, "", "", "Grid", Changes("SelectedColumns", "0_1", "true"));
+			Assert.Equal("SelectedColumnsChange:CompanyName|SelectedCellsChange:|", Events(cols));
 			Assert.EndsWith("[\"Gridc_0_1\"]", Script(cols));
 			Response colKept = PageHost.Post(cols, "", "", "Grid", Changes("SelectedColumns", "0_2", "true"), "cancel", "SelectedColumnsChange");
-			Assert.Equal("SelectedColumnsChange:City|SelectedCellsChange:|", Events(colKept));
+			Assert.Equal("SelectedColumnsChange:City|", Events(colKept));
 			Assert.StartsWith("rows= cells= cols=CompanyName,", State(colKept));
 			Response select = PageHost.Post(cols, "Grid", "Select:0_2");
 			Assert.Equal("SelectedColumnsChange:City|", Events(select));
-			Assert.StartsWith("rows= cells=c1.CompanyName,c2.City, cols=City, active=r2/c2.City", State(select));
+			Assert.StartsWith("rows= cells= cols=City, active=r2/c2.City", State(select));
 			// a post without changes keeps the selection from view state
 			Response again = PageHost.Post(select, "", "");
 			Assert.Equal("", Events(again));

@@ -5,6 +5,7 @@
 <script runat="server">
 	// Footers of each summary kind over six rows (one of them with empty cells). A posted "total" sets the summary of
 	// every column from Qty on; a posted "group" groups the rows by City (and, when it is "2", then by Paid).
+	// InitializeFooter puts the number of rows in the ID footer of each grouped rows collection.
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
 	{
 		DataTable t = new DataTable("Items");
@@ -22,6 +23,12 @@
 		Grid.DataSource = t;
 	}
 
+	protected void Grid_InitializeFooter(object sender, FooterEventArgs e)
+	{
+		if (e.Rows.Owner is GroupByRow)
+			e.Rows.SetFooterText(0, "n=" + e.Rows.Count);
+	}
+
 	protected void Page_Load(object sender, EventArgs e)
 	{
 		if (Request.Form["total"] != null)
@@ -34,7 +41,7 @@
 	}
 </script>
 <html><body><form runat="server">
-<igtbl:UltraWebGrid ID="Grid" runat="server" OnInitializeDataSource="Grid_InitializeDataSource">
+<igtbl:UltraWebGrid ID="Grid" runat="server" OnInitializeDataSource="Grid_InitializeDataSource" OnInitializeFooter="Grid_InitializeFooter">
 	<DisplayLayout ViewType="OutlookGroupBy" ColFootersVisibleDefault="Yes" AutoGenerateColumns="False" />
 	<Bands>
 		<igtbl:UltraGridBand GroupByRowDescriptionMask="[value]: [sum:Qty]">

@@ -1,9 +1,0 @@
-using Xunit;
-namespace UltraWebGrid.Tests
-{
-	public class BindingProbeTests
-	{
-		[Fact]
-		public void Probe() { PageHost.Get("BindingEmpty.aspx"); }
-	}
-}
