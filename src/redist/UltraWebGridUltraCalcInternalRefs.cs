@@ -980,8 +980,8 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc {
 
 			NestedColumnReference nestedColRef = resolvedRef as NestedColumnReference;
 
-			if (nestedColRef != null && nestedColRef.rowsParameter != null && nestedColRef.rowsParameter != nestedColRef.Rows)
-				return new NestedColumnReference(nestedColRef.rowsParameter, nestedColRef.Column, true, false);
+			if (nestedColRef != null && nestedColRef.Column.Band == rowsCollRef.Band && nestedColRef.Rows != rowsCollRef.Rows)
+				return new NestedColumnReference(rowsCollRef.Rows, nestedColRef.Column, true, false);
 
 			return resolvedRef;
 		} // ResolveReference

@@ -201,7 +201,8 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 				return;
 			if ( visiting.Contains( formula ) )
 			{
-				formula.IsCircular = true;
+				for ( int i = visiting.IndexOf( formula ); i < visiting.Count; i++ )
+					( (Formula)visiting[i] ).IsCircular = true;
 				return;
 			}
 			visiting.Add( formula );
@@ -318,14 +319,20 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 				}
 			}
 
-			// The token resolved for target: the cell of the target's row, the cells of the target's rows, ...
+			// The token resolved for target: the cell of the target's row, the cells of the target's rows, ...; the target
+			// itself (a formula using its own result) is circular.
 			internal IUltraCalcReference Resolve( int token, IUltraCalcReference target )
 			{
 				IUltraCalcReference reference = (IUltraCalcReference)this.tokens[token];
 				if ( reference is UltraCalcReferenceError )
 					return reference;
 				IUltraCalcReference resolved = target.ResolveReference( reference, ResolveReferenceType.Default );
-				return null == resolved ? reference : resolved;
+				return target.Equals( resolved ) ? this.Circular( target ) : null == resolved ? reference : resolved;
+			}
+
+			internal IUltraCalcReference Circular( IUltraCalcReference target )
+			{
+				return new UltraCalcReferenceError( target.AbsoluteName, "#CIRCULAR: " + this.formulaString );
 			}
 		}
 
@@ -380,7 +387,10 @@ namespace Infragistics.WebUI.UltraWebCalcManager
 					return;
 				}
 				foreach ( IUltraCalcReference item in reference.References )
-					values.Add( null == item.Value ? new UltraCalcValue( null ) : item.Value );
+				{
+					IUltraCalcReference r = target.Equals( item ) ? formula.Circular( target ) : item;
+					values.Add( null == r.Value ? new UltraCalcValue( null ) : r.Value );
+				}
 			}
 		}
 

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
+using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -28,15 +30,42 @@ namespace UltraWebGrid.Tests
 		}
 
 		/// <summary>
-		/// Runs the property's editor on a thread of its own; user gets the first window that opens (a drop-down or
-		/// a dialog) and acts on it as a user would. Windows still open after the timeout are closed and the run fails.
+		/// Puts a control on a design surface: a page sited in design mode, as the designer gives it.
+		/// </summary>
+		public static DesignerHost OnSurface(System.Web.UI.Control control)
+		{
+			DesignerHost host = new DesignerHost(control, null);
+			System.Web.UI.Page page = new System.Web.UI.Page();
+			page.Site = host;
+			page.Controls.Add(control);
+			control.Site = host;
+			return host;
+		}
+
+		// The designer's one UI thread: editors keep their controls between uses, as in Visual Studio.
+		private static BlockingCollection<Action> work;
+
+		/// <summary>
+		/// Runs the property's editor on the UI thread in the given culture; user gets the first window that opens
+		/// (a drop-down or a dialog) and acts on it as a user would. A window still open after 20 s is closed and
+		/// the run fails; a run that doesn't end in 30 s fails without waiting.
 		/// </summary>
 		public object Edit(string culture, Action<Form> user)
 		{
+			lock (typeof(DesignerHost))
+				if (work == null)
+				{
+					work = new BlockingCollection<Action>();
+					Thread thread = new Thread(delegate() { foreach (Action action in work.GetConsumingEnumerable()) action(); });
+					thread.IsBackground = true;
+					thread.SetApartmentState(ApartmentState.STA);
+					thread.Start();
+				}
 			object result = null;
 			Exception error = null;
-			bool acted = false;
-			Thread thread = new Thread(delegate()
+			bool acted = false, late = false;
+			ManualResetEvent done = new ManualResetEvent(false);
+			work.Add(delegate
 			{
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 				DateTime end = DateTime.Now.AddSeconds(20);
@@ -51,27 +80,27 @@ namespace UltraWebGrid.Tests
 						catch (Exception e) { error = e; form.Close(); }
 					}
 					else if (DateTime.Now > end && form != null)
+					{
+						late = true;
 						form.Close();
+					}
 				};
 				try
 				{
-					Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+					Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
 					timer.Start();
 					UITypeEditor editor = (UITypeEditor)property.GetEditor(typeof(UITypeEditor));
 					result = editor.EditValue(this, this, property.GetValue(instance));
 				}
 				catch (Exception e) { error = e; }
-				finally { timer.Dispose(); }
+				finally { timer.Dispose(); done.Set(); }
 			});
-			thread.IsBackground = true;
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			if (!thread.Join(30000))
-				throw new TimeoutException("the editor's window did not close");
+			if (!done.WaitOne(30000))
+				throw new TimeoutException("the editor did not return");
 			if (error != null)
 				throw new Exception("editor failed", error);
-			if (!acted)
-				throw new Exception("the editor opened no window");
+			if (!acted || late)
+				throw new Exception(acted ? "the editor's window stayed open" : "the editor opened no window");
 			return result;
 		}
 

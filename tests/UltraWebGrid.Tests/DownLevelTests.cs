@@ -1,24 +1,127 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 using Xunit;
 
 namespace UltraWebGrid.Tests
 {
+	/// <summary>The down-level renderer and its postback links, the read-only levels, and the XML browser level's first page (issue 11).</summary>
 	public class DownLevelTests
 	{
+		// the company numbers of the rendered rows, in order
+		static string Rows(Response page)
+		{
+			return string.Join(" ", Regex.Matches(page.Html, @">Company (\d+)<").Cast<Match>().Select(m => m.Groups[1].Value));
+		}
+
+		static string Log(Response page)
+		{
+			return Regex.Match(page.Html, "<span id=\"Events\">(.*?)</span>").Groups[1].Value;
+		}
+
+		// posts what the page's link with the given text (or argument prefix) posts: its __doPostBack target and argument
+		static Response Follow(Response page, string text, string argument = "")
+		{
+			Match link = Regex.Match(page.Html, "doPostBack\\('([^']*)','(" + Regex.Escape(argument) + "[^']*)'\\);?\"[^>]*>" + Regex.Escape(text));
+			Assert.True(link.Success, "no link " + text + argument);
+			return PageHost.Post(page, link.Groups[1].Value, link.Groups[2].Value);
+		}
+
 		[Fact]
-		public void Probe()
+		public void DownLevelSortAndPageLinksPostBack()
 		{
 			Response first = PageHost.Get("DownLevel.aspx");
-			PageHost.Post(first, "Grid", "Sort:0_1");
-			PageHost.Post(first, "Grid", "Page:2");
-			PageHost.Post(first, "Grid", "Toggle:_0");
-			PageHost.Post(first, "Grid", "GroupByDrop:group:0:2:true:band:0");
-			Response ro = PageHost.Get("ReadOnly.aspx");
-			PageHost.Post(ro, "", "", "level", "LevelTwo");
-			PageHost.Post(ro, "Grid", "Sort:0_1", "level", "LevelOne");
-			PageHost.Get("XmlFirst.aspx");
+			Assert.Contains("<table id='G_Grid' width='100%'", first.Html);
+			Assert.Equal("1 2 3 4 5", Rows(first));
+			// a value-list column shows its value
+			Assert.Contains("<td>1<td>Company 1<td>London<td>125.5</tr>", first.Html);
+			Response sorted = Follow(first, "Company</a>");
+			Assert.Equal("[Sort 0_1]", Log(sorted));
+			Assert.Equal("1 10 11 12 13", Rows(sorted));
+			Assert.Contains(">Company</a> <img src='/ig_common/Images/ig_tblSortAsc.gif'", sorted.Html);
+			Response paged = Follow(sorted, "2</a>", "Page:");
+			Assert.Equal("[Page 2]", Log(paged));
+			Assert.Equal("14 15 16 17 18", Rows(paged));
+		}
+
+		[Fact]
+		public void DownLevelRowLinks()
+		{
+			Response first = PageHost.Get("DownLevel.aspx");
+			// the expander, the row selector and the edit link of row 1
+			Response expanded = Follow(first, "<img src=\"/ig_common/Images/ig_tblPlus.gif\"", "Toggle:_1");
+			Assert.Matches("<tr id='Gridrh_1'>\\s*<td style=\"width:6mm;\" align=middle></td>\\s*<td style=\"width:6mm;\"></td>\\s*<td colspan='5'", expanded.Html);
+			Assert.Contains("<td>21<td>20</tr>", expanded.Html);
+			Assert.Contains("<a href=\"javascript:igtbl_selectRow('Grid','_1')\">", first.Html);
+			Response selected = PageHost.Post(first, "Grid", "SelectRow:_1");
+			Assert.Equal("[Select 1]", Log(selected));
+			Assert.Contains("<a href=\"javascript:igtbl_selectRow('Grid','_1')\"><img id='Gridr_1_triImg'", selected.Html);
+			Assert.Contains("<a href=\"javascript:igtbl_editRow('Grid','_1')\">Edit</a>", first.Html);
+			Response editing = PageHost.Post(first, "Grid", "Edit:_1");
+			Assert.Contains("<input name='GridCell_1_1' type=text size=12 value='Company 2' />", editing.Html);
+			Assert.Contains("<a href=\"javascript:igtbl_updateRow('Grid','_1',4)\">Update</a>", editing.Html);
+			Response cancelled = Follow(editing, "Cancel</a>", "Cancel:");
+			Assert.DoesNotContain("<input name='GridCell", cancelled.Html);
+			Assert.Equal("1 2 3 4 5", Rows(cancelled));
+		}
+
+		[Fact]
+		public void DownLevelGroupByBoxLinks()
+		{
+			Response first = PageHost.Get("DownLevel.aspx");
+			Response grouped = Follow(first, "<img src=\"/ig_common/Images/ig_tblGroupBy.gif\"", "GroupByDrop:group:0:2:");
+			Assert.Equal("[Group City]", Log(grouped));
+			Assert.Matches("<tr id='Gridgr_0' groupRow='true' ><td>\\s*<table ", grouped.Html);
+			Assert.Contains("City : Berlin (4)", grouped.Html);
+			// the group box's sort link points at the grouped column itself, also when updates add an edit column
+			Response sorted = Follow(grouped, "City</a>");
+			Assert.Equal("[Sort 0_2]", Log(sorted));
+			Assert.Equal("Rome Paris Madrid London Berlin", string.Join(" ", Regex.Matches(sorted.Html, @"City : (\w+)").Cast<Match>().Select(m => m.Groups[1].Value)));
+			Response ungrouped = Follow(sorted, "<img src=\"/ig_common/Images/ig_tblUnGroupBy.gif\"", "GroupByDrop:ungroup:0:2");
+			Assert.DoesNotContain("groupRow='true'", ungrouped.Html);
+		}
+
+		[Fact]
+		public void ReadOnlyLevelsRenderOnlyReadOnlyScripts()
+		{
+			Response one = PageHost.Get("ReadOnly.aspx");
+			Assert.Equal(new[] { "/ig_common/20043/scripts/ig_WebGrid_ro.js" }, Regex.Matches(one.Html, "<script src=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("<td id='Gridrc_0_1'><nobr>Company 1</nobr>", one.Html);
+			Assert.Contains("onclick=\"igtblro_toggleRow('Grid','Gridr_0',", one.Html);
+			Assert.DoesNotContain("igtbl_Grid_GridProps", one.Html);
+			Assert.DoesNotContain("igtbl_initGrid", one.Html);
+			Assert.Matches("function igtblro_initGrid\\(gridId\\)\\{[\\s\\S]*?var oGrid = igtblro_initGrid\\(\"Grid\"\\);", one.Html);
+			Response two = PageHost.Post(one, "", "", "level", "LevelTwo");
+			Assert.Equal(new[] { "/ig_common/20043/scripts/ig_WebGrid_ro.js", "/ig_common/20043/scripts/ig_WebGrid_ro2.js" }, Regex.Matches(two.Html, "<script src=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("var oGrid = igtblro_initGrid(\"Grid\");", two.Html);
+		}
+
+		[Fact]
+		public void XmlFirstPageHoldsLayoutAndRowsInTheIsland()
+		{
+			Response page = PageHost.Get("XmlFirst.aspx");
+			Assert.Contains("/ig_common/20043/scripts/ig_WebGrid_xml.js", page.Html);
+			Assert.Matches("<style type=\"text/css\"><!--\\s*\\.Grid-hc\\{", page.Html);
+			Assert.Contains("igtbl_Grid_GridProps = [", page.Html);
+			Assert.Contains("igtbl_Grid_Columns_1 = [", page.Html);
+			Match island = Regex.Match(page.Html, "<xml id='Grid_xml'>(.*?)</xml>", RegexOptions.Singleline);
+			Assert.True(island.Success, "no closed <xml> island");
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(island.Groups[1].Value);
+			XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
+			ns.AddNamespace("g", "http://schemas.infragistics.com/WebGrid");
+			Assert.Equal("Grid", ((XmlElement)doc.SelectSingleNode("/g:UltraWebGrid/g:Header/g:UltraGridLayout", ns)).GetAttribute("Name"));
+			Assert.Equal(2, doc.SelectNodes("/g:UltraWebGrid/g:Header/g:UltraGridLayout/g:Bands/g:Band", ns).Count);
+			XmlNodeList rows = doc.SelectNodes("/g:UltraWebGrid/g:Body/g:Rows/g:Row", ns);
+			Assert.Equal(20, rows.Count);
+			Assert.Equal("1 Company 1 London", string.Join(" ", rows[0].SelectNodes("g:Cells/g:Cell/g:Value", ns).Cast<XmlNode>().Select(n => n.InnerText)));
+			Assert.Equal("11 12", string.Join(" ", rows[0].SelectNodes("g:Rows/g:Row/g:Cells/g:Cell[1]/g:Value", ns).Cast<XmlNode>().Select(n => n.InnerText)));
+			// the DHTML frame follows the island with headers and an empty body; the startup script builds the rows
+			Assert.Matches("</xml><input type='hidden' id='Grid' name='Grid' value=\"\"><table [^>]*id='Grid_main'.*<th id='Gridc_0_1' [^>]*><nobr>CompanyName</nobr>.*<tbody></tbody></table>", page.Html);
+			Assert.DoesNotContain("<td id='Gridrc_", page.Html);
+			Assert.Contains("igtbl_Grid_XmlGridProps = [20,", page.Html);
+			Assert.Contains("var oGrid = igtbl_initGrid(\"Grid\");", page.Html);
 		}
 	}
 }

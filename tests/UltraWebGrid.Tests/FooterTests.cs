@@ -90,5 +90,30 @@ namespace UltraWebGrid.Tests
 		}
 
 		#endregion
+
+		#region Templated columns
+
+		// the value of the template's TextBox in row i (or null), when it stands in that row's cell
+		static string Box(Response page, int i)
+		{
+			Match m = Regex.Match(page.Html, "<td id='Gridrc_" + i + "_1'[^>]*><input type=\"text\" value=\"([^\"]*)\" name=\"Grid\\$ci_0_1_" + i + "\\$Box\"");
+			return m.Success ? m.Groups[1].Value : null;
+		}
+
+		[Fact]
+		public void TemplatedColumnRendersItsControlsInEachRowAndTheyKeepTheirStateOnPostBack()
+		{
+			Response page = PageHost.Get("Template.aspx");
+			Assert.Equal(new[] { "Name 1", "Name 2", "Name 3" }, new[] { Box(page, 0), Box(page, 1), Box(page, 2) });
+			Assert.Equal(1, page.Count("<b>Head</b>"));
+			Assert.Equal(1, page.Count("<i>Foot</i>"));
+
+			Response after = PageHost.Post(page, "", "", "Grid$ci_0_1_1$Box", "Changed");
+			Assert.Equal("1=Changed|", Log(after));
+			Assert.Equal(new[] { "Name 1", "Changed", "Name 3" }, new[] { Box(after, 0), Box(after, 1), Box(after, 2) });
+			Assert.Equal(1, after.Count("<b>Head</b>"));
+		}
+
+		#endregion
 	}
 }

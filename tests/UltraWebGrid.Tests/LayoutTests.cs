@@ -77,5 +77,18 @@ namespace UltraWebGrid.Tests
 			Assert.Equal(grid, Part(third, "G"));
 			Assert.Contains("groups=3", third.Html);
 		}
+
+		[Fact]
+		public void LayoutSetInCodeOnceSurvivesPostbacks()
+		{
+			Response first = PageHost.Get("LayoutSlots.aspx");
+			string grid = Part(first, "G");
+			Assert.Contains("Drop here", grid);
+			Assert.Contains("/img/", grid);
+			Assert.Contains("myInit", grid);
+			Response second = PageHost.Post(first, "", "");
+			Assert.Equal(grid, Part(second, "G"));
+			Assert.Equal(grid, Part(PageHost.Post(second, "", ""), "G"));
+		}
 	}
 }

@@ -1262,6 +1262,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 			ClearChildViewState();
 		   
             dataBinding.DataBind( DataSource, DataMember );
+
+			// The cell templates of the bound rows (CreateChildControls leaves them to the binding).
+			this.InstantiateCellItems(this.lo.Rows);
+			this.FillCellItemsControlsCollection(this.lo.Rows);
            
             this.ChildControlsCreated = true;
 

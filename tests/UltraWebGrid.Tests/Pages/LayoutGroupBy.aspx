@@ -24,7 +24,7 @@
 		city.IsGroupByColumn = true;
 	}
 
-	protected void Page_PreRender(object sender, EventArgs e)
+	protected void Page_PreRenderComplete(object sender, EventArgs e)
 	{
 		State.Text = "groups=" + G.Rows.Count;
 	}
