@@ -107,11 +107,43 @@ namespace UltraWebGrid.Tests
 			Assert.Equal(new[] { "Name 1", "Name 2", "Name 3" }, new[] { Box(page, 0), Box(page, 1), Box(page, 2) });
 			Assert.Equal(1, page.Count("<b>Head</b>"));
 			Assert.Equal(1, page.Count("<i>Foot</i>"));
+			Assert.Equal(3, page.Count("[mark]"));
 
 			Response after = PageHost.Post(page, "", "", "Grid$ci_0_1_1$Box", "Changed");
 			Assert.Equal("1=Changed|", Log(after));
 			Assert.Equal(new[] { "Name 1", "Changed", "Name 3" }, new[] { Box(after, 0), Box(after, 1), Box(after, 2) });
 			Assert.Equal(1, after.Count("<b>Head</b>"));
+			Assert.Equal(3, after.Count("[mark]"));
+		}
+
+		[Fact]
+		public void RowEditTemplateRendersHiddenOnceAndItsChangesUpdateTheRow()
+		{
+			Response page = PageHost.Get("TemplateRow.aspx");
+			Match template = Regex.Match(page.Html, "<div id='Grid_rowtempl_0'[^>]*display:none;[^>]*>(.*?)</div>", RegexOptions.Singleline);
+			Assert.Contains("columnKey=\"Name\"", template.Groups[1].Value);
+			Assert.Contains("name=\"Grid$ctl00$Note\"", template.Groups[1].Value);
+
+			Response after = PageHost.Post(page, "Grid", "", "Grid", State("ChangedCells", "1_1", "New"), "Grid$ctl00$Note", "noted");
+			Assert.Equal("UpdateRow 1: New (note noted)|", Log(after));
+			Assert.Contains("value=\"noted\"", Regex.Match(after.Html, "<div id='Grid_rowtempl_0'.*?</div>", RegexOptions.Singleline).Value);
+		}
+
+		#endregion
+
+		#region Plug-in renderers
+
+		[Fact]
+		public void PlugInRenderersWriteTheirRowsAtTheTopAndBottomOfTheGridFrame()
+		{
+			Response page = PageHost.Get("PlugIn.aspx");
+			string frame = Regex.Match(page.Html, "<table[^>]*id='Grid_main'.*?</div></td></tr>.*?</table>", RegexOptions.Singleline).Value;
+			Assert.StartsWith("<tr><td style=\"height: 1%\">[top plug-in]</td></tr>", Regex.Replace(frame, "^<table[^>]*>\\s*", ""));
+			Assert.EndsWith("<tr><td style=\"height: 1%\">[bottom plug-in]</td></tr></table>", Regex.Replace(frame, "\\s", " ").Replace(" ", "").Replace("height:1%", "height: 1%").Replace("plug-in]", "plug-in]"));
+
+			Response removed = PageHost.Post(page, "", "", "remove", "1");
+			Assert.Equal(0, removed.Count("[top plug-in]"));
+			Assert.Equal(1, removed.Count("[bottom plug-in]"));
 		}
 
 		#endregion

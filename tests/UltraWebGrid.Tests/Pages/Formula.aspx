@@ -5,7 +5,8 @@
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <script runat="server">
 	// Products in the session (changed cells are kept); Amount is [UnitPrice] * [Quantity], its footer sum([Amount]).
-	// A posted "formula" is given to the column Test, a posted "group" groups the rows by Category.
+	// A posted "formula" is given to the column Test, "footer" to its footer, "error" to its FormulaErrorValue; a posted
+	// "group" groups the rows by Category.
 	DataTable Table
 	{
 		get
@@ -31,6 +32,10 @@
 	{
 		if (Request.Form["formula"] != null)
 			Grid.Columns.FromKey("Test").Formula = Request.Form["formula"];
+		if (Request.Form["footer"] != null)
+			Grid.Columns.FromKey("Test").Footer.Formula = Request.Form["footer"];
+		if (Request.Form["error"] != null)
+			Grid.Columns.FromKey("Test").FormulaErrorValue = Request.Form["error"];
 		if (Request.Form["group"] != null)
 			Grid.Columns.FromKey("Category").IsGroupByColumn = true;
 	}
@@ -53,6 +58,7 @@
 				</igtbl:UltraGridColumn>
 				<igtbl:UltraGridColumn Key="Test">
 					<FormulaErrorStyle BackColor="Red" />
+					<Footer Total="Formula"><FormulaErrorStyle BackColor="Yellow" /></Footer>
 				</igtbl:UltraGridColumn>
 			</Columns>
 		</igtbl:UltraGridBand>

@@ -52,8 +52,8 @@
 			<Columns>
 				<igtbl:UltraGridColumn Key="OrderID" IsBound="True" BaseColumnName="OrderID" DataType="System.Int32" />
 				<igtbl:UltraGridColumn Key="CustomerID" IsBound="True" BaseColumnName="CustomerID" DataType="System.Int32" />
-				<igtbl:UltraGridColumn Key="Amount" IsBound="True" BaseColumnName="Amount" DataType="System.Decimal" FooterTotal="Formula">
-					<Footer Formula="sum([Amount])" />
+				<igtbl:UltraGridColumn Key="Amount" IsBound="True" BaseColumnName="Amount" DataType="System.Decimal">
+					<Footer Total="Formula" Formula="sum([Amount])" />
 				</igtbl:UltraGridColumn>
 				<igtbl:UltraGridColumn Key="Test" />
 			</Columns>

@@ -4,6 +4,31 @@
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <script runat="server">
 	// A templated column with header, cell and footer templates; each cell's TextBox logs its text when it changed.
+	// A second templated column, "Mark", is added in code on the first request; its template is set again when
+	// the column is restored from view state (TemplatedColumnRestored).
+	class MarkTemplate : ITemplate
+	{
+		public void InstantiateIn(Control container)
+		{
+			container.Controls.Add(new LiteralControl("[mark]"));
+		}
+	}
+
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		if (IsPostBack)
+			return;
+		TemplatedColumn mark = new TemplatedColumn(true);
+		mark.Key = "Mark";
+		mark.CellTemplate = new MarkTemplate();
+		Grid.Columns.Add(mark);
+	}
+
+	protected void Grid_TemplatedColumnRestored(object sender, ColumnEventArgs e)
+	{
+		if (e.Column.Key == "Mark")
+			((TemplatedColumn)e.Column).CellTemplate = new MarkTemplate();
+	}
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
 	{
 		DataTable t = new DataTable("Items");
@@ -21,7 +46,7 @@
 	}
 </script>
 <html><body><form runat="server">
-<igtbl:UltraWebGrid ID="Grid" runat="server" OnInitializeDataSource="Grid_InitializeDataSource">
+<igtbl:UltraWebGrid ID="Grid" runat="server" OnInitializeDataSource="Grid_InitializeDataSource" OnTemplatedColumnRestored="Grid_TemplatedColumnRestored">
 	<DisplayLayout AutoGenerateColumns="False" ColFootersVisibleDefault="Yes" />
 	<Bands>
 		<igtbl:UltraGridBand>
