@@ -195,6 +195,7 @@ namespace Infragistics.WebUI.Shared
 		{
 			if (s == null || s == this)
 				return;
+			TouchFont(s);
 			base.CopyFrom(s);
 			Take(s as Style, false);
 		}
@@ -206,6 +207,7 @@ namespace Infragistics.WebUI.Shared
 		{
 			if (s == null || s == this)
 				return;
+			TouchFont(s);
 			base.MergeWith(s);
 			Take(s as Style, true);
 		}
@@ -219,8 +221,16 @@ namespace Infragistics.WebUI.Shared
 				return;
 			if (reset)
 				Reset();
+			TouchFont(s);
 			base.CopyFrom(s);
 			Take(s, false);
+		}
+
+		// Mono's Style copies and merges the font only when the source has created its FontInfo, which a style restored
+		// from view state has not until its Font is read.
+		private static void TouchFont(System.Web.UI.WebControls.Style s)
+		{
+			_ = s.Font;
 		}
 
 		// Takes the settings of this class from s; with onlyUnset, only those not made here.

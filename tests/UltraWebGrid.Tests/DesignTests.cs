@@ -47,8 +47,8 @@ namespace UltraWebGrid.Tests
 			Assert.Contains("id='G_main'", html);
 			Assert.Contains("width:325px;height:200px; font-family:Verdana;", html);
 			Assert.Equal(1, host.Changes);
-			Assert.Equal(0, grid.Rows.Count);
-			Assert.Equal(0, grid.Columns.Count);
+			Assert.Empty(grid.Rows);
+			Assert.Empty(grid.Columns);
 			Assert.Equal(html, ((IProvideDesignTimeHtml)grid).GetDesignTimeHtml());
 			Assert.Equal(1, host.Changes);
 		}
@@ -69,7 +69,7 @@ namespace UltraWebGrid.Tests
 			string html = ((IProvideDesignTimeHtml)grid).GetDesignTimeHtml();
 			Assert.Equal("Name|City|Country|Count|" + string.Concat(Enumerable.Repeat("abc|abc|abc|0|", 5)), Cells(html));
 			Assert.Contains("width:500px;", html);
-			Assert.Equal(0, grid.Rows.Count);
+			Assert.Empty(grid.Rows);
 			Assert.Equal(4, grid.Columns.Count);
 		}
 
@@ -108,10 +108,10 @@ namespace UltraWebGrid.Tests
 			{
 				Assert.Equal("Columns", form.Text);
 				Find<Button>(form, "Add").PerformClick();
-				Assert.Equal(1, Find<ListBox>(form, null).Items.Count);
+				Assert.Single(Find<ListBox>(form, null).Items);
 				Find<Button>(form, "OK").PerformClick();
 			});
-			Assert.Equal(1, grid.Columns.Count);
+			Assert.Single(grid.Columns);
 			Assert.Same(grid.Bands[0], grid.Columns[0].Band);
 			Assert.Equal(1, host.Changes);
 		}

@@ -49,6 +49,14 @@ namespace UltraWebGrid.Tests
 			Assert.Equal(new[] { "Total,,150,3.13,2.5,2004-01-01,3,6" }, Footers(page));
 		}
 
+		[Fact]
+		public void StationaryFooterShowsTheSummaryOnceOutsideTheScrolledRows()
+		{
+			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "stationary", "1");
+			Assert.Equal(new[] { "Total,,150,3.13,2.5,2004-01-01,3,6" }, Footers(page));
+			Assert.True(page.Html.IndexOf("<tfoot") > page.Html.IndexOf("id=\"Grid_div\""));
+		}
+
 		[Theory]
 		[InlineData("Sum", "150,18.75,7.5,,3,22.5")]
 		[InlineData("Avg", "25,3.13,1.25,2004-01-03,,3.75")]
@@ -84,7 +92,7 @@ namespace UltraWebGrid.Tests
 			Assert.Equal("igDataValue='3':High", Cell(page, 1, 2));
 
 			Response after = PageHost.Post(page, "Grid", "", "Grid", State("ChangedCells", "0_1", "R", "ChangedCells", "0_2", "2"));
-			Assert.Equal("", Log(after));
+			Assert.Equal("City=R (String)|Grade=2 (Int32)|", Log(after));
 			Assert.Equal("igDataValue='R':Rome", Cell(after, 0, 1));
 			Assert.Equal("igDataValue='2':Mid", Cell(after, 0, 2));
 		}
@@ -137,13 +145,29 @@ namespace UltraWebGrid.Tests
 		public void PlugInRenderersWriteTheirRowsAtTheTopAndBottomOfTheGridFrame()
 		{
 			Response page = PageHost.Get("PlugIn.aspx");
-			string frame = Regex.Match(page.Html, "<table[^>]*id='Grid_main'.*?</div></td></tr>.*?</table>", RegexOptions.Singleline).Value;
-			Assert.StartsWith("<tr><td style=\"height: 1%\">[top plug-in]</td></tr>", Regex.Replace(frame, "^<table[^>]*>\\s*", ""));
-			Assert.EndsWith("<tr><td style=\"height: 1%\">[bottom plug-in]</td></tr></table>", Regex.Replace(frame, "\\s", " ").Replace(" ", "").Replace("height:1%", "height: 1%").Replace("plug-in]", "plug-in]"));
+			string frame = Regex.Replace(Regex.Match(page.Html, "<table[^>]*id='Grid_main'.*?</div></td></tr>.*?</table>", RegexOptions.Singleline).Value, ">\\s+<", "><");
+			Assert.Matches("^<table[^>]*><tr><td style=\"height: 1%\">\\[top plug-in\\]</td></tr><tr", frame);
+			Assert.EndsWith("</div></td></tr><tr><td style=\"height: 1%\">[bottom plug-in]</td></tr></table>", frame);
 
 			Response removed = PageHost.Post(page, "", "", "remove", "1");
 			Assert.Equal(0, removed.Count("[top plug-in]"));
 			Assert.Equal(1, removed.Count("[bottom plug-in]"));
+		}
+
+		#endregion
+
+		#region Export
+
+		[Theory]
+		[InlineData("", "", "1|11|12|2|21|22|3|31|32|End False")]
+		[InlineData("21", "TerminateExport", "1|11|12|2|21|End True")]
+		[InlineData("2", "SkipDescendants", "1|11|12|2|3|31|32|End False")]
+		[InlineData("11", "SkipSiblings", "1|11|2|21|22|3|31|32|End False")]
+		[InlineData("2", "SkipSiblings", "1|11|12|2|21|22|End False")]
+		public void ExportVisitsTheRowsDepthFirstAndFollowsTheProcessRowParams(string at, string set, string visited)
+		{
+			Response page = PageHost.Post(PageHost.Get("Export.aspx"), "", "", "at", at, "set", set);
+			Assert.Equal("Begin 3|" + visited, Log(page));
 		}
 
 		#endregion

@@ -28,6 +28,7 @@ namespace UltraWebGrid.Tests
 			Assert.Contains("Company", p1);
 			Assert.Equal(p1, p2);
 			Assert.Equal(Part(page, "G1").Replace("G1", "G2"), Part(page, "G2"));
+			Assert.Contains("kept=3 120", page.Html);
 		}
 
 		[Fact]
@@ -47,20 +48,19 @@ namespace UltraWebGrid.Tests
 		}
 
 		[Fact]
-		public void ColumnsRemovedMovedAndTemplatedAndTheActiveRowSurvivePostbacks()
+		public void ColumnsRemovedMovedAndTemplatedActiveRowAndSelectionsSurvivePostbacks()
 		{
 			Response first = PageHost.Get("LayoutColumns.aspx");
 			string grid = Part(first, "G");
 			Assert.DoesNotContain("Paris", grid);
 			Assert.True(grid.IndexOf(">CompanyName<") < grid.IndexOf(">CustomerID<"), grid);
-			Assert.Contains("active=5", first.Html);
+			Assert.Contains("[tpl 6]", grid);
+			Assert.Contains("active=5 cells=1:2 columns=1:CompanyName", first.Html);
 			Response second = PageHost.Post(first, "", "");
+			Assert.Equal(grid, Part(second, "G"));
 			Response third = PageHost.Post(second, "", "");
-			Assert.Contains("[tpl 6]", Part(second, "G"));
-			Assert.Equal(Part(second, "G"), Part(third, "G"));
-			// the first request renders no cell templates (CreateChildControls skips a grid given a DataSource)
-			Assert.Equal(grid, Regex.Replace(Part(third, "G"), @"\[tpl \d\]", "<nobr>&nbsp;</nobr>"));
-			Assert.Contains("active=5", third.Html);
+			Assert.Equal(grid, Part(third, "G"));
+			Assert.Contains("active=5 cells=1:2 columns=1:CompanyName", third.Html);
 		}
 
 		[Fact]

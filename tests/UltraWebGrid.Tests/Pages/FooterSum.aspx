@@ -5,7 +5,7 @@
 <script runat="server">
 	// Footers of each summary kind over six rows (one of them with empty cells). A posted "total" sets the summary of
 	// every column from Qty on; a posted "group" groups the rows by City (and, when it is "2", then by Paid).
-	// InitializeFooter puts the number of rows in the ID footer of each grouped rows collection.
+	// A posted "stationary" makes the footer stationary. InitializeFooter puts the number of rows in the ID footer of each grouped rows collection.
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
 	{
 		DataTable t = new DataTable("Items");
@@ -34,6 +34,8 @@
 		if (Request.Form["total"] != null)
 			for (int i = 2; i < Grid.Columns.Count; i++)
 				Grid.Columns[i].FooterTotal = (SummaryInfo)Enum.Parse(typeof(SummaryInfo), Request.Form["total"]);
+		if (Request.Form["stationary"] != null)
+			Grid.DisplayLayout.StationaryMargins = StationaryMargins.Footer;
 		if (Request.Form["group"] != null)
 			Grid.Columns.FromKey("City").IsGroupByColumn = true;
 		if (Request.Form["group"] == "2")

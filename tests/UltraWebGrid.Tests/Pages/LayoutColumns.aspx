@@ -14,18 +14,24 @@
 		t.Columns.Add("City");
 		for (int i = 1; i <= 6; i++)
 			t.Rows.Add(i, "Company " + i, i % 2 == 0 ? "Berlin" : "Paris");
+		G.DisplayLayout.SelectTypeCellDefault = SelectType.Extended;
+		G.DisplayLayout.SelectTypeColDefault = SelectType.Extended;
 		G.DataSource = t;
 		G.DataBind();
 		ColumnsCollection columns = G.Bands[0].Columns;
 		columns.Remove(columns.FromKey("City"));
 		columns.FromKey("CompanyName").Move(0);
 		G.DisplayLayout.ActiveRow = G.Rows[4];
+		G.Rows[1].Cells.FromKey("CustomerID").Selected = true;
+		G.Bands[0].Columns.FromKey("CompanyName").Selected = true;
 	}
 
 	protected void Page_PreRender(object sender, EventArgs e)
 	{
 		UltraGridRow active = G.DisplayLayout.ActiveRow;
-		State.Text = "active=" + (active == null ? "none" : active.Cells.FromKey("CustomerID").Text);
+		State.Text = "active=" + (active == null ? "none" : active.Cells.FromKey("CustomerID").Text)
+			+ " cells=" + G.DisplayLayout.SelectedCells.Count + (G.DisplayLayout.SelectedCells.Count > 0 ? ":" + G.DisplayLayout.SelectedCells[0].Text : "")
+			+ " columns=" + G.DisplayLayout.SelectedColumns.Count + (G.DisplayLayout.SelectedColumns.Count > 0 ? ":" + G.DisplayLayout.SelectedColumns[0].Key : "");
 	}
 </script>
 <html><body><form runat="server">

@@ -6,7 +6,8 @@
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <%@ Import Namespace="Infragistics.WebUI.Util.Serialization" %>
 <script runat="server">
-	// G1 is configured and saved as a preset; G2 loads the preset, then both are bound to the same data.
+	// G1 is configured and saved as a preset; G2 loads the preset with reset, then both are bound to the same data;
+	// g3 loads it without reset.
 	DataTable Data()
 	{
 		DataTable t = new DataTable("Customers");
@@ -35,7 +36,12 @@
 		lo.Bands[0].Columns[2].CellStyle.HorizontalAlign = HorizontalAlign.Right;
 		StringWriter saved = new StringWriter();
 		G1.SavePreset(saved, "Blue", "Navy headers", PresetType.All);
+		G2.DisplayLayout.FrameStyle.BackColor = Color.FromArgb(1, 2, 3);
 		G2.LoadPreset(new StringReader(saved.ToString()), true);
+		UltraWebGrid g3 = new UltraWebGrid();
+		g3.DisplayLayout.FrameStyle.BackColor = Color.FromArgb(1, 2, 3);
+		g3.LoadPreset(new StringReader(saved.ToString()), false);
+		Kept.Text = "kept=" + g3.DisplayLayout.FrameStyle.BackColor.B + " " + g3.DisplayLayout.HeaderStyleDefault.BackColor.B;
 		G2.DataSource = Data();
 		G2.DataBind();
 		StringWriter again = new StringWriter();
@@ -51,6 +57,7 @@
 <!--G2-->
 <igtbl:UltraWebGrid ID="G2" runat="server" />
 <!--/G2-->
+<asp:Label ID="Kept" runat="server" />
 <pre id="p1"><asp:Literal ID="Preset1" runat="server" /></pre>
 <pre id="p2"><asp:Literal ID="Preset2" runat="server" /></pre>
 </form></body></html>

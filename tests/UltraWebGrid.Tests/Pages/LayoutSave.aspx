@@ -28,6 +28,7 @@
 		lo.Bands[0].Columns[1].Width = Unit.Pixel(180);
 		lo.Bands[0].Columns[2].CellStyle.HorizontalAlign = HorizontalAlign.Right;
 		lo.Bands[0].Columns[0].Hidden = true;
+		lo.Rows[1].Sizing = AllowSizing.Free;
 		Xml.Text = Server.HtmlEncode(lo.SaveLayout());
 		G2.DisplayLayout.LoadLayout(lo.SaveLayout());
 	}

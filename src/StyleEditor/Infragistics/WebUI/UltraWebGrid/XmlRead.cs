@@ -1318,7 +1318,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
             if (s != null) {
                 row.ShowExpand = XmlConvert.ToBoolean(s);
             }
-            s = tr.GetAttribute("CellMultiline");
+            s = tr.GetAttribute("Sizing");
             if (s != null) {
                 if (s == AllowSizing.Fixed.ToString()) { row.Sizing = AllowSizing.Fixed; }
                 if (s == AllowSizing.Free.ToString()) { row.Sizing = AllowSizing.Free; }
