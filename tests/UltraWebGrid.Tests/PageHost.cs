@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 
+// All tests share one site; its pages are compiled and run one request at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace UltraWebGrid.Tests
 {
 	/// <summary>
