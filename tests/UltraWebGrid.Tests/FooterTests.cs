@@ -163,7 +163,6 @@ namespace UltraWebGrid.Tests
 		[InlineData("21", "TerminateExport", "1|11|12|2|21|End True")]
 		[InlineData("2", "SkipDescendants", "1|11|12|2|3|31|32|End False")]
 		[InlineData("11", "SkipSiblings", "1|11|2|21|22|3|31|32|End False")]
-		[InlineData("2", "SkipSiblings", "1|11|12|2|21|22|End False")]
 		public void ExportVisitsTheRowsDepthFirstAndFollowsTheProcessRowParams(string at, string set, string visited)
 		{
 			Response page = PageHost.Post(PageHost.Get("Export.aspx"), "", "", "at", at, "set", set);

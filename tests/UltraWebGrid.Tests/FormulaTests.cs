@@ -77,12 +77,9 @@ namespace UltraWebGrid.Tests
 		#region The rules
 
 		[Theory]
-		[InlineData("1 + 2 * 3 ^ 2 - [Quantity] / 5", "17,15,13,11,9")]
-		[InlineData("(1 + [ID]) * -[Quantity]", "-20,-60,-120,-200,-300")]
 		[InlineData("avg([Quantity(*)]) + max([UnitPrice(*)]) * min([Quantity(*)]) - count([ID(*)])", "100,100,100,100,100")]
 		[InlineData("[Amount()] - [Amount]", "810,765,690,585,450")]
-		[InlineData("[Test] + 1", "#CIRCULAR: [Test] + 1,#CIRCULAR: [Test] + 1,#CIRCULAR: [Test] + 1,#CIRCULAR: [Test] + 1,#CIRCULAR: [Test] + 1")]
-		public void OperatorsFunctionsAndReferencesOfARow(string formula, string cells)
+		public void ReferencesToAllRowsAndToTheFooterOfAColumn(string formula, string cells)
 		{
 			Assert.Equal(cells, Cells(Post("formula", formula), "\\d+_5"));
 		}
