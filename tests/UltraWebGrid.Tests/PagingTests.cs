@@ -73,6 +73,19 @@ namespace UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void GroupOpensOnOnePageGroupedGrid()
+		{
+			Response grouped = PageHost.Post(PageHost.Get("Paging.aspx"), "Grid", "GroupByDrop:group:0:2:true:band:0");
+			Assert.Equal(1, grouped.Count("[GroupByRow Berlin 5]"));
+			Assert.Contains("<tr id='Gridrh_0' style='display:none;' hiddenRow='true'>", grouped.Html);
+			// the four groups fit one page: the rows restored from view state are not grouped again
+			Response opened = PageHost.Post(grouped, "Grid", "Toggle:_0");
+			Assert.Equal(0, opened.Count("[GroupByRow"));
+			Assert.Contains("<tr id='Gridrh_0' hiddenRow='true'>", opened.Html);
+			Assert.Contains("<tr id='Gridrh_1' style='display:none;' hiddenRow='true'>", opened.Html);
+		}
+
+		[Fact]
 		public void StateChangesPageSortAndGroup()
 		{
 			Response first = PageHost.Get("Paging.aspx");

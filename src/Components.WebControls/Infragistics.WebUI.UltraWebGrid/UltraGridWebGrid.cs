@@ -750,7 +750,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (this.IsXmlHttpRequest) return;
 
 			if ( this.needPerformGroupRows || 
-				(null == DataSource && lo.Pager.AllowPaging && lo.Pager.PageCount == 1) ) PerformGroupRows();
+				(null == DataSource && lo.Pager.AllowPaging && lo.Pager.PageCount == 1 &&
+				!(lo.Rows.Count > 0 && lo.Rows[0] is GroupByRow)) ) PerformGroupRows();
 			ReadyFooterFormulas();
 			if (CalcManager != null) CalcManager.EnsureCalculated(this.lo.CalcReference, true);
 

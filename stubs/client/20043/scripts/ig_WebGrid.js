@@ -1,7 +1,8 @@
 // Stand-in for ig_WebGrid.js, the main file of the maker's client script library for UltraWebGrid (not in this
 // repository). It defines only the functions that the grid's markup and startup script call, so that a page loads
 // without script errors. Those that send a command to the server post it with ASP.NET's __doPostBack in the forms that
-// UltraWebGrid.RaisePostBackEvent reads (Sort:b_c, Toggle:_level, Page:n); all the others do nothing.
+// UltraWebGrid.RaisePostBackEvent reads (Page:n, Fix:b:c) or as StateChanges in the grid's hidden field (header sorts,
+// expanding); all the others do nothing.
 
 var igtbl_changes = {};
 
@@ -44,26 +45,36 @@ function igtbl_initGrid(gn)
 	return { Id: gn, UniqueID: igtbl_uniqueId(gn), recordChange: function(type, obj, value) { igtbl_recordChange(gn, type, obj == null ? null : obj.Level, value); } };
 }
 
-// Expand image of a row (<gn>r_<level>) or group-by row (<gn>sgr_<level>): Toggle:_<level>.
+// Expand image of a row (<gn>r_<n>, its page-relative path in its level attribute) or group-by row (<gn>sgr_<level>):
+// an ExpandedRows state change for that level, CollapsedRows when its hidden row <gn>rh_<level> shows, then a postback.
 function igtbl_toggleRow(gn, rowId)
 {
-	igtbl_post(gn, "Toggle:" + rowId.substr(gn.length).replace(/^[a-z]+/, ""));
+	var r = document.getElementById(rowId), level = r && r.getAttribute("level");
+	level = level || rowId.substr(gn.length).replace(/^[a-z]+_/, "");
+	var h = document.getElementById(gn + "rh_" + level);
+	igtbl_recordChange(gn, h && h.style.display != "none" ? "CollapsedRows" : "ExpandedRows", level);
+	igtbl_post(gn, "");
 }
 
-// Header click: Sort:<band>_<column> (with Shift ":true", adding to a multi-column sort), unless the band's
-// HeaderClickAction is Select or its sorting is off (Bands[b][22], [4]; grid defaults GridProps[16], [5]).
+// Header click: a SortedColumns state change for <band>_<column>, "removeExisting:indicator" (PROTOCOL 2.4): replacing
+// the sort unless Shift adds to a multi-column sort, descending when the header shows the ascending image, else
+// ascending; then a postback. Nothing when the band's HeaderClickAction is Select or its sorting is off (Bands[b][22],
+// [4]; grid defaults GridProps[16], [5]).
 function igtbl_headerClickUp(evt, gn)
 {
 	var e = evt.target || evt.srcElement, m = null, re = new RegExp("^" + gn + "c_(\\d+)_(\\d+)$");
-	for (; e && e.id != null && !m; e = e.parentNode)
-		m = re.exec(e.id);
+	for (; e && e.id != null && !(m = re.exec(e.id)); e = e.parentNode);
 	if (!m)
 		return;
 	var b = (window["igtbl_" + gn + "_Bands"] || [])[m[1]] || [], p = window["igtbl_" + gn + "_GridProps"] || [];
-	var action = b[22] || p[16], sorting = b[4] || p[5];
+	var action = b[22] || p[16], sorting = b[4] || p[5], imgs = e.getElementsByTagName("img"), desc = false, i;
 	if (action == 1 || sorting == 2)
 		return;
-	igtbl_post(gn, "Sort:" + m[1] + "_" + m[2] + (action != 2 && evt.shiftKey ? ":true" : ""));
+	for (i = 0; i < imgs.length; i++)
+		if (imgs[i].getAttribute("imgType") == "sort")
+			desc = imgs[i].src.indexOf("ig_tblSortAsc.gif") >= 0;
+	igtbl_recordChange(gn, "SortedColumns", m[1] + "_" + m[2], (action == 2 || !evt.shiftKey) + ":" + (desc ? 2 : 1));
+	igtbl_post(gn, "");
 }
 
 function igtbl_pageGrid(gn, page)
