@@ -38,6 +38,19 @@ namespace UltraWebGrid.Tests
 		}
 
 		[Fact]
+		public void PageIndexChangedHandlerChoosesThePage()
+		{
+			Response first = PageHost.Get("Paging.aspx");
+			Response third = PageHost.Post(first, "Grid", "Page:2", "to", "3");
+			Assert.Equal(1, third.Count("[Page 1>2]"));
+			Assert.Equal("17 18 19 20", Rows(third));
+			Assert.Contains("<a href=\"javascript:__doPostBack('Grid','Page:2')\">2</a> 3 </td>", third.Html);
+			Response second = PageHost.Post(third, "", "", "Grid", State("PageChanged", "", "1"), "to", "2");
+			Assert.Equal(1, second.Count("[Page 3>1]"));
+			Assert.Equal("09 10 11 12 13 14 15 16", Rows(second));
+		}
+
+		[Fact]
 		public void SortCommandSortsInMemory()
 		{
 			Response first = PageHost.Get("Paging.aspx");

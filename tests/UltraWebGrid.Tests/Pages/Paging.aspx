@@ -4,7 +4,8 @@
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <script runat="server">
 	// Bound on the first request only; rows come back from view state and are paged, sorted and grouped in memory.
-	// The posted field "cancel" cancels the grid's events; the events are written to the Events label.
+	// The posted field "cancel" cancels the grid's events, "to" sets the page PageIndexChanged goes to; the events are
+	// written to the Events label.
 	protected void Page_Load(object sender, EventArgs e)
 	{
 		if (IsPostBack)
@@ -27,7 +28,12 @@
 		return Request.Form["cancel"] == "1";
 	}
 
-	protected void Grid_PageIndexChanged(object sender, Infragistics.WebUI.UltraWebGrid.PageEventArgs e) { e.Cancel = Log("Page " + e.OldPageIndex + ">" + e.NewPageIndex); }
+	protected void Grid_PageIndexChanged(object sender, Infragistics.WebUI.UltraWebGrid.PageEventArgs e)
+	{
+		e.Cancel = Log("Page " + e.OldPageIndex + ">" + e.NewPageIndex);
+		if (Request.Form["to"] != null)
+			e.NewPageIndex = int.Parse(Request.Form["to"]);
+	}
 	protected void Grid_SortColumn(object sender, SortColumnEventArgs e) { e.Cancel = Log("Sort " + e.BandNo + "_" + e.ColumnNo + (e.ShiftKey ? " shift" : "")); }
 	protected void Grid_GroupColumn(object sender, ColumnEventArgs e) { e.Cancel = Log("Group " + e.Column.Key); }
 	protected void Grid_UnGroupColumn(object sender, ColumnEventArgs e) { e.Cancel = Log("UnGroup " + e.Column.Key); }

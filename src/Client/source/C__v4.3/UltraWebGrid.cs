@@ -306,6 +306,8 @@ namespace Infragistics.WebUI.UltraWebGrid
             if (null != pageIndexChangedHandler) {
                 PageEventArgs e = new PageEventArgs(newPageIndex, oldPageIndex);
                 pageIndexChangedHandler(this, e);
+                if (!e.Cancel && e.NewPageIndex != newPageIndex)
+                    this.lo.Pager.CurrentPageIndex = e.NewPageIndex;
                 return e.Cancel;
             }
 			return false;
