@@ -128,6 +128,10 @@ namespace Infragistics.WebUI.UltraWebGrid.Design
 				return;
 			object item = Activator.CreateInstance(type);
 			Call("Add", item);
+			// the collection's Commit commits every item from its own backup: an added item gets one too
+			MethodInfo backup = item.GetType().GetMethod("CreateBackup", Type.EmptyTypes);
+			if (collection is ISupportRollback && backup != null)
+				backup.Invoke(item, null);
 			Fill(item);
 		}
 

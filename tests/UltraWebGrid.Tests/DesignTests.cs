@@ -109,11 +109,43 @@ namespace UltraWebGrid.Tests
 				Assert.Equal("Columns", form.Text);
 				Find<Button>(form, "Add").PerformClick();
 				Assert.Single(Find<ListBox>(form, null).Items);
+				Set(form, "Key", "Country");
+				Set(form, "DataType", "System.Int16");
 				Find<Button>(form, "OK").PerformClick();
 			});
 			Assert.Single(grid.Columns);
 			Assert.Same(grid.Bands[0], grid.Columns[0].Band);
+			Assert.Equal("Country", grid.Columns[0].Key);
+			Assert.Equal("System.Int16", grid.Columns[0].DataType);
 			Assert.Equal(1, host.Changes);
+			// the bands form keeps an added band's settings on OK, and Cancel removes what it added
+			DesignerHost bands = new DesignerHost(grid, "Bands");
+			bands.Edit("en-US", delegate(Form form)
+			{
+				Find<Button>(form, "Add").PerformClick();
+				Set(form, "Key", "Lines");
+				Find<Button>(form, "OK").PerformClick();
+			});
+			Assert.Equal("Lines", grid.Bands[1].Key);
+			bands.Edit("en-US", delegate(Form form)
+			{
+				Find<Button>(form, "Add").PerformClick();
+				Find<Button>(form, "Cancel").PerformClick();
+			});
+			Assert.Equal(2, grid.Bands.Count);
+			host.Edit("en-US", delegate(Form form)
+			{
+				Find<Button>(form, "Add").PerformClick();
+				Find<Button>(form, "Cancel").PerformClick();
+			});
+			Assert.Single(grid.Columns);
+		}
+
+		// sets a property of the item selected in a collection form, as its property grid does
+		static void Set(Form form, string property, object value)
+		{
+			object item = Find<PropertyGrid>(form, null).SelectedObject;
+			System.ComponentModel.TypeDescriptor.GetProperties(item)[property].SetValue(item, value);
 		}
 
 		[Fact]
