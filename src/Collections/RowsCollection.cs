@@ -357,43 +357,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return row;
 		}
 
-		/// <summary>
-		/// Allows for enumeration of the rows through the use of a foreach statement.
-		/// </summary>
-		public new IEnumerator GetEnumerator()
-		{
-			return new RowEnumerator(this);
-		}
-
-		private class RowEnumerator : IEnumerator
-		{
-			private RowsCollection rows;
-			private int location = -1;
-
-			public RowEnumerator(RowsCollection rows)
-			{
-				this.rows = rows;
-			}
-
-			public bool MoveNext()
-			{
-				return ++this.location < this.rows.Count;
-			}
-
-			public object Current
-			{
-				get
-				{
-					return this.rows[this.location];
-				}
-			}
-
-			public void Reset()
-			{
-				this.location = -1;
-			}
-		}
-
 		#endregion Navigation
 
 		#region Sort

@@ -613,11 +613,6 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 			this.footerReference = footerReference;
 		}
 
-		internal FooterReference FooterReference
-		{
-			get { return this.footerReference; }
-		}
-
 		#region Base Overrides
 		public override string ElementName
 		{

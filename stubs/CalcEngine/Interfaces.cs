@@ -168,7 +168,6 @@ namespace Infragistics.WebUI.CalcEngine
 	{
 		private IUltraCalcReference reference;
 		private ReferenceNode[] childReferences;
-		private bool isLeaf;
 
 		/// <summary>Creates an empty node.</summary>
 		public ReferenceNode( ) { }
@@ -178,7 +177,6 @@ namespace Infragistics.WebUI.CalcEngine
 		{
 			this.reference = reference;
 			this.childReferences = childReferences;
-			this.isLeaf = isLeaf;
 		}
 
 		/// <summary>The reference of this node.</summary>
@@ -186,9 +184,6 @@ namespace Infragistics.WebUI.CalcEngine
 
 		/// <summary>The child nodes, or null.</summary>
 		public ReferenceNode[] ChildReferences { get { return this.childReferences; } set { this.childReferences = value; } }
-
-		/// <summary>True if the node stands for a value and has no children to offer.</summary>
-		public bool IsLeaf { get { return this.isLeaf; } }
 	}
 
 	/// <summary>

@@ -10,20 +10,12 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class ClientSideEventArgumentsAttribute : Attribute
 	{
-		private string arguments;
-
 		/// <summary>
 		/// Creates the attribute with the JavaScript parameter list of the event.
 		/// </summary>
 		public ClientSideEventArgumentsAttribute(string arguments)
 		{
-			this.arguments = arguments;
 		}
-
-		/// <summary>
-		/// The JavaScript parameter list of the event.
-		/// </summary>
-		public string Arguments { get { return this.arguments; } }
 	}
 
 	/// <summary>
@@ -32,20 +24,12 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Property)]
 	public sealed class SwitchToDesignViewAttribute : Attribute
 	{
-		private bool switchToDesignView;
-
 		/// <summary>
 		/// Creates the attribute.
 		/// </summary>
 		public SwitchToDesignViewAttribute(bool switchToDesignView)
 		{
-			this.switchToDesignView = switchToDesignView;
 		}
-
-		/// <summary>
-		/// Whether the designer switches to the design view.
-		/// </summary>
-		public bool SwitchToDesignView { get { return this.switchToDesignView; } }
 	}
 
 	/// <summary>
@@ -54,20 +38,12 @@ namespace Infragistics.WebUI.Design
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class IntellisenseTargetNamespaceAttribute : Attribute
 	{
-		private string targetNamespace;
-
 		/// <summary>
 		/// Creates the attribute with the schema namespace.
 		/// </summary>
 		public IntellisenseTargetNamespaceAttribute(string targetNamespace)
 		{
-			this.targetNamespace = targetNamespace;
 		}
-
-		/// <summary>
-		/// The schema namespace.
-		/// </summary>
-		public string TargetNamespace { get { return this.targetNamespace; } }
 	}
 
 	/// <summary>

@@ -31,28 +31,6 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	public abstract class UltraProductInfoBase
 	{
-		private string name;
-		private ProductType productType;
-		private Version version;
-
-		/// <summary>
-		/// Creates the description of a product.
-		/// </summary>
-		protected UltraProductInfoBase(string name, ProductType productType, Version version)
-		{
-			this.name = name;
-			this.productType = productType;
-			this.version = version;
-		}
-
-		/// <summary>The short name of the product.</summary>
-		public string Name { get { return this.name; } }
-
-		/// <summary>The kind of the product.</summary>
-		public ProductType ProductType { get { return this.productType; } }
-
-		/// <summary>The major and minor version of the product.</summary>
-		public Version Version { get { return this.version; } }
 	}
 
 	/// <summary>
@@ -60,34 +38,12 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	public class UltraProductInfo : UltraProductInfoBase
 	{
-		private string fullName;
-		private string code;
-		private Guid id;
-		private bool isSuite;
-
 		/// <summary>
 		/// Creates the description of a product.
 		/// </summary>
 		public UltraProductInfo(string name, string fullName, string code, Guid id, bool isSuite, ProductType productType, int majorVersion, int minorVersion)
-			: base(name, productType, new Version(majorVersion, minorVersion))
 		{
-			this.fullName = fullName;
-			this.code = code;
-			this.id = id;
-			this.isSuite = isSuite;
 		}
-
-		/// <summary>The full name of the product.</summary>
-		public string FullName { get { return this.fullName; } }
-
-		/// <summary>The product code.</summary>
-		public string Code { get { return this.code; } }
-
-		/// <summary>The product id.</summary>
-		public Guid Id { get { return this.id; } }
-
-		/// <summary>True if the product is a suite of components.</summary>
-		public bool IsSuite { get { return this.isSuite; } }
 	}
 
 	/// <summary>
@@ -95,18 +51,12 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	public abstract class UltraLicenseAttributeBase : Attribute
 	{
-		private string componentName;
-
 		/// <summary>
 		/// Creates the attribute for the named component.
 		/// </summary>
 		protected UltraLicenseAttributeBase(string componentName)
 		{
-			this.componentName = componentName;
 		}
-
-		/// <summary>The name of the licensed component.</summary>
-		public string ComponentName { get { return this.componentName; } }
 
 		/// <summary>The products whose licence covers the component.</summary>
 		public abstract UltraProductInfoBase[] LicensedWithProducts { get; }
@@ -117,16 +67,10 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	public class UltraLicense : License
 	{
-		private Type type;
-		private string componentName;
-		private UltraProductInfoBase[] products;
 		private string key;
 
-		internal UltraLicense(Type type, string componentName, UltraProductInfoBase[] products, string key)
+		internal UltraLicense(string key)
 		{
-			this.type = type;
-			this.componentName = componentName;
-			this.products = products;
 			this.key = key;
 		}
 
@@ -136,22 +80,11 @@ namespace Infragistics.WebUI.Shared
 		/// <summary>True if the licence has no key: the component runs as a trial version.</summary>
 		public bool IsTrial { get { return this.key == null || this.key.Length == 0; } }
 
-		/// <summary>The licensed type.</summary>
-		public Type LicensedType { get { return this.type; } }
-
-		/// <summary>The name of the licensed component.</summary>
-		public string ComponentName { get { return this.componentName; } }
-
-		/// <summary>The products whose licence covers the component.</summary>
-		public UltraProductInfoBase[] LicensedWithProducts { get { return this.products; } }
-
 		/// <summary>
-		/// Lets go of the licensed type and products.
+		/// Nothing to let go of.
 		/// </summary>
 		public override void Dispose()
 		{
-			this.type = null;
-			this.products = null;
 		}
 	}
 
@@ -174,7 +107,7 @@ namespace Infragistics.WebUI.Shared
 					throw new LicenseException(type, instance, type.FullName + " carries no UltraLicense attribute, so no licence can be given for it.");
 				return null;
 			}
-			return new UltraLicense(type, attribute.ComponentName, attribute.LicensedWithProducts, string.Empty);
+			return new UltraLicense(string.Empty);
 		}
 	}
 }

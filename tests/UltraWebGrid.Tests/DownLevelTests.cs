@@ -1,12 +1,11 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Xml;
 using Xunit;
 
 namespace UltraWebGrid.Tests
 {
-	/// <summary>The down-level renderer and its postback links, the read-only levels, and the XML browser level's first page (issue 11).</summary>
+	/// <summary>The down-level renderer and its postback links, and the read-only levels (issue 11).</summary>
 	public class DownLevelTests
 	{
 		// the company numbers of the rendered rows, in order
@@ -50,7 +49,9 @@ namespace UltraWebGrid.Tests
 		{
 			Response first = PageHost.Get("DownLevel.aspx");
 			// the expander, the row selector and the edit link of row 1
+			Assert.DoesNotContain("<td>21<td>20</tr>", first.Html);
 			Response expanded = Follow(first, "<img src=\"/ig_common/Images/ig_tblPlus.gif\"", "Toggle:_1");
+			Assert.Contains("<a href=\"javascript:igtbl_doPostBack('Grid','Toggle:_1');\"><img src=\"/ig_common/Images/ig_tblMinus.gif\"", expanded.Html);
 			Assert.Matches("<tr id='Gridrh_1'>\\s*<td style=\"width:6mm;\" align=middle></td>\\s*<td style=\"width:6mm;\"></td>\\s*<td colspan='5'", expanded.Html);
 			Assert.Contains("<td>21<td>20</tr>", expanded.Html);
 			Assert.Contains("<a href=\"javascript:igtbl_selectRow('Grid','_1')\">", first.Html);
@@ -95,33 +96,6 @@ namespace UltraWebGrid.Tests
 			Response two = PageHost.Post(one, "", "", "level", "LevelTwo");
 			Assert.Equal(new[] { "/ig_common/20043/scripts/ig_WebGrid_ro.js", "/ig_common/20043/scripts/ig_WebGrid_ro2.js" }, Regex.Matches(two.Html, "<script src=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
 			Assert.Contains("var oGrid = igtblro_initGrid(\"Grid\");", two.Html);
-		}
-
-		[Fact]
-		public void XmlFirstPageHoldsLayoutAndRowsInTheIsland()
-		{
-			Response page = PageHost.Get("XmlFirst.aspx");
-			Assert.Contains("/ig_common/20043/scripts/ig_WebGrid_xml.js", page.Html);
-			Assert.Matches("<style type=\"text/css\"><!--\\s*\\.Grid-hc\\{", page.Html);
-			Assert.Contains("igtbl_Grid_GridProps = [", page.Html);
-			Assert.Contains("igtbl_Grid_Columns_1 = [", page.Html);
-			Match island = Regex.Match(page.Html, "<xml id='Grid_xml'>(.*?)</xml>", RegexOptions.Singleline);
-			Assert.True(island.Success, "no closed <xml> island");
-			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(island.Groups[1].Value);
-			XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
-			ns.AddNamespace("g", "http://schemas.infragistics.com/WebGrid");
-			Assert.Equal("Grid", ((XmlElement)doc.SelectSingleNode("/g:UltraWebGrid/g:Header/g:UltraGridLayout", ns)).GetAttribute("Name"));
-			Assert.Equal(2, doc.SelectNodes("/g:UltraWebGrid/g:Header/g:UltraGridLayout/g:Bands/g:Band", ns).Count);
-			XmlNodeList rows = doc.SelectNodes("/g:UltraWebGrid/g:Body/g:Rows/g:Row", ns);
-			Assert.Equal(20, rows.Count);
-			Assert.Equal("1 Company 1 London", string.Join(" ", rows[0].SelectNodes("g:Cells/g:Cell/g:Value", ns).Cast<XmlNode>().Select(n => n.InnerText)));
-			Assert.Equal("11 12", string.Join(" ", rows[0].SelectNodes("g:Rows/g:Row/g:Cells/g:Cell[1]/g:Value", ns).Cast<XmlNode>().Select(n => n.InnerText)));
-			// the DHTML frame follows the island with headers and an empty body; the startup script builds the rows
-			Assert.Matches("</xml><input type='hidden' id='Grid' name='Grid' value=\"\"><table [^>]*id='Grid_main'.*<th id='Gridc_0_1' [^>]*><nobr>CompanyName</nobr>.*<tbody></tbody></table>", page.Html);
-			Assert.DoesNotContain("<td id='Gridrc_", page.Html);
-			Assert.Contains("igtbl_Grid_XmlGridProps = [20,", page.Html);
-			Assert.Contains("var oGrid = igtbl_initGrid(\"Grid\");", page.Html);
 		}
 	}
 }

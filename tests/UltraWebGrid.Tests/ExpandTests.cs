@@ -43,10 +43,14 @@ namespace UltraWebGrid.Tests
 		{
 			Response first = PageHost.Get("Expand.aspx");
 			Assert.Equal("", Open(first));
+			Assert.Contains("<img src=\"/ig_common/Images/ig_tblPlus.gif\" border='0' onclick=\"igtbl_toggleRow('Grid','Gridr_3');\">", first.Html);
+			Assert.Matches("<tr id='Gridrh_3' style='display:none;' hiddenRow='true'>.*?<table id='Gridt_3' bandNo='1'.*?<tr id='Gridr_3_0'.*?>Ord-4-1<", first.Html);
+			Assert.Equal("", Script(first));
 			Response expanded = PageHost.Post(first, "Grid", "Toggle:_3");
 			Assert.Equal("[Expand 3]", Log(expanded));
 			Assert.Equal("3", Open(expanded));
 			Assert.Equal("\"Gridr_3\"", Script(expanded));
+			Assert.Contains("<img src=\"/ig_common/Images/ig_tblMinus.gif\" border='0' onclick=\"igtbl_toggleRow('Grid','Gridr_3');\">", expanded.Html);
 			Response collapsed = PageHost.Post(expanded, "Grid", "Toggle:_3");
 			Assert.Equal("[Collapse 3]", Log(collapsed));
 			Assert.Equal("", Open(collapsed));
@@ -79,28 +83,6 @@ namespace UltraWebGrid.Tests
 			Response notCollapsed = PageHost.Post(collapsed, "", "", "Grid", State("CollapsedRows", "1"), "cancel", "1");
 			Assert.Equal("[Collapse 1]", Log(notCollapsed));
 			Assert.Equal("1", Open(notCollapsed));
-		}
-
-		[Fact]
-		public void RendersExpandImageAndHiddenChildRow()
-		{
-			Response first = PageHost.Get("Expand.aspx");
-			Assert.Contains("<img src=\"/ig_common/Images/ig_tblPlus.gif\" border='0' onclick=\"igtbl_toggleRow('Grid','Gridr_3');\">", first.Html);
-			Assert.Matches("<tr id='Gridrh_3' style='display:none;' hiddenRow='true'>.*?<table id='Gridt_3' bandNo='1'.*?<tr id='Gridr_3_0'.*?>Ord-4-1<", first.Html);
-			Assert.Equal("", Script(first));
-			Response expanded = PageHost.Post(first, "Grid", "Toggle:_3");
-			Assert.Contains("<img src=\"/ig_common/Images/ig_tblMinus.gif\" border='0' onclick=\"igtbl_toggleRow('Grid','Gridr_3');\">", expanded.Html);
-		}
-
-		[Fact]
-		public void DownLevelLinkPostsToggle()
-		{
-			Response first = PageHost.Get("ExpandDown.aspx");
-			Assert.Contains("<a href=\"javascript:igtbl_doPostBack('Grid','Toggle:_3');\"><img src=\"/ig_common/Images/ig_tblPlus.gif\"", first.Html);
-			Assert.Equal("", Orders(first));
-			Response expanded = PageHost.Post(first, "Grid", "Toggle:_3");
-			Assert.Contains("<a href=\"javascript:igtbl_doPostBack('Grid','Toggle:_3');\"><img src=\"/ig_common/Images/ig_tblMinus.gif\"", expanded.Html);
-			Assert.Equal("4-1 4-2", Orders(expanded));
 		}
 
 		[Fact]

@@ -77,7 +77,7 @@ namespace UltraWebGrid.Tests
 		#region The rules
 
 		[Theory]
-		[InlineData("avg([Quantity(*)]) + max([UnitPrice(*)]) * min([Quantity(*)]) - count([ID(*)])", "100,100,100,100,100")]
+		[InlineData("sum([Quantity(*)]) - [Quantity]", "140,130,120,110,100")]
 		[InlineData("[Amount()] - [Amount]", "810,765,690,585,450")]
 		public void ReferencesToAllRowsAndToTheFooterOfAColumn(string formula, string cells)
 		{

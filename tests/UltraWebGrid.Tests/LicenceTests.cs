@@ -1,5 +1,4 @@
 using System.Reflection;
-using Infragistics.WebUI.Shared;
 using Infragistics.WebUI.UltraWebGrid;
 using Xunit;
 
@@ -11,9 +10,12 @@ namespace UltraWebGrid.Tests
 		public void NewGridHoldsATrialLicenceAndItsLayoutKeepsTheTrialNotice()
 		{
 			Infragistics.WebUI.UltraWebGrid.UltraWebGrid grid = new Infragistics.WebUI.UltraWebGrid.UltraWebGrid("G");
-			Assert.True(((IUltraLicensedComponent)grid).License.IsTrial);
 			FieldInfo trial = typeof(UltraGridLayout).GetField("trial", BindingFlags.Instance | BindingFlags.NonPublic);
 			Assert.True((bool)trial.GetValue(grid.DisplayLayout));
+			// a layout assigned after Init keeps the notice too
+			Infragistics.WebUI.UltraWebGrid.UltraWebGrid other = new Infragistics.WebUI.UltraWebGrid.UltraWebGrid();
+			other.DisplayLayout = grid.DisplayLayout.Clone();
+			Assert.True((bool)trial.GetValue(other.DisplayLayout));
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Xml;
@@ -59,12 +60,26 @@ namespace UltraWebGrid.Tests
 		}
 
 		[Fact]
-		public void PageCarriesTheFirstRowsInAClosedXmlIsland()
+		public void PageCarriesLayoutAndTheFirstRowsInAClosedXmlIsland()
 		{
-			XmlDocument doc = Island(PageHost.Get("Xml.aspx"));
+			Response page = PageHost.Get("Xml.aspx");
+			Assert.Contains("/ig_common/20043/scripts/ig_WebGrid_xml.js", page.Html);
+			Assert.Matches("<style type=\"text/css\"><!--\\s*\\.Grid-hc\\{", page.Html);
+			Assert.Contains("igtbl_Grid_GridProps = [", page.Html);
+			Assert.Contains("igtbl_Grid_Columns_1 = [", page.Html);
+			XmlDocument doc = Island(page);
+			Assert.Equal("Grid", ((XmlElement)doc.SelectSingleNode("/g:UltraWebGrid/g:Header/g:UltraGridLayout", ns)).GetAttribute("Name"));
 			Assert.Equal(2, doc.SelectNodes("/g:UltraWebGrid/g:Header/g:UltraGridLayout/g:Bands/g:Band", ns).Count);
-			Assert.Equal(10, doc.SelectNodes("/g:UltraWebGrid/g:Body/g:Rows/g:Row", ns).Count);
+			// RowsRange rows of the 30; their child rows load on demand
+			XmlNodeList rows = doc.SelectNodes("/g:UltraWebGrid/g:Body/g:Rows/g:Row", ns);
+			Assert.Equal(10, rows.Count);
+			Assert.Equal("1 Company 1 City 1", string.Join(" ", rows[0].SelectNodes("g:Cells/g:Cell/g:Value", ns).Cast<XmlNode>().Select(n => n.InnerText)));
 			Assert.Null(doc.SelectSingleNode("//g:XmlHTTPResponse", ns));
+			// the DHTML frame follows the island with headers and an empty body; the startup script builds the rows
+			Assert.Matches("</xml><input type='hidden' id='Grid' name='Grid' value=\"\"><table [^>]*id='Grid_main'.*<th id='Gridc_0_1' [^>]*><nobr>CompanyName</nobr>.*<tbody></tbody></table>", page.Html);
+			Assert.DoesNotContain("<td id='Gridrc_", page.Html);
+			Assert.Contains("igtbl_Grid_XmlGridProps = [30,", page.Html);
+			Assert.Contains("var oGrid = igtbl_initGrid(\"Grid\");", page.Html);
 		}
 
 		[Fact]

@@ -568,6 +568,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				
 				lo = value;
 				lo.Grid = this;
+				lo.trial = license.IsTrial;
 				resolver = new StyleResolver(lo);
 			}
 		}
