@@ -1860,7 +1860,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (position < 0) 
 				position = 0;
 			if (position >= this.PrimaryCollection.Count)
-				position = this.PrimaryCollection.Count;
+				position = this.PrimaryCollection.Count - 1;
 
 			if (this.Index == position)
 				return;
@@ -2199,20 +2199,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 		}
 		public UltraGridCell FindNext(string lookingString)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture) : null;
 			return FindNext();
 		}
 
 		public UltraGridCell FindNext(string lookingString, bool backward)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture) : null;
 			this.Band.Layout.Grid.backwardSearch = backward;
 			return FindNext();
 		}
 
 		public UltraGridCell FindNext(string lookingString, bool backward, bool findExact)
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower(System.Globalization.CultureInfo.CurrentCulture) : null;
 			this.Band.Layout.Grid.backwardSearch = backward;
 			this.Band.Layout.Grid.findExact = findExact;
 			return FindNext();

@@ -2980,7 +2980,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
     /// <returns></returns>
     public UltraGridCell FindNext( string lookingString )
       {
-      Layout.Grid.lookingString = lookingString;
+      Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower( System.Globalization.CultureInfo.CurrentCulture ) : null;
       return this.FindNext();
       }
     /// <summary>
@@ -2991,7 +2991,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
     /// <returns></returns>
     public UltraGridCell FindNext( string lookingString, bool backward )
       {
-      Layout.Grid.lookingString = lookingString;
+      Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower( System.Globalization.CultureInfo.CurrentCulture ) : null;
       Layout.Grid.backwardSearch = backward;
       return this.FindNext( );
       }
@@ -3005,7 +3005,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
     /// <returns></returns>
     public UltraGridCell FindNext( string lookingString, bool backward, bool findExact )
       {
-      Layout.Grid.lookingString = lookingString;
+      Layout.Grid.lookingString = lookingString != null ? lookingString.ToLower( System.Globalization.CultureInfo.CurrentCulture ) : null;
       Layout.Grid.backwardSearch = backward;
       Layout.Grid.findExact = findExact; 
       return this.FindNext( );
