@@ -26,7 +26,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public override Object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, Object value)
 		{
 			if (value is string)
-				return ColumnDataType.FromString((string)value);
+				return new ColumnDataType((string)value);
 
 			return base.ConvertFrom(context, culture, value);
 		}
