@@ -524,6 +524,9 @@ namespace Infragistics.WebUI.UltraWebGrid
 		public void ResetFormula()
 		{
 			this.FormulaHolder.Formula = null;
+			this.ViewState.Remove("Formula");
+			this.deferredFormula = null;
+			this.ReAddFormulaToCalcNetwork();
 		}
 		#endregion //ResetFormula
 
