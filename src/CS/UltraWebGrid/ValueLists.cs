@@ -500,7 +500,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			foreach (object item in datasource)
 			{
 				ValueListItem valueListItem = new ValueListItem();
-				valueListItem.DisplayText = pdDisplayMember.GetValue(item).ToString();
+				valueListItem.DisplayText = Convert.ToString(pdDisplayMember.GetValue(item));
 				valueListItem.DataValue = pdValueMember.GetValue(item);
 				ValueListItems.Add(valueListItem);
 			}
@@ -617,7 +617,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if(HasStyle)
 				style = ((IStateManager)Style).SaveViewState();
 
-			if(ValueListItems.Count > 0)
+			if(this.valueListItems != null)
 				valueListItems = ((IStateManager)ValueListItems).SaveViewState();
 
 			// save items to array

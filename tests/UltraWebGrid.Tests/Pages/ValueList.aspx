@@ -3,16 +3,12 @@
 <%@ Import Namespace="System.Data" %>
 <%@ Import Namespace="Infragistics.WebUI.UltraWebGrid" %>
 <script runat="server">
-	// Two drop-down columns: City with its items in the markup, Grade bound to a table of grades in Page_Init.
+	// Two drop-down columns: City with its items in the markup, Grade bound to a list of grades (one without a name) in Page_Init.
 	// UpdateCell logs the stored value and its type.
 	protected void Page_Init(object sender, EventArgs e)
 	{
-		DataTable grades = new DataTable();
-		grades.Columns.Add("Id", typeof(int));
-		grades.Columns.Add("Name");
-		grades.Rows.Add(1, "Low");
-		grades.Rows.Add(2, "Mid");
-		grades.Rows.Add(3, "High");
+		var grades = new[] { new { Id = 1, Name = "Low" }, new { Id = 2, Name = "Mid" }, new { Id = 3, Name = "High" },
+			new { Id = 4, Name = (string)null } };
 		Grid.Columns.FromKey("Grade").ValueList.DataBind(grades, null, "Name", "Id");
 	}
 
