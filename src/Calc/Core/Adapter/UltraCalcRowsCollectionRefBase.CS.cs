@@ -259,7 +259,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 						ret = RefUtils.GetCellReference(((RowReferenceBase)r).Row, column);
 						break;
 					case RefTuple.RefScope.ID:
-						IUltraCalcReference f = RefUtils.FindRowReference(rows, rowContext.Band, referenceTuple.ScopeID, null);
+						IUltraCalcReference f = RefUtils.FindRowReference(rows, rowContext != null ? rowContext.Band : rows.Band, referenceTuple.ScopeID, null);
 						if (!(f is RowReferenceBase))
 							return f;
 
@@ -514,7 +514,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 				else if (this.currentRow != null && this.currentRow.HasChildRows)
 				{
 					// Look for another child band...
-					UltraGridBand band = this.GetNextChildBand(this.child.rows.Band);
+					UltraGridBand band = this.GetNextChildBand(this.child != null ? this.child.rows.Band : this.currentRow.Band);
 
 					// If there's another band and we haven't yet hit the lowest level
 					// band...
