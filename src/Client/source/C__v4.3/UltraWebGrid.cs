@@ -1233,7 +1233,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					if (rows[c].Cells[col].Column is TemplatedColumn && ((TemplatedColumn)rows[c].Cells[col].Column).CellTemplate != null)
 					{
 						TemplatedColumn tCol = (TemplatedColumn)rows[c].Cells[col].Column;
-						int i = rows[c].CollectionIndex;
+						int i = rows[c].Cells[col].CellItemIndex;
 						if (i >= 0 && i < tCol.CellItems.Count)
 						{
 							CellItem cItem = (CellItem)tCol.CellItems[i];
