@@ -271,6 +271,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.changes.Clear();
 				this.RecordChange(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, clearIndex, 0));
 			}
+			// Removed rows can no longer be selected or active.
+			UltraGridLayout layout = this.band == null ? null : this.band.Layout;
+			if (layout != null)
+			{
+				foreach (UltraGridRow row in this.InnerList)
+				{
+					layout.SelectedRows.Remove(row);
+					if (layout.ActiveCell != null && layout.ActiveCell.Row == row)
+						layout.ActiveCell = null;
+					if (layout.ActiveRow == row)
+						layout.ActiveRow = null;
+				}
+			}
 			this.InternalClear();
 			this.footerTexts.Clear();
 			this.NotifyCalcManager_RowsChanged();
