@@ -970,6 +970,11 @@ namespace Infragistics.WebUI.UltraWebGrid {
 	    TemplateUpdateCellsHandler = passin.TemplateUpdateCellsHandler;
 	    TemplateUpdateControlsHandler = passin.TemplateUpdateControlsHandler;
 	    ValueListSelChangeHandler = passin.ValueListSelChangeHandler;
+	    AfterSortColumnHandler = passin.AfterSortColumnHandler;
+	    BeforeSortColumnHandler = passin.BeforeSortColumnHandler;
+	    AfterRowUpdateHandler = passin.AfterRowUpdateHandler;
+	    BeforeRowUpdateHandler = passin.BeforeRowUpdateHandler;
+	    XmlHTTPResponseHandler = passin.XmlHTTPResponseHandler;
 
 	    return this;
 	}
