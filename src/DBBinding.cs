@@ -502,8 +502,8 @@ namespace Infragistics.WebUI.UltraWebGrid {
                 } else if (currentBand.SortedColumns.Count > 0) {
                     StringBuilder sb = new StringBuilder();
                     for ( int i = 0; i < currentBand.SortedColumns.Count; i++ ) {
-                        if ( sb.Length > 0 ) sb.Append(",");
                         if ( currentBand.SortedColumns[i].IsBound ) {
+                            if ( sb.Length > 0 ) sb.Append(",");
                             sb.Append(currentBand.SortedColumns[i].BaseColumnName);
                             if (currentBand.SortedColumns[i].SortIndicator==SortIndicator.Descending)
                                 sb.Append(" DESC");
@@ -520,10 +520,15 @@ namespace Infragistics.WebUI.UltraWebGrid {
                     bool allFieldExist = true;
                     foreach(string column in sortArray) 
                     {
-                        if (!dv.Table.Columns.Contains(column) && column.EndsWith(" DESC"))
+                        if (!dv.Table.Columns.Contains(column))
                         {
-                            string columnName = column.Substring(0, column.Length - 5);
-                            if (!dv.Table.Columns.Contains(columnName))
+                            string columnName = column.Trim();
+                            string upperName = columnName.ToUpper(CultureInfo.InvariantCulture);
+                            if (upperName.EndsWith(" DESC"))
+                                columnName = columnName.Substring(0, columnName.Length - 5);
+                            else if (upperName.EndsWith(" ASC"))
+                                columnName = columnName.Substring(0, columnName.Length - 4);
+                            if (!dv.Table.Columns.Contains(columnName.Trim()))
                                 allFieldExist = false;
                         }
                     }
@@ -749,9 +754,9 @@ namespace Infragistics.WebUI.UltraWebGrid {
 							if (grid.lo.LoadOnDemand == LoadOnDemand.Xml &&
 	                					currentBand.Index == 0 &&
 							 			rows.Count == rowsRange) {
+							 	grid.OnInitializeRow(row, o);
 							 	if (!(datasource is DataView)) 
 							 		continue;
-							 	grid.OnInitializeRow(row, o);
 							 	break;
 							 }
 						}
