@@ -1085,7 +1085,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								int sortIndex = 0;
 								// if we're grouping after a drag use the movecolumns to figure
 								// out the correct index
-								if (parts[4].Equals("col") && parts.Length == 7 && parts[1].Equals(parts[5]))
+								if (parts.Length == 7 && parts[4].Equals("col") && parts[1].Equals(parts[5]))
 								{
 									for (int j = 0; j < band.SortedColumns.Count; j++)
 									{
@@ -1195,11 +1195,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							if (change.Applied)
 							{
 								UltraGridColumn destinationColumn = col.Band.Columns[newIndex];
-								if (!this.OnColumnMove(destinationColumn, newIndex))
-								{
-									col.Move((int)change.OldValue);
-								}
-								else
+								if (this.OnColumnMove(destinationColumn, newIndex))
 								{
 									destinationColumn.Move((int)change.OldValue);
 								}
