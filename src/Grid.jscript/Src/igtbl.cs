@@ -454,7 +454,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 										break;
 								}
 							}
-							clientActiveRow.DataKey = dataKey!=null && dataKey.Length == 1 ? dataKey[0] : dataKey;
+							if (clientActiveRow != null)
+								clientActiveRow.DataKey = dataKey!=null && dataKey.Length == 1 ? dataKey[0] : dataKey;
 						}
 						ClientResponse.Row = clientActiveRow;
 						value = clientActiveRow;
