@@ -990,7 +990,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								break;
 						}
 						if ( cur_row != null )
-							cur_row = cur_row.NextRow;						
+							cur_row = ( cur_row.ParentRow != null ) ? cur_row.ParentRow.NextRow : null;
 					}
 					else
 						cur_row = cur_row.NextRow;
@@ -1393,7 +1393,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			UltraGridColumn column	= cellThis.Column;
 			Type dataType			= column.internalDataType;
 
-			if ( val1 == null && val2 == null)
+			if ( ( val1 == null || val1 == DBNull.Value ) && ( val2 == null || val2 == DBNull.Value ) )
 				ret = 0;
             else if ( val1 == DBNull.Value || null == val1 )
 				ret = -1;
@@ -2296,20 +2296,20 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		public UltraGridCell FindNext( String lookingString )
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = ( lookingString == null ) ? null : lookingString.ToLower( CultureInfo.CurrentCulture );
 			return this.FindNext();
 		}
 
 		public UltraGridCell FindNext( String lookingString, bool backward )
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = ( lookingString == null ) ? null : lookingString.ToLower( CultureInfo.CurrentCulture );
 			this.Band.Layout.Grid.backwardSearch = backward;
 			return this.FindNext();
 		}
 
 		public UltraGridCell FindNext( String lookingString, bool backward, bool findExact )
 		{
-			this.Band.Layout.Grid.lookingString = lookingString;
+			this.Band.Layout.Grid.lookingString = ( lookingString == null ) ? null : lookingString.ToLower( CultureInfo.CurrentCulture );
 			this.Band.Layout.Grid.backwardSearch = backward;
 			this.Band.Layout.Grid.findExact = findExact;
 			return this.FindNext();
