@@ -216,12 +216,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 		internal void MergeWithAllBut(GridItemStyle mergeStyle, string excludeString)
 		{
 			string[] exclStrings = excludeString.Split(';');
-			string mstr = mergeString;
+			string mstr = ";" + mergeString;
 			for( int iS = 0; iS < exclStrings.Length; iS++ )
 			{
-				mstr = mstr.Replace( exclStrings[iS] + ";", string.Empty );
+				mstr = mstr.Replace( ";" + exclStrings[iS] + ";", ";" );
 			}
-			this.MergeWith(mergeStyle, mstr);
+			this.MergeWith(mergeStyle, mstr.Substring(1));
 		}
 
 		#region Hash table
