@@ -773,7 +773,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 			int rv = band.GetHashCode();
 			// band reference for root band and a corresponding nested band reference are
 			// equal since softlinking for root level band is implemented at the layout level
-			if ( band.Index != 0 )
+			if ( this.Rows.Band.Index != 0 )
 				rv ^= this.Rows.GetHashCode();
 			return rv;
 		}
@@ -1041,7 +1041,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 			{
 				// Traverse up while the rows collection is owned by a non group-by parent row.
 				//
-				for ( ; rows.Owner is UltraGridRow && ! ( rows.Owner is GroupByRow ); rows = rows[0].ParentRow.ParentCollection )
+				for ( ; rows.Owner is UltraGridRow && ! ( rows.Owner is GroupByRow ); rows = ((UltraGridRow)rows.Owner).ParentCollection )
 				{
 				}
 			}

@@ -276,7 +276,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 				// band and a footer will be returned.  
 				if (ResolveReferenceType.ForceResolution == resolveReferenceType)
 				{
-					for ( ; rows.Owner is UltraGridRow && !(rows.Owner is GroupByRow) ; rows = rows[0].ParentRow.ParentCollection );
+					for ( ; rows.Owner is UltraGridRow && !(rows.Owner is GroupByRow) ; rows = ((UltraGridRow)rows.Owner).ParentCollection );
 					
 					ret = RefUtils.GetNestedFooterReference(rows, footerReference);
 				}
@@ -434,7 +434,7 @@ namespace Infragistics.WebUI.UltraWebGrid.UltraCalc
 							}
 							else
 								while (colRows.Owner is UltraGridRow && !(colRows.Owner is GroupByRow))
-									colRows = colRows[0].ParentRow.ParentCollection;
+									colRows = ((UltraGridRow)colRows.Owner).ParentCollection;
 						}
 						
 						// Here we assume the tuples for a multi-tuple reference are
