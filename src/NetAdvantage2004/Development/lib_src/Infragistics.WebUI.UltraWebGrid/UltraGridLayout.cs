@@ -3888,7 +3888,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             bool suspended = this.CalcManagerNotificationsSuspended;
             if ( ! suspended )
-                this.Grid.UnRegisterFromCalcManager();
+                this.SuspendCalcManagerNotifications();
 
             this.calcReference = null;
 
@@ -3927,6 +3927,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             {
                 this.calcManagerNotificationsSuspended_Counter--;
 
+                if ( null != this.Grid )
                     for( int i = 0, count = this.Grid.Bands.Count; i < count; i++ )
                     {
                         UltraGridBand band = this.grid.Bands[i];
@@ -3942,7 +3943,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                return 0 < this.calcManagerNotificationsSuspended_Counter && this.Grid.Visible;
+                return 0 < this.calcManagerNotificationsSuspended_Counter;
             }
         }
 
