@@ -176,13 +176,13 @@ namespace Infragistics.WebUI.UltraWebGrid {
                     }
 
                     // Detail styles
-                    if (tr.Name == "BorderDetails") {
+                    if (tr.Name == "BorderDetails" && style != null) {
                         ReadBorderDetails(style.BorderDetails, tr);
                     }
-                    if (tr.Name == "Margin") {
+                    if (tr.Name == "Margin" && style != null) {
                         ReadMargin(style.Margin, tr);
                     }
-                    if (tr.Name == "Padding") {
+                    if (tr.Name == "Padding" && style != null) {
                         ReadPadding(style.Padding, tr);
                     }
                     if (tr.Name == "Pager") {
@@ -1278,7 +1278,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
                         ReadRow(r, tr, bands, bandLevel);
                     }
                 }
-                if (tr.Depth < d) { break; }	// "Return when Rows are completed.
+                if (tr.Depth <= d) { break; }	// "Return when Rows are completed.
             }
         }
 
@@ -1408,6 +1408,7 @@ namespace Infragistics.WebUI.UltraWebGrid {
                 cell.Text = s;
             }
             int d = tr.Depth;
+            if (tr.IsEmptyElement) { return; }
             while (tr.Read()) {
                 XmlNodeType n = tr.NodeType;
                 if (n == XmlNodeType.Element) {
