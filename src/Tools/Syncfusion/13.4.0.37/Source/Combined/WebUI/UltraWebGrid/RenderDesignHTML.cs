@@ -404,7 +404,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			return "<input type=button style='width:100%;height:100%;"
 				 + ((cell.Column.HasCellButtonStyle) ? writeStyles(cell.Column.CellButtonStyle, "") : "")
-				 + "' value='" + cell.GetText() + "'>";
+				 + "' value=\"" + System.Web.HttpUtility.HtmlEncode(cell.GetText()) + "\">";
 		}
 		#endregion
 
