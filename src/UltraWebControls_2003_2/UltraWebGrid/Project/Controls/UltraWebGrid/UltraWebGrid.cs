@@ -542,6 +542,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				}
 
 				if (this.Page.Validators != null && this.Page.Validators.Count > 0
+					&& validatorNumber < this.Page.Validators.Count
 					&& this.Page.Validators[validatorNumber] is RequiredFieldValidator)
 					return true;
 				return null;
