@@ -350,7 +350,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							break;
 
 						case (ushort)UltraWebGrid.GridOperations.DELETE:
-							RemoveAt(index);
+							Remove((ValidatorItem)this[index]);
 							break;
 					}
 				}
@@ -375,7 +375,7 @@ namespace Infragistics.WebUI.UltraWebGrid
         }
         protected virtual object SaveViewState()
         {
-            if (Count == 0)
+            if (Count == 0 && this.changes.Count == 0)
                 return null;
             else
             {
