@@ -96,7 +96,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         }
                         else
                         {
-							string[] val7 = new string[] { QUOTE, QUOTE, "]", i == column.ValueList.ValueListItems.Count - 1 ? column.NullText == null ? string.Empty : column.NullText : COMMA };
+							string[] val7 = new string[] { QUOTE, QUOTE, "]", i == column.ValueList.ValueListItems.Count - 1 ? string.Empty : COMMA };
 							this.w(string.Concat(val7));
                         }
                     }
