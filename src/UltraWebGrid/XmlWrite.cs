@@ -707,8 +707,6 @@ namespace Infragistics.WebUI.UltraWebGrid
 				WriteStyle( band.SelectedRowStyle, tw );
 				tw.WriteEndElement();
 			}
-			if( band.HasRowExpandEffects )
-				tw.WriteAttributeString("AllowColSizing", band.RowExpAreaStyle.ToString() );
 
 			// Creating Columns element
 			if( band.Columns.Count > 0 )

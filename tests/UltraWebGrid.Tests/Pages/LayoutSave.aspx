@@ -29,6 +29,8 @@
 		lo.Bands[0].Columns[2].CellStyle.HorizontalAlign = HorizontalAlign.Right;
 		lo.Bands[0].Columns[0].Hidden = true;
 		lo.Rows[1].Sizing = AllowSizing.Free;
+		lo.Bands[0].HeaderStyle.ForeColor = Color.FromArgb(0, 96, 0);
+		lo.Bands[0].RowExpandEffects.Duration = 300;
 		Xml.Text = Server.HtmlEncode(lo.SaveLayout());
 		G2.DisplayLayout.LoadLayout(lo.SaveLayout());
 	}
