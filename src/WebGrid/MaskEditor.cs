@@ -226,7 +226,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 				has12Hr = shTime.IndexOfAny(new char[]{'t','T'}) >= 0;
 			}
 
-			string mask = has24Hr ? "hh:mm:ss" : "hh:mm";
+			string hours = has12Hr ? "hh" : "HH";
+			string mask = has24Hr ? hours + ":mm:ss" : hours + ":mm";
 
 			if (has12Hr)
 			{

@@ -75,7 +75,7 @@ namespace UltraWebGrid.Tests
 
 		[Theory]
 		[InlineData("en-US", "MM/dd/yyyy hh:mm tt", "$ ###,###,##0.00")]
-		[InlineData("de-DE", "dd.MM.yyyy hh:mm", "€ ###,###,##0.00")]
+		[InlineData("de-DE", "dd.MM.yyyy HH:mm", "€ ###,###,##0.00")]
 		public void MaskEditorListsTheMasksAndSetsTheChosenOneForTheCulture(string culture, string dateTime, string currency)
 		{
 			Grid grid = new Grid("G");
