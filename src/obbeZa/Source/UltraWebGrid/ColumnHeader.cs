@@ -786,7 +786,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
             bool colIsDirty = false;
             if(this.InnerList.Count == 0)
-                return null;
+                return stateArray[0] != null ? stateArray : null;
 
 
             System.Collections.ArrayList columnState = 
