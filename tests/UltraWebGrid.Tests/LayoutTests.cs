@@ -85,6 +85,7 @@ namespace UltraWebGrid.Tests
 			string grid = Part(first, "G");
 			Assert.Contains("Drop here", grid);
 			Assert.Contains("/img/", grid);
+			Assert.Contains("\"http://images.example.com/new.gif\"", grid);
 			Assert.Contains("myInit", grid);
 			Response second = PageHost.Post(first, "", "");
 			Assert.Equal(grid, Part(second, "G"));

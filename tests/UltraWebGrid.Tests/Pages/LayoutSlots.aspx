@@ -29,6 +29,7 @@
 		lo.AddNewBox.Prompt = "New:";
 		lo.AllowAddNewDefault = AllowAddNew.Yes;
 		lo.ImageUrls.ImageDirectory = "/img/";
+		lo.ImageUrls.NewRowImage = "http://images.example.com/new.gif";
 		lo.ClientSideEvents.InitializeLayoutHandler = "myInit";
 		lo.ActivationObject.BorderColor = Color.FromArgb(0, 128, 0);
 		DataTable t = new DataTable("Customers");

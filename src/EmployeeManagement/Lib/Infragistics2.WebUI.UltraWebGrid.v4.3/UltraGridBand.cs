@@ -1113,6 +1113,8 @@ namespace Infragistics.WebUI.UltraWebGrid {
 	{
 		if ( img != null && (img.StartsWith("/") || img.StartsWith("./")||img.StartsWith("../")||img.StartsWith("~")) )
 			return Infragistics.WebUI.Shared.Util.ClientScript.ResolveUrl( img, this.lo.Grid );
+		if ( img != null && img.IndexOf("://") > 0 )
+			return img;
         
 		if ( null == img || "" == img)
 			img = defImg;

@@ -155,6 +155,10 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{	
 					return ClientScript.ResolveUrl(img, grid);
 				}
+				if (img.IndexOf("://") > 0)
+				{
+					return img;
+				}
 			}
 
 			if (img == null || img == "") img = defImg;
@@ -767,6 +771,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			this.ImageDirectory = passin.ImageDirectory;
 			this.NewRowImage = passin.NewRowImage;
 			this.CurrentRowImage = passin.CurrentRowImage;
+			this.CurrentEditRowImage = passin.CurrentEditRowImage;
 			this.GroupByImage = passin.GroupByImage;
 			this.UnGroupByImage = passin.UnGroupByImage;
 			this.GroupDownArrow = passin.GroupDownArrow;
