@@ -1,677 +1,460 @@
-namespace Infragistics.WebUI.UltraWebGrid
+namespace Infragistics.WebUI.UltraWebGrid 
 {
-    using System;
-    using System.Web;
-    using System.Web.UI;
-    using Infragistics.WebUI.Shared;
+	using System;
+	using System.Collections;
+	using System.Text;
+	using System.Web.UI;
+	using System.Web.UI.WebControls;
+	using Infragistics.WebUI.Shared;
 
-    internal partial class RenderDHTMLGrid : GridRendererBase
-    {
-        protected override void RenderHeaderStationary()
-        {
-            siw(@"<tr");
+	/// <summary>
+	/// Class RendererDHTMLGrid.
+	/// </summary>
+	internal partial class RenderDHTMLGrid : GridRendererBase
+	{
+		private const string gridReadOnlyInitCode = "function igtblro_initGrid(gridId){\n" +
+			"var mainGrid=document.getElementById(gridId+\"_main\");\n" +
+			"var de=document.getElementById(gridId+\"_div\");\n" +
+			"if(!mainGrid.style.height && de.clientHeight!=de.scrollHeight)\n" +
+			"{\n" +
+			"var scDiv=document.createElement(\"DIV\");\n" +
+			"scDiv.innerHTML=\"&nbsp;\";\n" +
+			"scDiv.style.height=de.scrollHeight-de.clientHeight;\n" +
+			"de.appendChild(scDiv);\n" +
+			"de.style.overflowY=\"hidden\";\n" +
+			"}\n" +
+			"}";
 
-            if ( lo.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
-            {
-                w(@" style='height:1%;'");
-            }
+       
 
-            swl(@"><td style='overflow:hidden;width:100%;'><div id='" + this.lo.Name + @"_hdiv' style='overflow:hidden;width:100%'>");
-            indent();
-            
-            int tableWidth	= this.TopTableWidth();
-
-            
-            // do header start table
-            siwl(
-                @"<table border='0' cellpadding='" + this.currentBand.CellPaddingResolved +
-                @"' cellspacing='" + this.currentBand.CellSpacingResolved + @"'" +
-                ( this.lo.Section508Compliant ? " summary=''" : "" ) +
-                @" style='position:relative;" +
-                ( this.currentBand.CellSpacingResolved > 0 ||
-                this.currentBand.BorderCollapseResolved == Infragistics.WebUI.UltraWebGrid.BorderCollapse.Separate ?
-                "" : "border-collapse:collapse;" ) +
-                "table-layout:fixed;height:100%;" +
-                ( tableWidth != -1 ? "width:" + tableWidth.ToString() + "px;" : string.Empty ) +
-                @"' bandNo='0'>"
-                );
-            indent();
-
-            // TABLE COLUMNS---------------------------------------------------
-
-            siwl(@"<colgroup>");
-            indent();
-
-            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat ) 
-            {
-                if (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
-                {
-                    siwl(
-                        @"<col width='" + 
-                        this.lo.Rows.Band.IndentationResolved +
-                        @"px'"           + 
-                        // Strict compliant browsers don't factor in cell
-                        // borders when rendering col tags
-                        string.Empty +
-                        @">" );
-                }
-            }
-
-            if ( this.lo.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
-            {
-                siwl(@"<col width='" + (
-                    this.lo.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
-                    "22px" : this.lo.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
-                @"'>" );
-            }
-
-            foreach( UltraGridColumn col in this.currentBand.Columns )
-            {
-                if ( !col.ServerOnly && !col.Hidden && !col.IsGroupByColumn )
-                {
-                    siwl(@"<col width='" + col.WidthResolved.ToString() + @"'" + @">" );
-                }
-            }
-
-            foreach( UltraGridColumn col in this.currentBand.Columns )
-            {
-                if (col.Hidden && !col.ServerOnly && !col.IsGroupByColumn)
-                {
-                    siwl(@"<col width='1' style='display:none;'>");
-                }
-            }
-
-            outdent();
-            siwl(@"</colgroup>" );
-            //------------------------------------------------ END TABLE COLUMNS
+		private bool enableClientSideSorting 
+		{
+			get { return lo.Grid.enableClientSideSorting; }
+		}
 
 
-            siw( @"<thead" );
-            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.NotSet )
-            {
-                w(@" onmousedown='igtbl_headerClickDown(event,""" + lo.Name + @""");'" +
-                    @" onmouseup='igtbl_headerClickUp(event,""" + lo.Name +	@""");'"		+
-                    @" onmouseout='igtbl_headerMouseOut(event,""" + lo.Name + @""");'"		+
-                    @" onmousemove='igtbl_headerMouseMove(event,""" + lo.Name + @""");'"	+
-                    @" onmouseover='igtbl_headerMouseOver(event,""" + lo.Name + @""");'");
-                w(@" oncontextmenu='igtbl_headerContextMenu(event,""" + lo.Name + @""");'");
-            }
-            else
-            {
-                w(@" onmousedown='igtblro_headerClickDown(event);'");
-                w(@" onmouseup='igtblro_headerClickUp(event,""" + lo.Grid.UniqueID + @""");'");
-                w(@" onmousemove='igtblro_headerMouseMove(event);'");
-                wf(@" id='{0}_head'", lo.Name);
-                w(@" stationary='true'");
-            }
-            w(@"><tr" );
+		private bool useFixedHeaders= false;
+		private bool noTemplateRendering = false;
+		private bool allowClientSort = true;
+		private ArrayList mergedCells  = new ArrayList();
+		private byte hasEditableCells = 0;
 
-            {
-                if (this.lo.UseFixedHeaders)
-                {
-                    System.Web.UI.WebControls.Unit height =
-                        !this.currentBand.HeaderStyleMerged.Height.IsEmpty ?
-                        this.currentBand.HeaderStyleMerged.Height :				// specific band
-                        !this.lo.HeaderStyleMerged.Height.IsEmpty ?
-                        this.lo.HeaderStyleMerged.Height :			// overrall
-                        this.currentBand.RowHeightResolved;						// default
+		protected StringBuilder expandedRowsInfo = null;
+		protected StringBuilder selectedRowsInfo = null;
+		protected StringBuilder selectedCellsInfo = null;
 
-                    w(@" height='" + height.ToString() + @"'" );
-                }
-                swl(@">" );
-                indent();
+		/// <summary>
+		/// ClientBinding 2.0 simple group by customization - rows collection that keeps grouped by rows
+		/// </summary>
+		internal RowsCollection groupByRows = null;
 
-                {
-                    // HEADER CORNER -----------------------------------------------
-
-                    bool renderGridCorner = false;	
-
-                    if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
-                    {
-                        if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
-                        {
-                            renderGridCorner = true;	
-
-                            siw( @"<th" );
-                            if ( this.lo.Bands[0].HasHeaderStyle )
-                            {
-                                this.RenderColumnNonSelHeaderBandStyleClass( this.lo.Bands[0] );
-                            }
-                            else
-                            {
-                                this.RenderColumnNonSelHeaderStyleClass();
-                            }
-
-                            w( @" width='" + this.currentBand.IndentationResolved + @"px'" );
-
-                            w( @" height='" + ( !this.currentBand.HeaderStyleMerged.Height.IsEmpty ?
-                                this.currentBand.HeaderStyleMerged.Height.ToString() :
-                                this.currentBand.RowHeightResolved.ToString() ) + @"'>" );
-
-                            if ( this.lo.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
-                            {
-                                w( @"<img src='" + this.lo.ImageUrls.GridCornerImageResolved + @"'" +
-                                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                                    @" border='0'" +
-                                    ( this.lo.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
-                                    @" onclick='" + this.lo.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.lo.Name + @""");'" )+
-                                    @">" );
-                            }
-                            else
-                            {
-                                w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"'" +
-                                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                                    @" border='0' imgType='blank' style='visibility:hidden;'>" );
-                            }
-                            swl( string.Empty );
-                        }
-                    }
-
-                    //
-                    // Row-selector cell(s)
-                    //
+		private StringBuilder sb = new System.Text.StringBuilder();
 			
-                    if( this.lo.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
-                    {
-                        siw( @"<th" );
-                        if ( this.lo.Bands[0].HasHeaderStyle )
-                        {
-                            this.RenderColumnNonSelHeaderBandStyleClass( this.lo.Bands[0] );
-                        }
-                        else
-                        {
-                            this.RenderColumnNonSelHeaderStyleClass();
-                        }
+		public RenderDHTMLGrid(UltraGridLayout lo): base(lo) 
+		{
+			// Empty...
+		}
 
-                        w( @" width='" + (
-                            this.currentBand.RowSelectorStyleMerged.Width.IsEmpty ?
-                            "22px" : this.currentBand.RowSelectorStyleMerged.Width.ToString() ) + @"'" );
-
-                        w( @" height='" + ( !this.currentBand.HeaderStyleMerged.Height.IsEmpty ?
-                            this.currentBand.HeaderStyleMerged.Height.ToString() :
-                            this.currentBand.RowHeightResolved.ToString() ) + @"'>" );
-
-                        if ( !renderGridCorner && this.lo.ImageUrls.GridCornerImage != @"ig_tblBlank.gif" )
-                        {
-                            w( @"<img src='" + this.lo.ImageUrls.GridCornerImageResolved + @"'" +
-                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                                @" border='0'" +
-                                ( this.lo.ClientSideEvents.GridCornerImageClickHandler == null ? "" :
-                                @" onclick='" + this.lo.ClientSideEvents.GridCornerImageClickHandler +	@"(""" + this.lo.Name + @""");'" )+                               
-                                @">" );
-                        }
-                        else
-                        {
-                            w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"'" +
-                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                                @" border='0' imgType='blank' style='visibility:hidden;'>" );
-                        }
-                        swl( string.Empty );
-                    }
-
-                    
-                    // HEADER CELLS ------------------------------------------------
-
-                    foreach (UltraGridColumn column in this.lo.Bands[0].Columns)
-                    {
-                        RenderColumnHeader(column);
-                    }
-
-                    outdent();
-                    siwl(@"</tr></thead>");
-
-                    outdent();
-                    siwl(@"</table>");
-
-                    outdent();
-                    siwl(@"</div></td></tr>");
-                }
-            }
-        }
-        protected override void RenderColumnHeader( UltraGridColumn column )
-        {
-            // Do not render serveronly columns
-            if(column.ServerOnly )
+		public override void VisitObjects(HtmlTextWriter output)
+		{
+            if (lo == null)
             {
                 return;
             }
-        
-            // With new style Outlook-Groupby, don't render a non-sortable grouped column.
-            if( column.IsGroupByColumn  && this.lo.ViewType == ViewType.OutlookGroupBy )
-            {
-                if ( !( this.currentBand.SortedColumns.IndexOf(column) == this.currentBand.SortedColumns.Count - 1 && 
-                    this.currentBand.GrouppedColumnsCount() == this.currentBand.Columns.Count ) )
-                {
-                    return;
-                }
-            }
 
-            siw (@"<th" );
-            RenderColumnHeaderPreArea(column);
-            w(">");
-            
-            string colStyle, highLightStyle;
+			o = output;
+
+			if(ShouldEmitNoDataMessage(lo.Grid.Bands))
+			{
+				this.EmitNoDataMessage(lo.NoDataMessage);
+				return;
+			}
+			this.PreBuildAll();
+
+			if( lo.IsNetscape() ) 
+			{//for netscape don't allow <tr><td> overflow when rendering colspan
+				lo.RowStyleDefault.CustomRules += "overflow:hidden;";
+				if (!lo.MergeStyles)
+				{
+					lo.FooterStyleDefault.CustomRules+="overflow:hidden;";
+					lo.GroupByRowStyleDefault.CustomRules += "overflow:hidden;";
+					lo.HeaderStyleDefault.CustomRules+="overflow:hidden;";
+					lo.RowAlternateStyleDefault.CustomRules+="overflow:hidden;";
+					lo.SelectedGroupByRowStyleDefault.CustomRules+="overflow:hidden;";					
+					lo.SelectedHeaderStyleDefault.CustomRules+="overflow:hidden;";
+					lo.SelectedRowStyleDefault.CustomRules+="overflow:hidden;";
+				}	
+			}			
+			this.RenderCSSClasses();
+			this.RenderSpecificJavaScript();
+			this.RenderTableFrame();
+
+			this.RenderPostJavaScript();
+		}
+
+		protected override void PreBuildAll() 
+		{
+			this.currentBand = lo.Bands[0];
+
+			this.useFixedHeaders = lo.UseFixedHeaders;
+
+			if(lo.Grid != null && lo.Grid.Page != null && lo.Grid.Page.Site != null && lo.Grid.Page.Site.DesignMode)
+				this.useFixedHeaders = false;
+
+			addNewIncl = lo.AllowAddNewDefault == AllowAddNew.Yes;
+
+			if (lo.HasHeaderStyleDefault)
+			{
+				lo.HeaderStyleDefault.renderNoBold = true;
+			}
+			for(int i = 0; i < lo.Bands.Count; i++ ) 
+			{
+				if (lo.Bands[i].HasHeaderStyle)
+				{
+					lo.Bands[i].HeaderStyle.renderNoBold = true;
+				}
+				if (!addNewIncl) 
+				{
+					addNewIncl = lo.Bands[i].AllowAdd == AllowAddNew.Yes;
+				}
+			}
+		}
+
+		protected override void RenderTableFrame() 
+		{
+			if( lo.Grid.Bands.Count == 0 || lo.Grid.Bands[0].Columns == null || lo.Grid.Bands[0].Columns.Count == 0 ) 
+			{
+				return ;
+			}
+
+			indent();
+
+			StringBuilder sb = new System.Text.StringBuilder();
+
+			if( lo.scrollLeft > 0 || lo.scrollTop > 0 ) 
+			{
+				sb.Append("%3CWEBGRID%3E%3CScrollLeft%20value%3D%22" + lo.scrollLeft + "0%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%22" + lo.scrollTop + "%22%3E%3C/ScrollTop%3E%3C/WEBGRID%3E"); 
+			}
+			siwl("<input type='hidden' id='" + lo.Name + "' name='" + lo.Name + "' value=\"" + sb.ToString() + "\">");
 			
-            if ( this.useFixedHeaders && !column.Header.Fixed )
-            {
-                w(@"<div class='" + this.lo.Name + @"-" + cellDivScr + @"'>");
-                colStyle = this.ResolveStyleString( column, 0);
-                if ( colStyle.Length > 0 )
-                {
-                    colStyle += @" ";
-                }
-				
-                highLightStyle = this.ResolveStyleString( column, 1);
-                if ( highLightStyle.Length > 0 )
-                {
-                    highLightStyle = @" style='" + highLightStyle + @"'";
-                }
+			siw("<table border='0' cellpadding='0' cellspacing='0' id='" + lo.Name + "_main'" + (lo.Section508Compliant ? " summary=''":""));
+			RenderTableFrameStyle();
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
+			{
+				w(" onfocus=\"igtbl_activate('" + lo.Name + "');\"");
+				w(" onresize=\"igtbl_onResize('" + lo.Name + "');\" onmousemove=\"igtbl_tableMouseMove(event,'" + lo.Name + "');\" onmouseup=\"igtbl_tableMouseUp(event,'" + lo.Name + "');\"");			
+				if( currentBand.Index == 0 ) 
+				{
+					w(" onblur=\"igtbl_blur('" + lo.Name + "');\"");
+				}
+			}
+			if( lo.ReadOnly == ReadOnly.LevelOne || lo.ReadOnly == ReadOnly.LevelTwo) 
+			{
+				w(" onmousemove=\"igtblro_tableMouseMove(event,'" + lo.Name + "');\" onmouseup=\"igtblro_tableMouseUp(event,'" + lo.Name + "');\"");			
+			}
+			swl(">");
+			indent();
+			lo.Grid.mRendererConsumer.Location = RenderLocation.Top;
+			lo.Grid.mRendererConsumer.RenderExternal(o);
+			if (lo.Pager != null && lo.Pager.AllowPaging)
+			{
+				if(lo.Pager.PagerAppearance == PagerAppearance.Top
+					|| lo.Pager.PagerAppearance == PagerAppearance.Both)
+				{
+					lo.Pager.RenderPager(this,lo,true);
+				}
+			}
 
-                w(@"<div class='" + colStyle + this.lo.Name + @"-" + GridRendererBase.headDivFix + 
-                    @"-" + column.Band.Index.ToString() + @"-" + column.Index.ToString() + "'" +
-                    highLightStyle + @">");				
-            }
+			this.RenderHeadingArea();
 
-            RenderColumnHeaderBeforeText(column);
+			siw("<tr style=\"");
+			if( !lo.IsNetscape() || lo.FrameStyle.Height.Type == UnitType.Percentage )
+			{
+				if( lo.FrameStyle.Height != Unit.Empty ) w("height:100%;");
+			}
+			else
+			{
+				if( lo.FrameStyle.Height != Unit.Empty ) writeStyle(lo.FrameStyle, "height");
+			}
+			w("\"><td style=\"");
+			if( !lo.IsNetscape() || lo.FrameStyle.Height.Type == UnitType.Percentage )
+			{
+				if( lo.FrameStyle.Width != Unit.Empty ) w("width:100%;");
+			}
+			else 
+			{
+				if( lo.FrameStyle.Width != Unit.Empty ) writeStyle(lo.FrameStyle, "width");
+			}
+			w("vertical-align:top;");
+			w("\">");
+			this.RenderTableDiv();
+			w("</td></tr>");
+			swl("");
 
-            if(column is TemplatedColumn && ((TemplatedColumn)column).HeaderItem != null && !this.noTemplateRendering ) 
-            {   
-                // Render as a template
-                ((TemplatedColumn)column).HeaderItem.RenderControl(this.o);
-            }
-            else
-            {				
-                // Render column header text
-                if (column.HeaderText == null || column.HeaderText.Length == 0)
-                {
-                    if ( column.SortIndicator == Infragistics.WebUI.UltraWebGrid.SortIndicator.Ascending ||
-                        column.SortIndicator == Infragistics.WebUI.UltraWebGrid.SortIndicator.Descending )
-                    {
-                        w( column.SortIndicatorHTMLCode );
-                    }
-                    else
-                    {
-                        w( string.Empty );
-                    }
-                }
-                else
-                {
-                    bool noWrap = !column.HeaderStyleMerged.Wrap;
+			this.RenderStatusLineArea();	
+			if (lo.Pager != null && lo.Pager.AllowPaging)
+			{
+				if(lo.Pager.PagerAppearance == PagerAppearance.Bottom 
+					|| lo.Pager.PagerAppearance == PagerAppearance.Both)
+				{
+					lo.Pager.RenderPager(this,lo,false);
+				}
+			}
+			lo.Grid.mRendererConsumer.Location = RenderLocation.Bottom;
+			lo.Grid.mRendererConsumer.RenderExternal(o);
+			outdent();
+			siwl("</table>");
+			this.RenderRowEditTemplates();
 
-                    if (noWrap)	{ w(@"<nobr>"); }
-					
-                    w(column.ConvertToBrowserFriendly(column.HeaderText));
+		    	bool foundColsToMove = false;
 
-                    if ( column.SortIndicator == Infragistics.WebUI.UltraWebGrid.SortIndicator.Ascending ||
-                        column.SortIndicator == Infragistics.WebUI.UltraWebGrid.SortIndicator.Descending )
-                    {
-                        w( @" " + column.SortIndicatorHTMLCode );
-                    }
-					
-                    if (noWrap)	{ w(@"</nobr>"); }
-                }
-            }
+			for(int i = 0; i < (lo.ViewType == ViewType.Flat ? 1:lo.Bands.Count); i++)
+			{
+				if(lo.Bands[i].AllowColumnMovingResolved == AllowColumnMoving.OnServer || 
+				   lo.Bands[i].AllowColumnMovingResolved == AllowColumnMoving.OnClient)
+				{
+					foundColsToMove = true;
+					break;
+				}
+			}
 
-            if (this.useFixedHeaders && column.Header.FixedHeaderIndicatorResolved
-                == Infragistics.WebUI.UltraWebGrid.FixedHeaderIndicator.Button )
-            {
-                w(@" " + column.Header.FixedHeaderIndicatorHTMLCode);
-            }
-            
-            if (this.useFixedHeaders && !column.Header.Fixed)
-            {
-                w(@"</div></div>");
-            }
-            swl( string.Empty );
-        }
-        
-        protected override void RenderColumnHeaderPreArea( UltraGridColumn column )
-        {
-            w(@" id='" + this.lo.Name + @"c_" + this.currentBand.Index.ToString() + @"_" + column.Index.ToString() + @"'");
-			            
-            // Section 508 compliance
-            if ( column.Header.Title != null && column.Header.Title.Length > 0 )
-            {
-                w(@" title=""" + column.ConvertToBrowserFriendly(column.Header.Title, true) + @"""");
-            }
+			if (lo.ViewType == ViewType.OutlookGroupBy || foundColsToMove)
+			{
+				siwl("<img src='" + lo.ImageUrls.GroupUpArrowResolved + "' border='0' width='10' height='12' id=\"" + lo.Name + "_pimgUp\"" + (lo.Section508Compliant ? " alt=''":"") + " style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\">");
+				siwl("<img src='" + lo.ImageUrls.GroupDownArrowResolved + "' border='0' width='10' height='12' id=\"" + lo.Name + "_pimgDn\"" + (lo.Section508Compliant ? " alt=''":"") + " style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\">");
+			}
 
-            w(@" columnNo='" + column.Index.ToString() + @"'");
+			outdent();		
+		}
 
-            if ( this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Header ||
-                this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
-            {
-                if (column.WidthResolved != System.Web.UI.WebControls.Unit.Empty)
-                {
-                    w(@" width='" + column.WidthResolved.ToString() + @"'");
-                }
-            }
+		protected override void RenderTableDiv() 
+		{
+			w("<div");
+			if( this.useFixedHeaders ) 
+			{
+				w(" style=\"overflow:hidden;width:100%;height:100%\" onscroll='igtbl_onScrollFixed(event,\"" + lo.Name + "\");'><div");
+				w(" id=\"" + lo.Name + "_divscr\"");
+			}
+			else 
+			{
+				w(" id=\"" + lo.Name + "_div\"");
+			}
+			w(" style=\"");
+			if( this.useFixedHeaders )
+			{
+				w("position:relative;");
+			}
+			if( !lo.IsNetscape() ) 
+			{
+				if( lo.ScrollBarView == ScrollBarView.Horizontal ) 
+				{
+					w("overflow:hidden;");
+					w("overflow-x:");
+				}
+				else
+                if ( lo.ScrollBarView == ScrollBarView.Vertical ) 
+				{
+					w("overflow:hidden;");
+					w("overflow-y:");
+				}
+				else 
+				{
+					w("overflow:");
+				}
+			}
+			else
+			{
+				w("overflow:");
+			}
+			if( lo.ScrollBar == ScrollBar.Always ) 
+				w("scroll;");
+			else if( lo.ScrollBar == ScrollBar.Never ) 
+				w("hidden;");
+			else 
+				w("auto;");
+			w("width:100%;");
+			if( lo.FrameStyle.Height != Unit.Empty ) w("height:100%;");
+			w("\"");
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
+			{
+				w(" onscroll='igtbl_onScroll(event,\"" + lo.Name + "\");'");
+			}
+			else if (lo.ReadOnly == ReadOnly.LevelTwo && lo.StationaryMargins != StationaryMargins.No)
+			{
+				w(" onscroll='igtblro_onScrollResize(\"" + lo.Name + "\");' onresize=\"igtblro_onScrollResize('" + lo.Name + "');\"");			
+			}
 
-            if ( !this.useFixedHeaders || column.Header.Fixed )
-            {
-                w(ResolveStyleString( column ));
-            }
-            else
-            {
-                if (column.Hidden && this.useFixedHeaders && !column.Header.Fixed )
-                {
-                    w(@" style='display:none;'");
-                }
-            }
+			if(this.useFixedHeaders) 
+			{
+				swl("><div onscroll='igtbl_onScrollFixed(event,\"" + lo.Name + "\");' onresize='igtbl_onResizeFixed(event,\"" + lo.Name + "\");'></div></div>");
+				siw("<div ");
+				w("id=\"" + lo.Name + "_div\"");
+				w(" style=\"");
+				w("position:relative;left:0;top:0;width:0;height:0;overflow:hidden;\"");
+				w(" onscroll=\"this.scrollLeft=0;this.scrollTop=0;return igtbl_cancelEvent(event);\"");
+			}
+			w(" tabIndex='" + lo.Grid.TabIndex + "' hideFocus='true'");
+			if( lo.ReadOnly == ReadOnly.NotSet )
+			{
+				if(lo.ActivationObject.AllowActivation) 
+				{
+					w(" onkeydown='igtbl_onKeyDown(event,\"" + lo.Name + "\");'");
+					w(" onkeyup='igtbl_onKeyUp(event,\"" + lo.Name + "\");'");
+				}
+				w(" onfocus=\"igtbl_activate('" + lo.Name + "');\"");
+				if( currentBand.Index == 0 )
+				{
+					w(" onblur=\"igtbl_blur('" + lo.Name + "');\"");
+				}
+			}
+			swl(">");
+			RenderTable(lo.Grid.Rows);
 
-            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
-                this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
-            {
-                if ( column.AllowResizeResolved == Infragistics.WebUI.UltraWebGrid.AllowSizing.Free )
-                {
-                    w(@" resizable='true'");
-                }
-            }
+			if( lo.ReadOnly == ReadOnly.NotSet ) 
+			{
+				bool vl = false, et = false, ml = false, bt = false;
+				for( int i = 0 ; i < (lo.ViewType == ViewType.Flat ? 1:lo.Bands.Count) && (!vl || !et || !ml || !bt) ; i++ ) 
+				{
+					for( int c = 0 ; c < lo.Bands[i].Columns.Count && (!vl || !et || !ml || !bt) ; c++ ) 
+					{
+						if( lo.Bands[i].Columns[c].ValueList.ValueListItems.Count > 0 && 
+							lo.Bands[i].Columns[c].Type == ColumnType.DropDownList )
+						{
+							vl = true;
+						}
+						if (lo.Bands[i].Columns[c].IsEditable()) 
+						{
+							if (lo.Bands[i].Columns[c].CellMultiline == CellMultiline.Yes)
+							{
+								ml = true;
+							}
+							else
+							{
+								et = true;
+							}
+						}
+						if( lo.Bands[i].Columns[c].Type == ColumnType.Button && lo.Bands[i].Columns[c].CellButtonDisplay == CellButtonDisplay.Always )
+						{ 
+							bt = true; 
+						}
+					}
+				}
 
-            if ( this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelOne ||
-                this.lo.ReadOnly == Infragistics.WebUI.UltraWebGrid.ReadOnly.LevelTwo )
-            {
-                if ( column.HeaderClickActionResolved == Infragistics.WebUI.UltraWebGrid.HeaderClickAction.SortMulti ||
-                    column.HeaderClickActionResolved == Infragistics.WebUI.UltraWebGrid.HeaderClickAction.SortSingle )
-                {
-                    w(@" sortable='" + this.currentBand.Index.ToString() + @"_" + column.Index.ToString() + @"'");
-                }
-            }
-        }
-        protected override void RenderColumnHeaderBeforeText( UltraGridColumn column )
-        {
-            // outlook bar grouping
-            if( column.AllowGroupBy == Infragistics.WebUI.UltraWebGrid.AllowGroupBy.Yes && 
-                this.lo.ViewType == ViewType.OutlookGroupBy &&  this.lo.IsMiddleLevelBrowser() ) 
-            {
-                //If there's only one column that's not grouped in the band we wont render the group by image
-                int colsToSort = 0;
-                int index=0;
-				
-                while (index < column.Band.SortedColumns.Count && column.Band.SortedColumns[index++].IsGroupByColumn==true)
-                {
-                    colsToSort++;
-                }
+				if (vl || (hasEditableCells & 2) == 2)
+				{
+					if(!lo.IsMiddleLevelBrowser())
+					{
+						siwl("<select id=\"" + lo.Name + "_vl\" size=\"1\" style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\" onkeydown=\"igtbl_dropDownListKeyDown(event,'" + lo.Name + "');\" onkeyup=\"igtbl_editBoxKeyUp(event,'" + lo.Name + "');\" onblur=\"igtbl_dropDownListFocusOut(event,'" + lo.Name + "');\" onchange=\"igtbl_dropDownChange(event,'" + lo.Name + "');\">");
+						siwl("</select>");
+					}
+				}
+				if (et || (hasEditableCells & 1) == 1)
+				{
+					if(!lo.IsMiddleLevelBrowser())
+					{
+						siwl("<input type='text' id=\"" + lo.Name + "_tb\" style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\"" + (lo.HasEditCellStyleDefault ? " class=\"" + (lo.EditCellStyleDefault.CssClass != null && lo.EditCellStyleDefault.CssClass.Length > 0 ? lo.EditCellStyleDefault.CssClass + " " :"") + lo.Name + DASH + editCellClassStr + "\"":"") + " onkeydown=\"igtbl_editBoxKeyDown(event,'" + lo.Name + "');\" onkeyup=\"igtbl_editBoxKeyUp(event,'" + lo.Name + "');\" onblur=\"igtbl_editBoxFocusOut(event,'" + lo.Name + "');\">");
+					}
+				}
+				if (ml || (hasEditableCells & 4) == 4)
+				{
+					if(!lo.IsMiddleLevelBrowser())
+					{
+						siwl("<textarea id=\"" + lo.Name + "_ta\" style=\"overflow:auto;position:absolute;left:0px;top:0px;display:none;\"" +  (lo.HasEditCellStyleDefault ? " class=\"" + (lo.EditCellStyleDefault.CssClass != null && lo.EditCellStyleDefault.CssClass.Length > 0 ? lo.EditCellStyleDefault.CssClass + " " :"") + lo.Name + DASH + editCellClassStr + "\"":"") + " onkeydown=\"igtbl_editBoxMLKeyDown(event,'" +  lo.Name + "');\" onkeyup=\"igtbl_editBoxMLKeyUp(event,'" +  lo.Name + "');\" onblur=\"igtbl_editBoxMLFocusOut(event,'" +  lo.Name + "');\"></textarea>");
+					}
+				}
+				if( bt ) 
+				{
+					siwl("<input type='button' id=\"" + lo.Name + "_bt\" style=\"overflow:hidden;position:absolute;left:0px;top:0px;display:none;\"" + " onclick=\"igtbl_colButtonClick(event,'" + lo.Name + "');\" onmouseout=\"igtbl_colButtonMouseOut('" + lo.Name + "');\" onblur=\"igtbl_colButtonMouseOut('" + lo.Name + "');\" onkeydown='igtbl_colButtonEvent(event,\"" + lo.Name + "\")'>");
+				}
+			}
 
-                if (colsToSort < column.Band.Columns.Count - 1 )
-                {
-                    w(@"<a href=""javascript:igtbl_doPostBack('" + 
-                        lo.Grid.UniqueID +
-                        @"','GroupByDrop:group:" + currentBand.Index.ToString() + ":" + column.Index.ToString() +
-                        @":true:band:" + currentBand.Index.ToString() +@"');"">");
-                    w(@"<img src=""" + lo.ImageUrls.GroupByImageResolved + @""" border='0'" + 
-                        ( this.lo.Section508Compliant ? " alt='" + SR.GetString("S508Group") + "'" : "" ) +
-                        @" onmouseup=""return igtbl_cancelEvent(event);"" imgType='group'></a>" );
-                }
-            }
-        }
-        
-        protected override void RenderColumnNonSelFooterStyleClass()
-        {
-            if ( this.lo.FooterStyleMerged.IsEmpty() )
-            {				
-                return;
-            }		
+			siw("</div>");
+			if( this.useFixedHeaders ) 
+			{
+				siw("</div>");
+			}
+		}
 
-            GridItemStyle mergedStyle = this.lo.FooterStyleMerged;
+		protected override void RenderTableFrameStyle() 
+		{
+			w(" style=\"");
+			w("overflow:hidden;");
+			if( lo.FrameStyle.Width != Unit.Empty ) w("table-layout:fixed;");
+			if( lo.Grid.Attributes.CssStyle["Z-INDEX"] != null ) 
+				w("z-index:" + lo.Grid.Attributes.CssStyle["Z-INDEX"] + ";");
+			if( lo.Position != null && lo.Position.Equals("absolute") ) 
+			{
+				if( !base.DesignTime ) w("position:absolute;");
+				w("left:" + lo.Left + ";top:" + lo.Top + ";");
+			}
+			if( lo.FrameStyle.Width != Unit.Empty ) writeStyle(lo.FrameStyle, "width");
+			if( lo.FrameStyle.Height != Unit.Empty ) writeStyle(lo.FrameStyle, "height");
+			writeStyle(lo.FrameStyle, "font");
+			writeStyle(lo.FrameStyle, "background");
+			writeStyle(lo.FrameStyle, "border-color");
+			writeStyle(lo.FrameStyle, "border-left-color");
+			writeStyle(lo.FrameStyle, "border-top-color");
+			writeStyle(lo.FrameStyle, "border-right-color");
+			writeStyle(lo.FrameStyle, "border-bottom-color");
+			writeStyle(lo.FrameStyle, "color");
+			writeStyle(lo.FrameStyle, "border-style");
+			writeStyle(lo.FrameStyle, "border-width");
+			writeStyle(lo.FrameStyle, "border-left-width");
+			writeStyle(lo.FrameStyle, "border-top-width");
+			writeStyle(lo.FrameStyle, "border-right-width");
+			writeStyle(lo.FrameStyle, "border-bottom-width");
+			writeStyle(lo.FrameStyle, "margin");
+			writeStyle(lo.FrameStyle, "padding");
+			writeStyle(lo.FrameStyle, "cursor");
+			writeStyle(lo.FrameStyle, "background-image");
+			writeStyle(lo.FrameStyle, "");
 
-            string styleName = GetStyleName( mergedStyle, this.lo.Name + DASH + GridRendererBase.footerClassStr );
-            if(styleName.Length > 0) 
-            {
-                w(@" class='" + styleName + @"'");
-            }
-        }
+			w("\"");
+			if( lo.FrameStyle.CssClass.Length != 0 ) 
+			{
+				w(" class=\"" + lo.FrameStyle.CssClass + "\"");
+			}
+		}
 
-        protected override void RenderColumnNonSelFooterBandStyleClass( UltraGridBand band )
-        {
-            if ( band.FooterStyleMerged.IsEmpty() )
-            {				
-                return;
-            }
+		protected override void RenderRowEditTemplates()
+		{
+			if (lo.ReadOnly != ReadOnly.NotSet)
+			{
+				return;
+			}
+			for (int i = 0; i < lo.Bands.Count; i++)
+			{
+				if(lo.Bands[i].RowEditTemplate != null)
+				{
+					if(lo.Bands[i].RowEditItem != null)
+					{
+						siwl("<div id='" + lo.Name + "_rowtempl_" + i + "'" + (lo.Bands[i].HasRowTemplateStyle && lo.Bands[i].RowTemplateStyle.CssClass != null && lo.Bands[i].RowTemplateStyle.CssClass.Length > 0 ? " class='" + lo.Bands[i].RowTemplateStyle.CssClass + "'" :string.Empty) + " style='z-index:10000;overflow:hidden;position:absolute;display:none;" + writeStyles(lo.Bands[i].RowTemplateStyleMerged,"") + "'>");
+						lo.Bands[i].RowEditItem.RenderControl(o);
+						siwl("</div>");
+					}
+				}
+			}
+		}
 
-            GridItemStyle mergedStyle = band.FooterStyleMerged;
+		protected override void RenderHeadingArea() 
+		{
+			if( lo.ViewType == ViewType.OutlookGroupBy && lo.GroupByBox.Location == BoxLocation.Top && !lo.GroupByBox.Hidden) 
+			{
+				this.RenderGroupByBox();
+			}
+			
+			if( this.addNewIncl && lo.AddNewBox.Location == BoxLocation.Top ) 
+			{
+				this.RenderAddNewBox();
+			}
 
-            string styleName = GetStyleName( mergedStyle, this.lo.Name + GridRendererBase.DASH + 
-                band.Index.ToString() + GridRendererBase.DASH + GridRendererBase.footerClassStr );
-            if(styleName.Length > 0) 
-            {
-                w(@" class='" + styleName + @"'");
-            }
-        }
-
-        protected override void RenderColumnsFooters(RowsCollection rows)
-        {
-            if ( this.lo.ViewType != ViewType.OutlookGroupBy || !(rows[0] is GroupByRow) )
-            {
-                if( this.currentBand.ColFootersVisibleResolved == Infragistics.WebUI.UltraWebGrid.ShowMarginInfo.Yes )
-                {
-                    if( !this.currentBand.HasStationaryFooter || 
-                        ( this.lo.ReadOnly != ReadOnly.NotSet && 
-                        this.lo.ReadOnly != ReadOnly.LevelTwo ) ) 
-                    {
-                        siw( @"<tfoot" );
-                        if ( this.currentBand.FooterStyleMerged.Height != System.Web.UI.WebControls.Unit.Empty )
-                        {
-                            w(@" style='height:" + this.currentBand.FooterStyleMerged.Height.ToString()+";'" );
-                        }
-                        swl( @"><tr>" );
-                        indent();
-
-                        
-                        if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
-                        {
-                            if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
-                            {
-                                siw( @"<th" );
-                                if ( rows.Band.HasHeaderStyle )
-                                {
-                                    this.RenderRowExpAreaBandStyleClass( rows.Band );
-                                }
-                                else
-                                {
-                                    this.RenderRowExpAreaStyleClass();
-                                }
-                                w(@" height='" + ( this.currentBand.FooterStyleMerged.Height.IsEmpty ?
-                                    this.currentBand.RowHeightResolved.ToString() : 
-                                    this.currentBand.FooterStyleMerged.Height.ToString() )+"'" );
-
-                                swl( @">" );
-                            }
-                        }
-                        
-                        
-                        //
-                        // Row-selector cell(s)
-                        //
-                        if( rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
-                        {
-                            siw( @"<th" );
-                            if ( rows.Band.HasHeaderStyle )
-                            {
-                                this.RenderColumnNonSelFooterBandStyleClass( rows.Band );
-                            }
-                            else
-                            {
-                                this.RenderColumnNonSelFooterStyleClass();
-                            }
-                            w(@" height='" + ( this.currentBand.FooterStyleMerged.Height.IsEmpty ?
-                                this.currentBand.RowHeightResolved.ToString() : 
-                                this.currentBand.FooterStyleMerged.Height.ToString() )+"'" );
-
-                            w(@">" );
-
-                            w( @"<img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
-                                ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                                @" imgType='blank' style='visibility:hidden;'>" );
-                            swl( string.Empty );
-                        }
-
-                        if ( this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.Footer ||
-                            this.lo.StationaryMargins == Infragistics.WebUI.UltraWebGrid.StationaryMargins.HeaderAndFooter )
-                        {
-                            this.noTemplateRendering = true;
-                        }
-
-                        foreach (UltraGridColumn column in this.currentBand.Columns)
-                        {
-                            this.RenderColumnFooter(rows, column );
-                        }
-                        this.noTemplateRendering = false;
-
-                        outdent();
-                        siwl(@"</tr></tfoot>");
-                    }
-                }
-            }
-        }
-        protected override void RenderFooterStationary()
-        {
-            siw( @"<tr" );
-
-            if ( lo.FrameStyle.Height != System.Web.UI.WebControls.Unit.Empty )
-            {
-                w(@" style='height:1%;'");
-            }
-
-            swl(@"><td style='overflow:hidden;width:100%;'><div style='overflow:hidden;width:100%'>");
-            indent();	// shifting 2
-
-            int tableWidth = this.TopTableWidth();
-
-            // do header start table
-            siwl(
-                @"<table border='0' cellpadding='" + this.currentBand.CellPaddingResolved +
-                @"' cellspacing='" + this.currentBand.CellSpacingResolved + @"'" +
-                ( this.lo.Section508Compliant ? " summary=''" : "" ) +
-                @" style='position:relative;" +
-                ( this.currentBand.CellSpacingResolved > 0 || 
-                this.currentBand.BorderCollapseResolved == Infragistics.WebUI.UltraWebGrid.BorderCollapse.Separate ? 
-                "" : "border-collapse:collapse;" ) +
-                "table-layout:fixed;height:100%;" +
-                ( tableWidth != -1 ? "width:" + tableWidth.ToString() + "px;" : string.Empty ) +
-                @"' bandNo='0'>"
-                );
-            indent();
-
-            // TABLE COLUMNS ---------------------------------------------------
-            siwl(@"<colgroup>");
-            indent();
-
-            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat ) 
-            {
-                if (lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode)	// We do not need this in design mode (this breakes W2K design mode header)
-                {
-                    siwl(
-                        @"<col width='" + 
-                        this.lo.Rows.Band.IndentationResolved +
-                        @"px'"           + 
-                        // Strict compliant browsers don't factor in cell
-                        // borders when rendering col tags
-                        string.Empty +
-                        @">" );
-                }
-            }
-					
-            if ( this.lo.Rows.Band.RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
-            {
-                siwl(@"<col width='" + (
-                    this.lo.Rows.Band.RowSelectorStyleMerged.Width.IsEmpty ?
-                    "22px" : this.lo.Rows.Band.RowSelectorStyleMerged.Width.ToString() ) +
-                @"'>" );
-            }
-
-            foreach( UltraGridColumn col in this.currentBand.Columns ) 
-            {
-                if ( !col.ServerOnly && !col.Hidden && !col.IsGroupByColumn ) 
-                {
-                    siwl(@"<col width='" + col.WidthResolved.ToString() + @"'" + @">" );
-                }
-            }
-
-            foreach( UltraGridColumn col in this.currentBand.Columns ) 
-            {
-                if (col.Hidden && !col.ServerOnly && !col.IsGroupByColumn) 
-                {
-                    siwl(@"<col width='1' style='display:none;'>");
-                }
-            }
-
-            outdent();
-            siwl(@"</colgroup>" );
-            //END TABLE COLUMNS ----------------------------------------
-
-
-
-            siw( @"<tfoot" );
-            if ( this.lo.ReadOnly == ReadOnly.LevelTwo )
-            {
-                wf(@" id='{0}_foot'", this.lo.Name );
-                w(@" stationary='true'");
-            }
-            swl( @"><tr>" );
-            indent();
-
-
-            if ( this.lo.Bands.Count > 1 && this.lo.ViewType != ViewType.Flat )
-            {
-                if ( lo.Grid.Page.Site == null || !lo.Grid.Page.Site.DesignMode )	// We do not need this in design mode (this breakes W2K design mode header)
-                {                
-                    siw( @"<th" );
-                    if ( this.lo.Bands[0].HasHeaderStyle )
-                    {
-                        this.RenderColumnNonSelFooterBandStyleClass( this.lo.Bands[0] );
-                    }
-                    else
-                    {
-                        this.RenderColumnNonSelFooterStyleClass();
-                    }
-
-                    w(@" width='" + this.currentBand.IndentationResolved + @"px'");
-                    w (@" height='" + ( !this.currentBand.FooterStyleMerged.Height.IsEmpty ?
-                                            this.currentBand.FooterStyleMerged.Height.ToString() :
-                                            this.currentBand.RowHeightResolved.ToString() ) + @"'" );
-
-                    swl( @"><img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
-                        ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                        @" imgType='blank' style='visibility:hidden;'></th>" );
-                }
-            }
-            if( this.lo.Bands[0].RowSelectorsResolved != Infragistics.WebUI.UltraWebGrid.RowSelectors.No )
-            {
-                siw( @"<th" );
-                if ( this.lo.Bands[0].HasHeaderStyle )
-                {
-                    this.RenderColumnNonSelFooterBandStyleClass( this.lo.Bands[0] );
-                }
-                else
-                {
-                    this.RenderColumnNonSelFooterStyleClass();
-                }
-
-                w(@" width='" + ( this.currentBand.RowSelectorStyleMerged.Width.IsEmpty ?
-                    "22px" : this.currentBand.RowSelectorStyleMerged.Width.ToString() ) + @"'" );
-
-                w (@" height='" + ( !this.currentBand.FooterStyleMerged.Height.IsEmpty ?
-                                        this.currentBand.FooterStyleMerged.Height.ToString() :
-                                        this.currentBand.RowHeightResolved.ToString() ) + @"'" );
-
-                swl( @"><img src='" + this.lo.ImageUrls.BlankImageResolved + @"' border='0'" +
-                    ( this.lo.Section508Compliant ? " alt=''" : "" ) +
-                    @" imgType='blank' style='visibility:hidden;'></th>" );
-            }
-
-            foreach ( UltraGridColumn column in this.lo.Bands[0].Columns)
-            {
-                this.RenderColumnFooter(this.lo.Rows, column);
-            }
-
-            outdent();
-            siwl(@"</tr></tfoot>");
-
-            outdent();
-            siwl(@"</table>");
-
-            outdent();
-            siwl(@"</div></td></tr>");		// shifting 2
-        }
-    }
-}
+			if(currentBand.HasStationaryHeader)
+			{
+				if(lo.ReadOnly == ReadOnly.NotSet || lo.ReadOnly == ReadOnly.LevelTwo)
+				{
+					this.RenderHeaderStationary();
+				}
+			}
+		}
+	}  // RendererDHTMLGrid
+}  // namespace Infragistics.WebUI.UltraWebGrid
