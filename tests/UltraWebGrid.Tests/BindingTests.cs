@@ -4,7 +4,7 @@ using Xunit;
 
 namespace UltraWebGrid.Tests
 {
-	/// <summary>Binding each kind of data source and rendering the up-level grid (issue 10).</summary>
+	/// <summary>Binding each kind of data source and rendering the up-level grid.</summary>
 	public class BindingTests
 	{
 		/// <summary>Checks the nesting of the table tags outside scripts (a td/th may stay open, as HTML allows); null when well formed.</summary>

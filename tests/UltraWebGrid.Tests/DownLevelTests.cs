@@ -5,7 +5,7 @@ using Xunit;
 
 namespace UltraWebGrid.Tests
 {
-	/// <summary>The down-level renderer and its postback links, and the read-only levels (issue 11).</summary>
+	/// <summary>The down-level renderer and its postback links, and the read-only levels.</summary>
 	public class DownLevelTests
 	{
 		// the company numbers of the rendered rows, in order

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace UltraWebGrid.Tests
 {
-	/// <summary>Cells changed, rows added and deleted through the grid's state field (PROTOCOL 2.2-2.4, 2.8 examples 3-5).</summary>
+	/// <summary>Cells changed, rows added and deleted through the grid's state field.</summary>
 	public class EditTests
 	{
 		// the state field: the escaped StateChange fragment; each Value escaped once more, an empty one sent as %01

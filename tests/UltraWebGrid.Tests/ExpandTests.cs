@@ -7,7 +7,7 @@ namespace UltraWebGrid.Tests
 {
 	public class ExpandTests
 	{
-		// the grid's state field (PROTOCOL 2.2) with StateChanges of the given type and row levels
+		// the grid's state field with StateChanges of the given type and row levels
 		static string State(string type, params string[] levels)
 		{
 			return Uri.EscapeDataString("<DisplayLayout><StateChanges>" +

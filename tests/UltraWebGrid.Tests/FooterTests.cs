@@ -18,7 +18,7 @@ namespace UltraWebGrid.Tests
 			return result;
 		}
 
-		// the grid's state field: the escaped StateChange fragment; each Value escaped once more (PROTOCOL 2.2)
+		// the grid's state field: the escaped StateChange fragment; each Value escaped once more
 		static string State(params string[] changes)
 		{
 			string s = "";

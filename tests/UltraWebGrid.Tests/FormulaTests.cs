@@ -51,7 +51,7 @@ namespace UltraWebGrid.Tests
 		[Fact]
 		public void ChangedCellPostedBackChangesTheComputedValues()
 		{
-			// PROTOCOL 2.8 example 3: the state field carries the changed cell (row 1, column Quantity)
+			// the state field carries the changed cell (row 1, column Quantity)
 			string change = "<StateChange Type=\"ChangedCells\" Level=\"1_3\" Value=\"25\"></StateChange>";
 			Response page = PageHost.Post(PageHost.Get("Formula.aspx"), "Grid", "", "Grid",
 				Uri.EscapeDataString("<DisplayLayout><StateChanges>" + change + "</StateChanges></DisplayLayout>"));

@@ -8,7 +8,7 @@ namespace UltraWebGrid.Tests
 {
 	public class SelectTests
 	{
-		// the grid's state field (PROTOCOL 2.2): escaped StateChange fragment, each Value escaped once more
+		// the grid's state field: escaped StateChange fragment, each Value escaped once more
 		static string Changes(params string[] changes)
 		{
 			string s = "";

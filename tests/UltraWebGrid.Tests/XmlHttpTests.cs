@@ -7,7 +7,7 @@ using Xunit;
 
 namespace UltraWebGrid.Tests
 {
-	/// <summary>XmlHTTP requests of a grid with Browser and LoadOnDemand Xml, and the XML island it answers with (PROTOCOL 2.6, 2.7, 2.8 example 7).</summary>
+	/// <summary>XmlHTTP requests of a grid with Browser and LoadOnDemand Xml, and the XML island it answers with.</summary>
 	public class XmlHttpTests
 	{
 		// posts a payload (command \x01 data) the way the client's XmlHTTP call does, with extra name/value pairs for the page

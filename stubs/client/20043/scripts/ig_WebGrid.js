@@ -56,7 +56,7 @@ function igtbl_toggleRow(gn, rowId)
 	igtbl_post(gn, "");
 }
 
-// Header click: a SortedColumns state change for <band>_<column>, "removeExisting:indicator" (PROTOCOL 2.4): replacing
+// Header click: a SortedColumns state change for <band>_<column>, "removeExisting:indicator": replacing
 // the sort unless Shift adds to a multi-column sort, descending when the header shows the ascending image, else
 // ascending; then a postback. Nothing when the band's HeaderClickAction is Select or its sorting is off (Bands[b][22],
 // [4]; grid defaults GridProps[16], [5]).
