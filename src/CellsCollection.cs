@@ -324,15 +324,15 @@ namespace Infragistics.WebUI.UltraWebGrid
                     }
                     if (objArray[1] != null)
                     {
-                        ArrayList list2 = (ArrayList)objArray[1];
-                        for (int j = 0; j < list2.Count; j++)
+                        ArrayList cellStates = (ArrayList)objArray[1];
+                        for (int j = 0; j < cellStates.Count; j++)
                         {
-                            if (list2[j] != null)
+                            if (cellStates[j] != null)
                             {
-                                UltraGridCell cell2 = this[j];
-                                if (cell2 != null)
+                                UltraGridCell cell = this[j];
+                                if (cell != null)
                                 {
-                                    ((IStateManager)cell2).LoadViewState(list2[j]);
+                                    ((IStateManager)cell).LoadViewState(cellStates[j]);
                                 }
                             }
                         }
@@ -361,19 +361,19 @@ namespace Infragistics.WebUI.UltraWebGrid
             {
                 objArray[0] = this.changes;
             }
-            bool flag = false;
+            bool dirty = false;
             ArrayList list = new ArrayList(base.Count);
             for (int i = 0; i < base.Count; i++)
             {
                 UltraGridCell cell = (UltraGridCell)base.List[i];
-                object obj2 = ((IStateManager)cell).SaveViewState();
-                if (obj2 != null)
+                object cellState = ((IStateManager)cell).SaveViewState();
+                if (cellState != null)
                 {
-                    flag = true;
+                    dirty = true;
                 }
-                list.Add(obj2);
+                list.Add(cellState);
             }
-            if ((list.Count > 0) && flag)
+            if ((list.Count > 0) && dirty)
             {
                 objArray[1] = list;
             }

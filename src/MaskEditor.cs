@@ -213,7 +213,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 		internal string CalcDefaultTimeMask()
 		{
-			bool has24Hr    = false;
+			bool hasSeconds = false;
 			bool has12Hr    = false;
 
             CultureInfo culture = this.CultureInfo;
@@ -222,12 +222,12 @@ namespace Infragistics.WebUI.UltraWebGrid
 			if (shTime != null
 				&& shTime.Length > 0)
 			{
-				has24Hr = shTime.IndexOfAny(new char[]{'s','S'}) >= 0;
+				hasSeconds = shTime.IndexOfAny(new char[]{'s','S'}) >= 0;
 				has12Hr = shTime.IndexOfAny(new char[]{'t','T'}) >= 0;
 			}
 
 			string hours = has12Hr ? "hh" : "HH";
-			string mask = has24Hr ? hours + ":mm:ss" : hours + ":mm";
+			string mask = hasSeconds ? hours + ":mm:ss" : hours + ":mm";
 
 			if (has12Hr)
 			{

@@ -147,7 +147,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     if (cell.Column.CellButtonDisplay == CellButtonDisplay.Always && lo.ReadOnly == ReadOnly.NotSet)
                         ret = RenderCellButton(cell);
                     else
-                        ret = ReplaceLeadTrialSpaces(cell.Column.ConvertToBrowserFriendly(cellText), cell.Column.CellMultiline == CellMultiline.Yes);
+                        ret = ReplaceLeadTrailSpaces(cell.Column.ConvertToBrowserFriendly(cellText), cell.Column.CellMultiline == CellMultiline.Yes);
                     break;
                 case ColumnType.HyperLink:
                     {
@@ -194,7 +194,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                         break;
                     }
                 default:
-                    ret = ReplaceLeadTrialSpaces(cell.Column.ConvertToBrowserFriendly(cellText), cell.Column.CellMultiline == CellMultiline.Yes);
+                    ret = ReplaceLeadTrailSpaces(cell.Column.ConvertToBrowserFriendly(cellText), cell.Column.CellMultiline == CellMultiline.Yes);
                     break;
             }
         

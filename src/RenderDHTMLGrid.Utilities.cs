@@ -85,7 +85,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			return lo.RowSelectorStyleMerged;
 		}
 
-		private string ReplaceLeadTrialSpaces(string s, bool translateLineBreaks)
+		private string ReplaceLeadTrailSpaces(string s, bool translateLineBreaks)
 		{
 			if (s == null)
 			{

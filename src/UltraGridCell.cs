@@ -109,9 +109,9 @@ namespace Infragistics.WebUI.UltraWebGrid
             errorInfoText = null;
             if (this.Column.HasActiveFormula)
             {
-                bool flag;
-                RefUtils.GetFormulaCalcValue(this.CalcReference, out flag, out errorInfoText, null);
-                return flag;
+                bool isError;
+                RefUtils.GetFormulaCalcValue(this.CalcReference, out isError, out errorInfoText, null);
+                return isError;
             }
             return false;
         }
@@ -134,8 +134,8 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["DataChanged"];
-                return ((obj2 != null) && ((bool)obj2));
+                object stored = this.ViewState["DataChanged"];
+                return ((stored != null) && ((bool)stored));
             }
             set
             {
@@ -202,12 +202,12 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["Value"];
-                if (((this.Column != null) && (this.Column.Type == ColumnType.CheckBox)) && (obj2 == null))
+                object stored = this.ViewState["Value"];
+                if (((this.Column != null) && (this.Column.Type == ColumnType.CheckBox)) && (stored == null))
                 {
                     return false;
                 }
-                return obj2;
+                return stored;
             }
             set
             {
@@ -426,10 +426,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["ColSpan"];
-                if (obj2 != null)
+                object stored = this.ViewState["ColSpan"];
+                if (stored != null)
                 {
-                    return (int)obj2;
+                    return (int)stored;
                 }
                 return 1;
             }
@@ -457,10 +457,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["RowSpan"];
-                if (obj2 != null)
+                object stored = this.ViewState["RowSpan"];
+                if (stored != null)
                 {
-                    return (int)obj2;
+                    return (int)stored;
                 }
                 return 1;
             }
@@ -488,10 +488,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["AllowEditing"];
-                if (obj2 != null)
+                object stored = this.ViewState["AllowEditing"];
+                if (stored != null)
                 {
-                    return (Infragistics.WebUI.UltraWebGrid.AllowEditing)obj2;
+                    return (Infragistics.WebUI.UltraWebGrid.AllowEditing)stored;
                 }
                 return Infragistics.WebUI.UltraWebGrid.AllowEditing.NotSet;
             }
@@ -516,10 +516,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["CellItemIndex"];
-                if (obj2 != null)
+                object stored = this.ViewState["CellItemIndex"];
+                if (stored != null)
                 {
-                    return (int)obj2;
+                    return (int)stored;
                 }
                 return -1;
             }
@@ -534,10 +534,10 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["Title"];
-                if (obj2 != null)
+                object stored = this.ViewState["Title"];
+                if (stored != null)
                 {
-                    return (string)obj2;
+                    return (string)stored;
                 }
                 return null;
             }
@@ -552,8 +552,8 @@ namespace Infragistics.WebUI.UltraWebGrid
         {
             get
             {
-                object obj2 = this.ViewState["Key"];
-                if (obj2 == null)
+                object stored = this.ViewState["Key"];
+                if (stored == null)
                 {
                     if (this.Column == null)
                     {
@@ -561,7 +561,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     }
                     return this.Column.Key;
                 }
-                return (string)obj2;
+                return (string)stored;
             }
             set
             {
@@ -725,19 +725,19 @@ namespace Infragistics.WebUI.UltraWebGrid
 
         protected virtual object SaveViewState()
         {
-            object obj2 = null;
-            object obj3 = null;
+            object viewState = null;
+            object styleState = null;
             if (this._viewState != null)
             {
-                obj2 = ((IStateManager)this._viewState).SaveViewState();
+                viewState = ((IStateManager)this._viewState).SaveViewState();
             }
             if (this.HasStyle)
             {
-                obj3 = ((IStateManager)this.Style).SaveViewState();
+                styleState = ((IStateManager)this.Style).SaveViewState();
             }
-            if ((obj2 != null) || (obj3 != null))
+            if ((viewState != null) || (styleState != null))
             {
-                return new object[] { obj2, obj3 };
+                return new object[] { viewState, styleState };
             }
             return null;
         }
