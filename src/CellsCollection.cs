@@ -109,7 +109,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)base.Count, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)base.Count, 0));
                     cell.SetDirty();
                 }
                 return this.InternalAdd(cell);
@@ -145,7 +145,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)index, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)index, 0));
                     cell.SetDirty();
                 }
                 this.InternalInsert(index, cell);
@@ -169,7 +169,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)index, 0));
                 }
                 this.InternalRemove(this[index]);
                 if (((IStateManager)this).IsTrackingViewState)
@@ -178,7 +178,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                     {
                         ((IStateManager)cell).TrackViewState();
                     }
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)index, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)index, 0));
                     cell.SetDirty();
                 }
                 this.InternalInsert(index, cell);
@@ -201,7 +201,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)cell.Column.Index, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)cell.Column.Index, 0));
                 }
                 this.InternalRemove(cell);
             }
@@ -224,7 +224,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)index, 0));
                 }
                 this.InternalRemoveAt(index);
             }
@@ -244,7 +244,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 }
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, 0, 0));
+                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, 0, 0));
                 }
             }
             this.InternalClear();
@@ -291,11 +291,11 @@ namespace Infragistics.WebUI.UltraWebGrid
                             int indexFromCollectionChangeTriplet;
                             ushort operationTypeFromCollectionChangeTriplet = UltraWebGrid.GetOperationTypeFromCollectionChangeTriplet((ulong)list[i]);
                             int index = (int)UltraWebGrid.GetIndexFromCollectionChangeTriplet((ulong)list[i]);
-                            if (operationTypeFromCollectionChangeTriplet == 2)
+                            if (operationTypeFromCollectionChangeTriplet == (ushort)ObjectCollectionChangeOperationType.Move)
                             {
                                 if (((IStateManager)this).IsTrackingViewState)
                                 {
-                                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(2, 0, 0));
+                                    this.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Move, 0, 0));
                                 }
                                 i++;
                                 index = (int)UltraWebGrid.GetIndexFromCollectionChangeTriplet((ulong)list[i]);
@@ -305,7 +305,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                 indexFromCollectionChangeTriplet = (int)UltraWebGrid.GetIndexFromCollectionChangeTriplet((ulong)list[i]);
                                 this.Insert(indexFromCollectionChangeTriplet, cell);
                             }
-                            else if (operationTypeFromCollectionChangeTriplet == 0)
+                            else if (operationTypeFromCollectionChangeTriplet == (ushort)ObjectCollectionChangeOperationType.Insert)
                             {
                                 if (index == base.Count)
                                 {
@@ -316,7 +316,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                     this.Insert(index, new UltraGridCell(((IStateManager)this).IsTrackingViewState));
                                 }
                             }
-                            else if (operationTypeFromCollectionChangeTriplet == 1)
+                            else if (operationTypeFromCollectionChangeTriplet == (ushort)ObjectCollectionChangeOperationType.Remove)
                             {
                                 this.RemoveAt(index);
                             }

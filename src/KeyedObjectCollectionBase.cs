@@ -378,7 +378,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		    ((IStateManager)band).TrackViewState();
 		}
 	   
-		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)Count, 0));
+		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)Count, 0));
 		band.SetDirty();
 	    }	    
 	    InternalAdd(band);
@@ -402,7 +402,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		    ((IStateManager)band).TrackViewState();
 		}
 	   
-		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)index, 0));
+		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)index, 0));
 		band.SetDirty();		
 	    }
 	    InternalInsert(index, band);
@@ -417,7 +417,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	{	    	
 	    if (((IStateManager)this).IsTrackingViewState)
 	    {
-		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)band.Index, 0));
+		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)band.Index, 0));
 	    }
 	    InternalRemove(band);
 	}
@@ -430,7 +430,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	{
 	  if (((IStateManager)this).IsTrackingViewState)
 	    {
-		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index,0));
+		changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)index,0));
 	    }
 	    InternalRemoveAt(index);
 	}	
@@ -446,7 +446,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 	    
                 if (((IStateManager)this).IsTrackingViewState)
                 {
-                    changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)0,0));
+                    changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, 0,0));
                 } 
             }
             this.InternalClear();

@@ -24,8 +24,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 	public class RowsCollection : KeyedObjectCollectionBase, IStateManager, IEnumerable
 	{
 		// change triplet operations used by the grouping (UltraWebGrid.GroupRows/UnGroupRows)
-		private const ushort groupRowInsert = 3;
-		private const ushort unGroup = 4;
+		internal const ushort groupRowInsert = 3;
+		internal const ushort unGroup = 4;
 		// index of a removal that stands for clearing the whole collection
 		private const uint clearIndex = uint.MaxValue;
 

@@ -1870,7 +1870,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			ColumnsCollection columns = (ColumnsCollection)this.PrimaryCollection;
 
 			if ( ((IStateManager)columns).IsTrackingViewState )
-				columns.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(2, 0, 0));
+				columns.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Move, 0, 0));
 
             UltraGridRow ActiveRow = (this.Band.Layout.ActiveCell != null && 
                 this.Band.Layout.ActiveCell.Column.Index == oldPosition) ? this.Band.Layout.ActiveCell.Row : null;
@@ -1893,7 +1893,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				UltraGridCell cell = row.Cells[oldPosition];                
 
 				if ( ((IStateManager)row.Cells).IsTrackingViewState )
-					row.Cells.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(2, 0, 0));
+					row.Cells.changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Move, 0, 0));
 
 				row.Cells.RemoveAt(oldPosition);                
 				row.Cells.Insert(position, cell);                                       

@@ -920,7 +920,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                 object currentColumnValue = rows[i].GetCellValue( column );
 
 				if (rows.IsTrackingViewState && idx < rows.Count )
-					outerRowCollection.RecordChange(CreateCollectionChangeTriplet(3, /* insert row */ 
+					outerRowCollection.RecordChange(CreateCollectionChangeTriplet(RowsCollection.groupRowInsert, 
                                                                                    0, 0));
 
 				while ( idx < rows.Count )
@@ -932,7 +932,7 @@ namespace Infragistics.WebUI.UltraWebGrid
                                                     && newColumnValue.Equals(currentColumnValue)) )
 					{
 						if (rows.IsTrackingViewState) 
-							outerRowCollection.RecordChange(CreateCollectionChangeTriplet(1, 0, 0));
+							outerRowCollection.RecordChange(CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, 0, 0));
 
 						groupByRow.Rows.InternalAdd(rows[idx] );
 						rows[idx++].setParentCollection( groupByRow.Rows );
@@ -995,7 +995,7 @@ namespace Infragistics.WebUI.UltraWebGrid
             column.BumpGroupByHierarchyVersion();
 
 			if (rows.IsTrackingViewState) 
-				outerRowCollection.RecordChange(CreateCollectionChangeTriplet(4, 0, 0));
+				outerRowCollection.RecordChange(CreateCollectionChangeTriplet(RowsCollection.unGroup, 0, 0));
 
 			foreach ( GroupByRow row in rows )
 			{

@@ -1000,7 +1000,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					((IStateManager)valueListItem).TrackViewState();
 				}
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)Count, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)Count, 0));
 				valueListItem.SetDirty();
 			}
 			return InternalAdd(valueListItem);
@@ -1020,7 +1020,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					((IStateManager)valueListItem).TrackViewState();
 				}
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)Count, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)Count, 0));
 				valueListItem.SetDirty();
 			}
 			valueListItem.DataValue = dataValue;
@@ -1042,7 +1042,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					((IStateManager)valueListItem).TrackViewState();
 				}
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)Count, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)Count, 0));
 				valueListItem.SetDirty();
 			}
 			valueListItem.DataValue = dataValue;
@@ -1066,7 +1066,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					((IStateManager)valueListItem).TrackViewState();
 				}
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)index, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)index, 0));
 				valueListItem.SetDirty();
 			}
 			valueListItem.DataValue = dataValue;
@@ -1084,7 +1084,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					((IStateManager)valueListItem).TrackViewState();
 				}
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(0, (uint)index, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Insert, (uint)index, 0));
 				valueListItem.SetDirty();
 			}
 			InternalInsert(index, valueListItem);
@@ -1098,7 +1098,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (((IStateManager)this).IsTrackingViewState)
 			{
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index(valueListItem), 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)index(valueListItem), 0));
 			}
 			InternalRemove(valueListItem);
 		}
@@ -1109,7 +1109,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 		{
 			if (((IStateManager)this).IsTrackingViewState)
 			{
-				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)index, 0));
+				changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, (uint)index, 0));
 			}
 			InternalRemoveAt(index);
 		}
@@ -1124,7 +1124,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			{
 				if (((IStateManager)this).IsTrackingViewState)
 				{
-					changes.Add(UltraWebGrid.CreateCollectionChangeTriplet(1, (uint)0, 0));
+					changes.Add(UltraWebGrid.CreateCollectionChangeTriplet((ushort)ObjectCollectionChangeOperationType.Remove, 0, 0));
 				}
 			}
 			InternalClear();
@@ -1168,7 +1168,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				{
 					ushort op = UltraWebGrid.GetOperationTypeFromCollectionChangeTriplet( (ulong)aChanges[i] );
 					int index = (int)UltraWebGrid.GetIndexFromCollectionChangeTriplet( (ulong)aChanges[i] );
-					if ( op == 0 )
+					if ( op == (ushort)ObjectCollectionChangeOperationType.Insert )
 					{
 						// Add
 						if ( index == Count )
@@ -1181,7 +1181,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 							Insert( index, new ValueListItem() );
 						}
 					}
-					else if ( op == 1 )
+					else if ( op == (ushort)ObjectCollectionChangeOperationType.Remove )
 					{
 						// Delete
 						RemoveAt( index );
