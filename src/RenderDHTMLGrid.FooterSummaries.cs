@@ -355,12 +355,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case 7://"System.UInt64":
 						{
 							long sum = 0;
+							int itemsCt = 0;
 							for( int i=0; i<rowCount; i++)
 							{
 								UltraGridRow row = GetNGRow( rows, i);
 
 								if(row == null || row.GetCellValue(column) == null)
 									continue;
+								itemsCt += 1;
 
 								long tempSum = 0;
 								try 
@@ -373,19 +375,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 								catch(OverflowException){}
 								sum += tempSum;
 							}
-							sum = sum / rowCount;
+							sum = sum / Math.Max( itemsCt, 1);
 							str = FormatValueByColumn( column, sum );
 						}
 							break;
 						case 8://"System.Decimal":
 						{
 							decimal sum = 0;
+							int itemsCt = 0;
 							for( int i=0; i<rowCount; i++)
 							{
 								UltraGridRow row = GetNGRow( rows, i);
 
 								if(row == null || row.GetCellValue(column) == null)
 									continue;
+								itemsCt += 1;
 
 								decimal tempSum = 0;
 								try 
@@ -398,19 +402,21 @@ namespace Infragistics.WebUI.UltraWebGrid
 								catch(OverflowException){}
 								sum += tempSum;
 							}
-							sum = sum / rowCount;
+							sum = sum / Math.Max( itemsCt, 1);
 							str = FormatValueByColumn(column, sum );
 						}
 							break;
 						case 9://"System.Single":
 						{
 							float sum = 0;
+							int itemsCt = 0;
 							for( int i=0; i<rowCount; i++)
 							{
 								UltraGridRow row = GetNGRow( rows, i);
 
 								if(row == null || row.GetCellValue(column) == null)
 									continue;
+								itemsCt += 1;
 
 								float tempSum = 0;
 								try 
@@ -423,7 +429,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								catch(OverflowException){}
 								sum += tempSum;
 							}
-							sum = sum / rowCount;
+							sum = sum / Math.Max( itemsCt, 1);
 							str = FormatValueByColumn( column, sum );
 						}
 							break;
@@ -431,12 +437,14 @@ namespace Infragistics.WebUI.UltraWebGrid
 						case 11://"System.Double":
 						{
 							double sum = 0;
+							int itemsCt = 0;
 							for( int i=0; i<rowCount; i++)
 							{
 								UltraGridRow row = GetNGRow( rows, i);
 
 								if(row == null || row.GetCellValue(column) == null)
 									continue;
+								itemsCt += 1;
 
 								double tempSum = 0;
 								try 
@@ -449,7 +457,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 								catch(OverflowException){}
 								sum += tempSum;
 							}
-							sum = sum / rowCount;
+							sum = sum / Math.Max( itemsCt, 1);
 							str = FormatValueByColumn(column, sum );
 						}
 							break;

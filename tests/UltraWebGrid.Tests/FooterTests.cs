@@ -46,20 +46,20 @@ namespace UltraWebGrid.Tests
 		public void FooterShowsTheSummaryOfItsColumn()
 		{
 			Response page = PageHost.Get("FooterSum.aspx");
-			Assert.Equal(new[] { "Total,,150,3.13,2.5,2004-01-01,3,6" }, Footers(page));
+			Assert.Equal(new[] { "Total,,150,3.75,2.5,2004-01-01,3,6" }, Footers(page));
 		}
 
 		[Fact]
 		public void StationaryFooterShowsTheSummaryOnceOutsideTheScrolledRows()
 		{
 			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "stationary", "1");
-			Assert.Equal(new[] { "Total,,150,3.13,2.5,2004-01-01,3,6" }, Footers(page));
+			Assert.Equal(new[] { "Total,,150,3.75,2.5,2004-01-01,3,6" }, Footers(page));
 			Assert.True(page.Html.IndexOf("<tfoot") > page.Html.IndexOf("id=\"Grid_div\""));
 		}
 
 		[Theory]
 		[InlineData("Sum", "150,18.75,7.5,,3,22.5")]
-		[InlineData("Avg", "25,3.13,1.25,2004-01-03,,3.75")]
+		[InlineData("Avg", "30,3.75,1.5,2004-01-03,,4.5")]
 		[InlineData("Min", "10,1.25,0.5,2004-01-01,,1.5")]
 		[InlineData("Max", "50,6.25,2.5,2004-01-05,,7.5")]
 		[InlineData("Count", "6,6,6,6,6,6")]
@@ -73,7 +73,7 @@ namespace UltraWebGrid.Tests
 		public void GroupedRowsHaveAFooterPerGroupAndTheGroupRowSumsItsNestedGroups()
 		{
 			Response page = PageHost.Post(PageHost.Get("FooterSum.aspx"), "", "", "group", "1");
-			Assert.Equal(new[] { "n=2,60,3.75,2,2004-01-02,0,2", "n=4,90,2.81,2.5,2004-01-01,3,4" }, Footers(page));
+			Assert.Equal(new[] { "n=2,60,3.75,2,2004-01-02,0,2", "n=4,90,3.75,2.5,2004-01-01,3,4" }, Footers(page));
 
 			page = PageHost.Post(page, "", "", "group", "2");
 			Assert.Equal(new[] { "n=2", "n=1", "n=3" }, Array.ConvertAll(Footers(page), f => f.Split(',')[0]));
