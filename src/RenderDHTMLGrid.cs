@@ -133,7 +133,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 
 			if( lo.scrollLeft > 0 || lo.scrollTop > 0 ) 
 			{
-				sb.Append("%3CWEBGRID%3E%3CScrollLeft%20value%3D%22" + lo.scrollLeft + "0%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%22" + lo.scrollTop + "%22%3E%3C/ScrollTop%3E%3C/WEBGRID%3E"); 
+				sb.Append("%3CWEBGRID%3E%3CScrollLeft%20value%3D%22" + lo.scrollLeft + "%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%22" + lo.scrollTop + "%22%3E%3C/ScrollTop%3E%3C/WEBGRID%3E"); 
 			}
 			siwl("<input type='hidden' id='" + lo.Name + "' name='" + lo.Name + "' value=\"" + sb.ToString() + "\">");
 			

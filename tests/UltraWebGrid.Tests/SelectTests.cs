@@ -78,6 +78,9 @@ namespace UltraWebGrid.Tests
 			Response again = PageHost.Post(select, "", "");
 			Assert.Equal("", Events(again));
 			Assert.Equal(State(select), State(again));
+			// the posted scroll position comes back in the state field
+			Response scrolled = PageHost.Post(select, "", "", "Grid", Changes("ScrollLeft", "0", "25", "ScrollTop", "0", "40"));
+			Assert.Contains("%3CScrollLeft%20value%3D%2225%22%3E%3C/ScrollLeft%3E%3CScrollTop%20value%3D%2240%22%3E", scrolled.Html);
 		}
 
 		[Fact]
