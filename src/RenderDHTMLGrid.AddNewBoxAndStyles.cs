@@ -484,6 +484,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					// Render cell error style of the column if the cell has cell error.
 					if ( hasError )
 					{
+						stylin.Append( (stylin.Length == 0) ? "" : " " );
 						stylin.Append(GetStyleName( cell.Column.FormulaErrorStyleMerged,
 							String.Concat( lo.Name, DASH, cell.Row.Band.Index.ToString(),
 							DASH, cell.Column.Index.ToString(), DASH, calcErrorClassStr) ) );

@@ -70,6 +70,9 @@ namespace UltraWebGrid.Tests
 
 			page = Post("formula", "[UnitPrice] *", "error", "#ERR");
 			Assert.Equal("#ERR,#ERR,#ERR,#ERR,#ERR", Cells(page, "\\d+_5"));
+			// fixed, the column moves to the left and the error class follows the fixed cell class
+			page = Post("formula", "[UnitPrice] *", "fixed", "1");
+			Assert.Equal(5, Regex.Matches(page.Html, "<td id='Gridrc_\\d+_0' class='Grid-0-fcc Grid-0-0-cec'").Count);
 		}
 
 		#endregion

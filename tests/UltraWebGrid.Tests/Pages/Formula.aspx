@@ -6,7 +6,7 @@
 <script runat="server">
 	// Products in the session (changed cells are kept); Amount is [UnitPrice] * [Quantity], its footer sum([Amount]).
 	// A posted "formula" is given to the column Test, "footer" to its footer, "error" to its FormulaErrorValue; a posted
-	// "group" groups the rows by Category.
+	// "group" groups the rows by Category; a posted "fixed" fixes the column Test and gives the band a fixed cell style.
 	DataTable Table
 	{
 		get
@@ -38,6 +38,12 @@
 			Grid.Columns.FromKey("Test").FormulaErrorValue = Request.Form["error"];
 		if (Request.Form["group"] != null)
 			Grid.Columns.FromKey("Category").IsGroupByColumn = true;
+		if (Request.Form["fixed"] != null)
+		{
+			Grid.DisplayLayout.UseFixedHeaders = true;
+			Grid.Columns.FromKey("Test").Header.Fixed = true;
+			Grid.Bands[0].FixedCellStyle.BackColor = System.Drawing.Color.Gray;
+		}
 	}
 
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e) { Grid.DataSource = Table; }
