@@ -472,7 +472,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				NextText             = passin.NextText;
 			if(passin.PageCount!= 1)
 				PageCount            = passin.PageCount;
-			if(passin.Alignment!= PagerAlignment.Left)
+			if(passin.Alignment!= PagerAlignment.Right)
 				Alignment            = passin.Alignment;
 			if(passin.PagerAppearance!= PagerAppearance.Bottom)
 				PagerAppearance      = passin.PagerAppearance;
