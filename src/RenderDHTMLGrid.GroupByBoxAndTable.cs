@@ -479,7 +479,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 			}
 			if (lo.LoadOnDemand == LoadOnDemand.Xml && this.lo.IsNetscape()) 
 			{
-				wf (" lit:DataKey='{0}'", (row.DataKey is object[] ? "" : (row.DataKey != null ? row.DataKey.ToString () : "")));
+				wf (" lit:DataKey='{0}'", (row.DataKey is object[] ? "" : (row.DataKey != null ? HttpUtility.HtmlEncode (row.DataKey.ToString ()) : "")));
 			}
 			if (this.lo.SelectedRows.Contains (row)) 
 			{

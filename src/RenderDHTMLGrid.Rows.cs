@@ -54,7 +54,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 				this.w("'");
 			}
 			if( this.lo.LoadOnDemand == LoadOnDemand.Xml && this.lo.IsNetscape() )
-				this.wf(" lit:DataKey='{0}'", row.DataKey is object[] ? "" : (row.DataKey != null ? row.DataKey.ToString() : ""));
+				this.wf(" lit:DataKey='{0}'", row.DataKey is object[] ? "" : (row.DataKey != null ? HttpUtility.HtmlEncode(row.DataKey.ToString()) : ""));
 			
 			w(" groupRow='" + row.Column.Id + "'");
 			swl("><td>");

@@ -1518,6 +1518,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 					Color c = clrs[i];
 					if (!c.IsEmpty && c != Color.Transparent)
 					{
+						if (!hasColor)
+							sb.Append("<Color>");
 						sb.Append('<');
 						sb.Append(locations[i]);
 						sb.Append('>');
@@ -1537,12 +1539,16 @@ namespace Infragistics.WebUI.UltraWebGrid
 						writeBorder = true;
 					}
 				}
+				if (hasColor)
+					sb.Append("</Color>");
 
 				for (int i = 0, count = units.Length; i < count; i++)
 				{
 					Unit bu = units[i];
 					if (!bu.IsEmpty)
 					{
+						if (!hasWidth)
+							sb.Append("<Width>");
 						sb.Append('<');
 						sb.Append(locations[i]);
 						sb.Append('>');
@@ -1555,6 +1561,8 @@ namespace Infragistics.WebUI.UltraWebGrid
 						writeBorder = true;
 					}
 				}
+				if (hasWidth)
+					sb.Append("</Width>");
 			}
 
             if (!hasColor && !style.BorderColor.IsEmpty && style.BorderColor != Color.Transparent)
@@ -1623,7 +1631,7 @@ namespace Infragistics.WebUI.UltraWebGrid
 					writer.Write(style.Height.ToString());
 					writer.WriteLine("</Height>");
 				}
-				else
+				if (writeWidth)
 				{
 					writer.Write("<Width>");
 					writer.Write(style.Width.ToString());

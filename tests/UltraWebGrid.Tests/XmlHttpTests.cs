@@ -80,6 +80,12 @@ namespace UltraWebGrid.Tests
 			Assert.DoesNotContain("<td id='Gridrc_", page.Html);
 			Assert.Contains("igtbl_Grid_XmlGridProps = [30,", page.Html);
 			Assert.Contains("var oGrid = igtbl_initGrid(\"Grid\");", page.Html);
+			// a row's style with its size and a border side's colour and width
+			Response styled = Request("LODXml\x01" + "3\x02\x02\x02" + "Amount;OrderID;CustomerID\x02" + "1", "style", "1");
+			Assert.Matches("<DefaultStyle>\\s*<Border><Color><Top>Red</Top></Color><Width><Top>2px</Top></Width></Border><Dimensions><Height>20px</Height>\\s*<Width>300px</Width>", styled.Html);
+			// Netscape (posting its first request) gets the rows in DHTML, each with its data key
+			Response netscape = PageHost.Site.Process("Xml.aspx", "netscape=1&key=%27%3C%26%3E", null);
+			Assert.Contains("<tr id='Gridr_0' lit:DataKey='1&#39;&lt;&amp;&gt;'", netscape.Html);
 		}
 
 		[Fact]

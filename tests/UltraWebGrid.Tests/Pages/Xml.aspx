@@ -6,6 +6,8 @@
 	// A grid loading on demand through XmlHTTP: Customers -> Orders (a DataSet with a relation) given in InitializeDataSource.
 	// An XmlHTTP answer holds only the grid, so each event is logged into grid.ClientResponse.Tag (written in the response's
 	// <Tag>); the event named by the posted field "cancel" is cancelled; a posted "add" allows adding rows.
+	// A posted "netscape" makes the request come from Netscape 7; a posted "key" is added to each row's data key, a posted
+	// "style" gives each row a size and a top border.
 	void Write(string name, UltraGridEventArgs e, string text)
 	{
 		Grid.ClientResponse.Tag += name + ": " + text + "|";
@@ -24,6 +26,25 @@
 	{
 		if (Request.Form["add"] != null)
 			Grid.DisplayLayout.AllowAddNewDefault = AllowAddNew.Yes;
+		if (Request.Form["netscape"] != null)
+		{
+			HttpBrowserCapabilities netscape = new HttpBrowserCapabilities();
+			netscape.Capabilities = new System.Collections.Hashtable { { "browser", "Netscape" }, { "version", "7.0" }, { "majorversion", "7" } };
+			Request.Browser = netscape;
+		}
+	}
+
+	protected void Grid_InitializeRow(object sender, RowEventArgs e)
+	{
+		if (Request.Form["key"] != null)
+			e.Row.DataKey += Request.Form["key"];
+		if (Request.Form["style"] != null)
+		{
+			e.Row.Style.Height = Unit.Pixel(20);
+			e.Row.Style.Width = Unit.Pixel(300);
+			e.Row.Style.BorderDetails.ColorTop = System.Drawing.Color.Red;
+			e.Row.Style.BorderDetails.WidthTop = Unit.Pixel(2);
+		}
 	}
 
 	protected void Grid_InitializeDataSource(object sender, UltraGridEventArgs e)
@@ -61,7 +82,7 @@
 	protected void Grid_UpdateGrid(object sender, UpdateEventArgs e) { Grid.ClientResponse.Tag += "UpdateGrid|"; }
 </script>
 <html><body><form runat="server">
-<igtbl:UltraWebGrid ID="Grid" runat="server" Browser="Xml" OnInitializeDataSource="Grid_InitializeDataSource"
+<igtbl:UltraWebGrid ID="Grid" runat="server" Browser="Xml" OnInitializeDataSource="Grid_InitializeDataSource" OnInitializeRow="Grid_InitializeRow"
 	OnXmlHTTPRequest="Grid_XmlHTTPRequest" OnUpdateCell="Grid_UpdateCell" OnAddRow="Grid_AddRow" OnUpdateRow="Grid_UpdateRow"
 	OnDeleteRow="Grid_DeleteRow" OnUpdateGrid="Grid_UpdateGrid">
 	<DisplayLayout LoadOnDemand="Xml" ViewType="Hierarchical" RowsRange="10" AllowUpdateDefault="Yes" AllowDeleteDefault="Yes" />
